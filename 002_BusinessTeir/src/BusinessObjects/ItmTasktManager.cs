@@ -1,0 +1,34 @@
+using BusinessTeir.BusinessObjects;
+using EntityModel.ExtendedModels;
+using DAOTeir.ListEnvelopes;
+using BusinessTier.Framework.Utils.Exceptions;
+using EntityModel.Models;
+
+namespace BusinessTeir.BusinessObjects
+{
+    /// <summary>
+    /// The <see cref="ItmtasktManager" />.
+    /// </summary>
+    public class ItmtasktManager : RootManager
+    {
+        /// <summary>
+        /// Business facade for Itmtaskt records that offers only creation.
+        /// </summary>
+        public ItmtasktManager(BusinessTeir.Framework.Utils.SignedInUserPrivilege signedInUserPrivilege)
+        {
+            _signedInUserPrivilege = signedInUserPrivilege;
+        }
+
+        #region --CRUD Methods--
+
+        /// <summary>
+        /// The Create.
+        /// </summary>
+        /// <param name="itmtaskt">The column.</param>
+        public void Create(EntityModel.Models.Itmtaskt itmtaskt)
+        {
+            GetItmTasktRepository().Create(itmtaskt);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,81 @@
+using DAOTeir.ListHelpers;
+using DAOTier;
+using DAOTeir.ListEnvelopes;
+using EntityModel.Models;
+using Microsoft.AspNetCore.Mvc;
+using System.Net.Http;
+
+namespace V22WebAPi.Controllers
+{
+    [Route("V22/Api/documentfile/")]
+    [ApiController]
+    public class DocumentFileController : RootApiController
+    {
+        [HttpGet]
+        [Route("GetListByCustomerRecNo/{customerRecNo}")]
+        public List<Documentfile> GetListByCustomerRecNo(string customerRecNo)
+        {
+            return _btx.GetDocumentFileManager().GetListByCustomerRecNo(customerRecNo);
+        }
+
+        [HttpGet]
+        [Route("GetListByEntityRecNo/{entityRecNo}/{entityType}")]
+        public List<Documentfile> GetListByEntityRecNo(long entityRecNo, int entityType)
+        {
+            return _btx.GetDocumentFileManager().GetListByEntityRecNo(entityRecNo, entityType);
+        }
+
+        [HttpPost]
+        [Route("SaveUploadDocument/")]
+        public void SaveUploadDocument(Documentfile documentFile)
+        {
+            _btx.GetDocumentFileManager().SaveUploadDocument(documentFile);
+        }
+
+        [HttpGet]
+        [Route("DownloadDocumentFile/{recNo}/{actionMode}/{PrintPreview}")]
+        public HttpResponseMessage DownloadDocumentFile(string recNo, string actionMode, string PrintPreview)
+        {
+            return null;
+        }
+
+        [HttpGet]
+        [Route("GetDocumentFileCategoryList/")]
+        public List<DocumentTagMaster> GetDocumentFileCategoryList()
+        {
+            return _btx.GetDocumentFileManager().GetDocumentFileCategoryList();
+        }
+
+        [HttpPost]
+        [Route("SaveDocumentTag/")]
+        public void SaveDocumentTag(DocumentTagMaster tag)
+        {
+            _btx.GetDocumentFileManager().SaveDocumentTag(tag);
+        }
+
+        [HttpGet]
+        [Route("GetListByLeadRecNo")]
+        public List<Documentfile> GetListByLeadRecNo([FromQuery] DocumentFileListHelper listHelper)
+        {
+            return _btx.GetDocumentFileManager().GetListByLeadRecNo(listHelper);
+        }
+
+        [HttpPost]
+        [Route("SaveUploadLeadDocument/")]
+        public void SaveUploadLeadDocument(Documentfile documentFile)
+        {
+            _btx.GetDocumentFileManager().SaveUploadLeadDocument(documentFile);
+        }
+
+        [HttpGet("list")]
+        public DocumentFileGridListEnvelope Get([FromQuery] DocumentFileListHelper listHelper)
+        {
+            var list = _btx.GetDocumentFileManager().GetGridListEnvelope(listHelper);
+            return list;
+        }
+
+
+    }
+
+
+}
