@@ -2,7 +2,7 @@ using Serilog;
 using Business.Facade;
 using V6.WebApp.Handlers;
 
-class Program
+public class Program
 {
     static void Main(string[] args)
     {

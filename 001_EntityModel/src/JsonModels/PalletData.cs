@@ -3,8 +3,8 @@ using NodaTime;
 namespace EntityModel.JsonModels
 {
     /// <summary>
-    /// Pallet movements per pool, Loscam, Chep and other: out, returned, exchanged and dehired
-    /// counts, with a date each.
+    /// Pallet movements per pool, Loscam, Chep, Prirolor and other: out, returned, exchanged and
+    /// dehired counts, with a date each.
     /// </summary>
     public class PalletData
     {
@@ -26,5 +26,10 @@ namespace EntityModel.JsonModels
         public int? loscamDehired { get; set; }
         public int? otherExchanged { get; set; }
         public LocalDate? chepDate { get; set; }
+        public int? prirolorOut { get; set; }
+        public int? prirolorReturned { get; set; }
+        public int? prirolorExchanged { get; set; }
+        public int? prirolorDehired { get; set; }
+        public LocalDate? prirolorDate { get; set; }
     }
 }

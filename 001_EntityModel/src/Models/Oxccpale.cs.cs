@@ -4,7 +4,8 @@ namespace EntityModel.Models
 {
     /// <summary>
     /// One row of pallet exchange counts for a consignment, with the same out, exchanged, dehired,
-    /// returned, date and reference fields repeated for three pallet pools.
+    /// returned, date and reference fields repeated for three pallet pools, and out, exchanged,
+    /// dehired, returned and date for a fourth, Prirolor.
     /// </summary>
     public class Oxccpale
     {
@@ -38,5 +39,10 @@ namespace EntityModel.Models
         public string PcdNo { get; set; }
         public string TransferNo { get; set; }
         public string OtherType { get; set; }
+        public int? PrirolorOut { get; set; }
+        public int? PrirolorExch { get; set; }
+        public int? PrirolorDehired { get; set; }
+        public int? PrirolorRet { get; set; }
+        public LocalDate? PrirolorDate { get; set; }
     }
 }

@@ -60,7 +60,7 @@ namespace BusinessTeir.BusinessObjects {
             List<Manifest> manifestList = this.BuildManifestForJson(source1, source6);
             taskEnvelope.man.AddRange((IEnumerable<Manifest>)manifestList);
 
-            return new MobileAppDataRoot((object)taskEnvelope);
+            return new MobileAppDataRoot(taskEnvelope);
         }
 
         private List<Manifest> BuildManifestForJson(List<Itmtaskc> tasksList, List<Oxcmfste> manifestList) {

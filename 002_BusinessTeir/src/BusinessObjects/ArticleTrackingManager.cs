@@ -4,7 +4,6 @@ using DAOTeir.ListHelpers;
 using DAOTeir.ListEnvelopes;
 using EntityModel.Models;
 using System.Collections.Generic;
-using EntityModel.Models.Common;
 using BusinessTeir;
 using DAOTeir;
 

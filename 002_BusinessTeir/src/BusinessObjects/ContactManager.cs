@@ -7,7 +7,6 @@ using DAOTeir;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EntityModel.Models.Common;
 using BusinessTeir;
 namespace BusinessTeir.BusinessObjects
 {

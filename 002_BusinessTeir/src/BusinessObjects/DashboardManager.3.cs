@@ -3,23 +3,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using EntityModel.DataInput;
 using EntityModel.Models;
-using DAOTier.DatabaseInteraction.Repositories;
-using DAOTier.DatabaseInteraction.Repositories.DataInput;
-using DAOTier.DatabaseInteraction.Repositories.MasterData;
-using BusinessTeir.ManagerBase;
-using BusinessTeir.IManager;
 using Newtonsoft.Json.Linq;
 using EntityModel.UiModels;
 using Newtonsoft.Json;
 using System.Reflection.Metadata.Ecma335;
-using DAOTier.DatabaseInteraction.Repositories.APIRepository;
 using NodaTime;
 using StringBuilder = System.Text.StringBuilder;
 using System.Net.Mime;
 using BusinessTeir.BusinessObjects;
-using BusinessTeir.Enums;
 
 namespace BusinessTeir.BusinessObjects
 {

@@ -431,6 +431,207 @@ namespace BusinessTeir.BusinessObjects
 
         }
 
+        /// <summary>
+        /// Gives each carrier's share of the late shipments (DeliveredDays below zero) as whole
+        /// percentages, with the late total sent as a string, in the shape of GetTotalShipment.
+        /// </summary>
+        public JObject GetTotalLateShipmentByCarrier(List<EntityModel.UiModels.DifotDBData> difotDBData)
+        {
+            var label = new List<string> { };
+            var series = new List<int> { };
+            var totalPercentage = new List<int> { };
+
+            var lateDBData = difotDBData.Where(x => x.DeliveredDays < 0).ToList();
+            int totalLateShipments = 0;
+            foreach (var data in lateDBData.Select(x => x.CarrierCode).Distinct())
+            {
+                // Carriers are labelled as in GetTotalShipment, so both charts name them alike.
+                if (data == "NA")
+                {
+                    label.Add("NORTHWIND");
+                }
+                else
+                {
+                    var carrierName = data;
+                    var records = lateDBData.Where(x => x.CarrierCode == data).FirstOrDefault();
+                    if (records != null)
+                    {
+                        carrierName = string.Format("{0} ({1})", carrierName, records.CarrierName);
+                    }
+                    label.Add(carrierName);
+                }
+                var lateCarrier = lateDBData.Where(x => x.CarrierCode == data).Count();
+
+                series.Add(lateCarrier);
+                totalLateShipments += lateCarrier;
+            }
+            // Only carriers with a late shipment are in series, so totalLateShipments is above
+            // zero whenever this loop runs.
+            foreach (var total in series)
+            {
+                int depercentage = Convert.ToInt32(Convert.ToDecimal(total) / Convert.ToDecimal(totalLateShipments) * 100);
+                totalPercentage.Add(depercentage);
+            }
+
+            JObject jsonData = new JObject(
+                new JProperty("total", $"{totalLateShipments}"),
+                new JProperty("series", totalPercentage),
+                new JProperty("labels", label)
+            );
+            return jsonData;
+        }
+
+        /// <summary>
+        /// Counts the consignments with a delay action (exceptions) per receiver state for the
+        /// range, and charts them per state by delay reason.
+        /// </summary>
+        public ExceptionDashboardData GetExceptionDashboardData(string custCode, string dateRange)
+        {
+            // The same "$" to "/" conversion as for the DIFOT dashboard.
+            dateRange = dateRange.Replace("$", "/");
+            var exceptionDBData = this.GetDashboardRepository().GetExceptionDashboardData(dateRange, custCode, null);
+
+            var stateList = new List<string> { "NSW", "QLD", "VIC", "SA", "WA", "NT", "TAS", "ACT" };
+            var label = new List<string> { };
+            foreach (var state in stateList)
+            {
+                // A state with no exceptions gets no column.
+                if (exceptionDBData.Any(x => x.RecState == state))
+                {
+                    label.Add(state);
+                }
+            }
+            label.Add("NATIONAL");
+
+            // One column series per delay reason, each holding that reason's count per state and,
+            // last, across the listed states.
+            JArray dataArray = new JArray();
+            foreach (var reason in exceptionDBData.Where(x => stateList.Contains(x.RecState)).Select(x => x.DelayDescription ?? x.DelayCode).Distinct())
+            {
+                var reasonData = new List<int> { };
+                foreach (var state in label)
+                {
+                    reasonData.Add(exceptionDBData.Where(x => (x.DelayDescription ?? x.DelayCode) == reason && (state == "NATIONAL" ? stateList.Contains(x.RecState) : x.RecState == state)).Count());
+                }
+                dataArray.Add(new JObject(
+                    new JProperty("name", reason),
+                    new JProperty("type", "column"),
+                    new JProperty("data", reasonData)
+                ));
+            }
+            JObject jsonData = new JObject(
+                new JProperty("labels", label),
+                new JProperty("series", new JObject(new JProperty("data", dataArray)))
+            );
+
+            // totalConsignment is the count of every row returned, whatever its RecState, so it
+            // matches the rows of GetExceptionDataExportCSV.
+            return new ExceptionDashboardData
+            {
+                totalNSW = exceptionDBData.Where(x => x.RecState == "NSW").Count(),
+                totalQLD = exceptionDBData.Where(x => x.RecState == "QLD").Count(),
+                totalVIC = exceptionDBData.Where(x => x.RecState == "VIC").Count(),
+                totalSA = exceptionDBData.Where(x => x.RecState == "SA").Count(),
+                totalWA = exceptionDBData.Where(x => x.RecState == "WA").Count(),
+                totalNT = exceptionDBData.Where(x => x.RecState == "NT").Count(),
+                totalTAS = exceptionDBData.Where(x => x.RecState == "TAS").Count(),
+                totalACT = exceptionDBData.Where(x => x.RecState == "ACT").Count(),
+                totalConsignment = exceptionDBData.Count,
+                receiverStateLate = jsonData.ToString()
+            };
+        }
+
+        /// <summary>
+        /// Carrier charts for one receiver state: every shipment's carrier share and the late
+        /// shipments' carrier share.
+        /// </summary>
+        public OnForwardingDashboardData GetOnForwardingDashboardData(string custCode, string dateRange, string stateCode)
+        {
+            dateRange = dateRange.Replace("$", "/");
+            // The repository fills the carrier of each row only when a state code is given.
+            var difotDBData = this.GetDashboardRepository().GetDifotDashboardData(dateRange, custCode, stateCode);
+
+            return new OnForwardingDashboardData
+            {
+                totalShipmentByCarrier = this.GetTotalShipment(difotDBData).ToString(),
+                lateShipmentByCarrier = this.GetTotalLateShipmentByCarrier(difotDBData).ToString()
+            };
+        }
+
+        /// <summary>
+        /// One CSV line per exception row that GetExceptionDashboardData counts, narrowed to
+        /// recState when one is given.
+        /// </summary>
+        public string GetExceptionDataExportCSV(string custCode, string dateRange, string recState)
+        {
+            dateRange = dateRange.Replace("$", "/");
+            var exceptionDBData = this.GetDashboardRepository().GetExceptionDashboardData(dateRange, custCode, recState);
+
+            var stringBuilder = new System.Text.StringBuilder();
+            stringBuilder.AppendLine(string.Join(",", new List<string> { "Ref No", "Doc No", "Customer Code", "Receiver State", "Delay Code", "Delay Description" }));
+            foreach (var row in exceptionDBData)
+            {
+                var td = new List<string> { row.RefNo, row.DocNo.ToString(), row.CustCode, row.RecState, row.DelayCode, row.DelayDescription };
+                stringBuilder.AppendLine(string.Join(",", td.Select(CsvCell)));
+            }
+            return stringBuilder.ToString();
+        }
+
+        /// <summary>
+        /// One CSV line per consignment that the DIFOT dashboard counts: with no recState the rows
+        /// of the eight states, as GetDifotDashboardData counts them; with a recState every row of
+        /// that state, as GetDifotStateWiseDashboardData counts them.
+        /// </summary>
+        public string GetDifotDataExportCSV(string custCode, string dateRange, string recState)
+        {
+            dateRange = dateRange.Replace("$", "/");
+            var difotDBData = this.GetDashboardRepository().GetDifotDashboardData(dateRange, custCode, recState);
+            if (string.IsNullOrEmpty(recState))
+            {
+                var stateList = new List<string> { "NSW", "QLD", "VIC", "SA", "WA", "NT", "TAS", "ACT" };
+                difotDBData = difotDBData.Where(x => stateList.Contains(x.RecState)).ToList();
+            }
+
+            var stringBuilder = new System.Text.StringBuilder();
+            stringBuilder.AppendLine(string.Join(",", new List<string> { "Ref No", "Status", "Add Date", "Customer Code", "Customer Name", "Job Type", "Service",
+                "Sender Name", "Sender Postcode", "Sender State", "Receiver Name", "Receiver Postcode", "Receiver State", "Zone", "Description",
+                "Pickup Date", "Delivery Date", "Est. Delivery Days", "Est. Delivery Date", "POD Date", "Carrier Code", "Carrier Name", "DIFOT" }));
+            foreach (var row in difotDBData)
+            {
+                var td = new List<string> { row.RefNo, row.DocStatus, CsvDate(row.AddDate), row.CustCode, row.BusName, row.JobType, row.Service,
+                    row.SendName, row.SendPostCode, row.SendState, row.RecName, row.RecPostCode, row.RecState, row.TownCode, row.Description,
+                    CsvDate(row.PuDate), CsvDate(row.DelDate), row.DeliveryEstDays?.ToString(), CsvDate(row.DeliveryEstDate), CsvDate(row.Eventdate),
+                    row.CarrierCode, row.CarrierName,
+                    // Late means DeliveredDays below zero, as on the dashboard.
+                    row.DeliveredDays < 0 ? "Late" : "On Time" };
+                stringBuilder.AppendLine(string.Join(",", td.Select(CsvCell)));
+            }
+            return stringBuilder.ToString();
+        }
+
+        /// <summary>
+        /// Writes a date for the CSV exports as dd/MM/yyyy, the form the date ranges come in; no
+        /// date gives an empty cell.
+        /// </summary>
+        private static string CsvDate(NodaTime.LocalDate? date)
+        {
+            return date.HasValue ? date.Value.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture) : "";
+        }
+
+        /// <summary>
+        /// Cells are joined with plain commas as in CustomerRelationshipReportExcel; a cell holding
+        /// a comma, a quote or a line break is quoted, with its quotes doubled, so names such as
+        /// "Smith, J" keep the columns in line.
+        /// </summary>
+        private static string CsvCell(string value)
+        {
+            if (value == null)
+            {
+                return "";
+            }
+            return value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? value : "\"" + value.Replace("\"", "\"\"") + "\"";
+        }
+
 
     }
 }

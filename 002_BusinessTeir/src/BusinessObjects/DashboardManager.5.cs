@@ -4,23 +4,10 @@ using System.Data;
 using System.Linq;
 using System.Linq.Expressions;
 using DAOTier;
-using DAOTier.Repository;
-using DAOTier.RepositoryDAO.Base;
-using DAOTier.Util;
-using EntityModel.Enums;
 using EntityModel.Models;
 using EntityModel.UiModels;
-using EntityModel.Util;
 using System.Transactions;
-using DAOTier.OracleObject;
-using BusinessTeir.Base;
-using BusinessTeir.Util;
-using ExceptionHandler;
-using DAOTier.Constant;
-using BusinessTeir.Invoice;
-using Common;
 using NodaTime;
-using EntityModel.Constant;
 using Newtonsoft.Json.Linq;
 
 namespace BusinessTeir.BusinessObjects

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EntityModel.UiModels;
-using EntityModel.UiModels.Menu;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

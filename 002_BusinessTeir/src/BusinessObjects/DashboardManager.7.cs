@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using DAOTier.SQL.Contracts;
-using DAOTier.SQL;
 using System.Data;
 using Newtonsoft.Json.Linq;
 using System;
@@ -191,7 +189,98 @@ namespace BusinessTeir.BusinessObjects
 
             return transactionData;
         }
-        
+
+        /// <summary>
+        /// The yearly spend table of GetFinancialSpendYearlyDashboardData as CSV: one line per
+        /// customer with its twelve monthly sales and their total, then the Total line.
+        /// </summary>
+        public string GetSpentYearlyExportCSV(string custCode, string year)
+        {
+            List<MonthlySalesHistoryDBData> morehirsstrcustrDBData = GetDashboardRepository().GetMonthlySalesHistoryDashboardData(custCode);
+            List<Strcustr> strcustrs = GetStrCustrRepository().GetCustomerListByCustomerCodes(custCode);
+            List<AmountData> yearlytotalAmount = GetTotalYearlyAmount(morehirsstrcustrDBData, strcustrs, year);
+
+            List<string> header = new List<string> { "Customer" };
+            for (int month = 1; month <= 12; month++)
+            {
+                header.Add(GetMonthName(month.ToString().PadLeft(2, '0')));
+            }
+            header.Add("Total");
+
+            var stringBuilder = new System.Text.StringBuilder();
+            stringBuilder.AppendLine(string.Join(",", header));
+            foreach (AmountData data in yearlytotalAmount)
+            {
+                var td = new List<string> { data.stateCode, data.value1.ToString(), data.value2.ToString(), data.value3.ToString(), data.value4.ToString(),
+                    data.value5.ToString(), data.value6.ToString(), data.value7.ToString(), data.value8.ToString(), data.value9.ToString(),
+                    data.value10.ToString(), data.value11.ToString(), data.value12.ToString(), data.total.ToString() };
+                stringBuilder.AppendLine(string.Join(",", td.Select(CsvCell)));
+            }
+            return stringBuilder.ToString();
+        }
+
+        /// <summary>
+        /// The receiver spend chart of GetFinancialReceiverStateDashboardData as CSV: one line per
+        /// receiver state with its summed amount, leaving out null states and rounded totals of
+        /// zero or below as the chart does.
+        /// </summary>
+        public string GetFinancialReceiver_ReceiverSpendExportCSV(string custCode, string dateRange)
+        {
+            dateRange = dateRange.Replace("$", "/");
+            var dbDataList = GetDashboardRepository().GetFinancialDashboardData(dateRange, custCode, null, null);
+
+            var stringBuilder = new System.Text.StringBuilder();
+            stringBuilder.AppendLine(string.Join(",", new List<string> { "Receiver State", "Spend" }));
+            foreach (var data in dbDataList.Where(x => x.ReceiverState != null).Select(x => x.ReceiverState).Distinct())
+            {
+                double amount = Math.Round(dbDataList.Where(x => x.ReceiverState == data).Sum(x => x.Amount), 2);
+                if (amount > 0)
+                {
+                    stringBuilder.AppendLine(string.Join(",", new List<string> { data, amount.ToString() }.Select(CsvCell)));
+                }
+            }
+            return stringBuilder.ToString();
+        }
+
+        /// <summary>
+        /// The consignment count by service type of GetFinancialReceiverStateDashboardData as CSV:
+        /// one line per non-null service type with its consignment count.
+        /// </summary>
+        public string GetFinancialReceiver_ServiceTypeExportCSV(string custCode, string dateRange)
+        {
+            dateRange = dateRange.Replace("$", "/");
+            var dbDataList = GetDashboardRepository().GetFinancialDashboardData(dateRange, custCode, null, null);
+
+            var stringBuilder = new System.Text.StringBuilder();
+            stringBuilder.AppendLine(string.Join(",", new List<string> { "Service Type", "Consignment Count" }));
+            foreach (var data in dbDataList.Where(x => x.ServiceType != null).Select(x => x.ServiceType).Distinct())
+            {
+                stringBuilder.AppendLine(string.Join(",", new List<string> { data, dbDataList.Where(x => x.ServiceType == data).Count().ToString() }.Select(CsvCell)));
+            }
+            return stringBuilder.ToString();
+        }
+
+        /// <summary>
+        /// The state table of GetFinancialReceiverStateDashboardData (GetTotalReceiverAmount) as
+        /// CSV: one line per state with its amount to each receiver state and their total, then the
+        /// Total line.
+        /// </summary>
+        public string GetFinancialReceiver_SenderWiseExportCSV(string custCode, string dateRange)
+        {
+            dateRange = dateRange.Replace("$", "/");
+            var dbDataList = GetDashboardRepository().GetFinancialDashboardData(dateRange, custCode, null, null);
+            List<AmountData> totalSenderAmount = GetTotalReceiverAmount(dbDataList);
+
+            var stringBuilder = new System.Text.StringBuilder();
+            stringBuilder.AppendLine(string.Join(",", new List<string> { "State", "ACT", "NSW", "NT", "QLD", "SA", "TAS", "VIC", "WA", "Total" }));
+            foreach (AmountData data in totalSenderAmount)
+            {
+                var td = new List<string> { data.stateCode, data.value1.ToString(), data.value2.ToString(), data.value3.ToString(), data.value4.ToString(),
+                    data.value5.ToString(), data.value6.ToString(), data.value7.ToString(), data.value8.ToString(), data.total.ToString() };
+                stringBuilder.AppendLine(string.Join(",", td.Select(CsvCell)));
+            }
+            return stringBuilder.ToString();
+        }
 
     }
 }

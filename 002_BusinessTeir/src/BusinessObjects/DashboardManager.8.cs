@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EntityModel;
 using EntityModel.UiModels;
-using Log = EntityModel.Log;
 using Newtonsoft.Json.Linq;
 using EntityModel.Models;
 

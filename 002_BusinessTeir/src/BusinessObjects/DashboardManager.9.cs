@@ -1,13 +1,10 @@
-using BusinessTeir.ServiceObjects;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using EntityModel;
 using EntityModel.UiModels;
-using DAOTier.DataAccessObjects;
 using System.Data;
 using Microsoft.Reporting.NETCore;
-using DAOTier.QueryObjects;
 
 namespace BusinessTeir.BusinessObjects
 {

@@ -1,17 +1,13 @@
-using EntityModel.ErpModels;
 using DAOTier;
 using System.Runtime.CompilerServices;
 using System.Security;
-using BusinessTeir.RepositoryInterfaces;
 using Microsoft.EntityFrameworkCore;
 using EntityModel.Models;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using BusinessTeir.Repositories;
 using BusinessTeir.Framework.Utils;
 using EntityModel.UiModels;
 using Microsoft.AspNetCore.Localization.Routing;
-using static Google.Api.Gax.ResourceNames.ResourceBase;
 using NodaTime;
 using Amazon.Runtime;
 using System.Data;
@@ -25,7 +21,7 @@ using System.CodeDom;
 
 namespace BusinessTeir.BusinessObjects
 {
-    public class DashboardManager : RootManager
+    public partial class DashboardManager : RootManager
     {
 
         private double consignmentCount;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BusinessTeir.BusinessObjects;
-using BusinessTeir.Utils;
-using BusinessTier.Framework.Utils.Exceptions;
 using DAOTeir;
 using DAOTeir.ListEnvelopes;
 using EntityModel.Models;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BusinessTeir.BusinessObjects;
-using BusinessTeir.Utils;
-using BusinessTier.Framework.Utils.Exceptions;
+using BusinessTeir.Framework.Utils;
 using DAOTeir;
 using DAOTeir.ListEnvelopes;
 using EntityModel.Models;

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using BusinessTeir.Framework.Utils;
-using BusinessTeir.Properties;
-using BusinessTier.Framework.Utils.Exceptions;
 using DAOTeir.ListEnvelopes;
 using DAOTeir.ListHelpers;
-using EntityModel.ExtendedModels;
 using EntityModel.Models;
 using Microsoft.EntityFrameworkCore.Storage;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Numerics;
 using BusinessTeir.BusinessObjects;
-using BusinessTier.Framework.Utils.Exceptions;
 using DAOTeir;
 using DAOTeir.ListEnvelopes;
 using EntityModel.Models;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BusinessTeir.BusinessObjects;
-using BusinessTier.Framework.Utils.Exceptions;
 using DAOTeir;
 using DAOTeir.ListEnvelopes;
 using DAOTeir.ListHelpers;

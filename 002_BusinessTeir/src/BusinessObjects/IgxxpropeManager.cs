@@ -1,7 +1,5 @@
 using BusinessTeir.BusinessObjects;
-using EntityModel.ExtendedModels;
 using DAOTeir.ListEnvelopes;
-using BusinessTier.Framework.Utils.Exceptions;
 
 namespace BusinessTeir.BusinessObjects
 {

@@ -1,8 +1,6 @@
 using BusinessTeir.BusinessObjects;
-using EntityModel.ExtendedModels;
 using DAOTeir.ListEnvelopes;
 using DAOTeir.ListHelpers;
-using BusinessTier.Framework.Utils.Exceptions;
 
 namespace BusinessTeir.BusinessObjects
 {

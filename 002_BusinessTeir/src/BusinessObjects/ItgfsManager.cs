@@ -1,5 +1,4 @@
 using BusinessTeir.BusinessObjects;
-using BusinessTier.Framework.Utils.Exceptions;
 using DAOTeir;
 using DAOTeir.ListEnvelopes;
 using EntityModel.Models;

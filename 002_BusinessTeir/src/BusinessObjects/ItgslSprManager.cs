@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using BusinessTeir.BusinessObjects;
-using EntityModel.ExtendedModels;
 using DAOTeir.ListEnvelopes;
 using DAOTeir.ListHelpers;
-using BusinessTier.Framework.Utils.Exceptions;
 using EntityModel.Models;
 
 namespace BusinessTeir.BusinessObjects

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BusinessTeir.BusinessObjects;
 using BusinessTeir.Framework.Utils;
+using DAOTeir.CommonEnum;
 using DAOTeir.ListEnvelopes;
 using DAOTeir.ListHelpers;
 using DAOTier.ListEnvelopes;

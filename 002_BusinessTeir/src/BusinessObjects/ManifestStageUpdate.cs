@@ -1,6 +1,4 @@
-using BusinessTeir.Framework.Exceptions;
 using DAOTeir.ListHelpers;
-using EntityModel.Base;
 using EntityModel.Models;
 using EntityModel.PartialModel;
 using Newtonsoft.Json;
@@ -12,8 +10,6 @@ using System.Dynamic;
 using System.Linq;
 using System.Net.Http;
 using Microsoft.EntityFrameworkCore;
-using BusinessTeir.Framework.Mappers;
-using EntityModel.Extensions;
 namespace BusinessTeir.BusinessObjects
 {
 	/// <summary>

@@ -1,11 +1,8 @@
-using BusinessTeir.Framework.Exceptions;
 using BusinessTeir.Framework.Utils;
 using DAOTeir.ListHelpers;
 using EntityModel.Models;
 using System.Collections.Generic;
 using System.Dynamic;
-using BusinessTeir.Framework.Utils.JasperReportParameterMappers;
-using BusinessTeir.Framework.Mappers;
 
 namespace BusinessTeir.BusinessObjects
 {

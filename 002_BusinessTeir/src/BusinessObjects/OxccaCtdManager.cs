@@ -1,6 +1,4 @@
-using BusinessTeir.Framework.Exceptions;
 using BusinessTeir.Framework.Utils;
-using BusinessTeir.Framework.Utils.JasperReportParameterMappers;
 using EntityModel.Models;
 
 namespace BusinessTeir.BusinessObjects

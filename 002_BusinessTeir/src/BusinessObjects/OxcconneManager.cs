@@ -1,11 +1,9 @@
-using BusinessTeir.Framework.Exceptions;
 using BusinessTeir.Framework.Utils;
 using DAOTeir.ListEnvelopes;
 using DAOTeir.ListHelpers;
 using EntityModel.Models;
 using System.Collections.Generic;
 using System.Dynamic;
-using BusinessTeir.Framework.Utils.JasperReportParameterMappers;
 
 namespace BusinessTeir.BusinessObjects
 {

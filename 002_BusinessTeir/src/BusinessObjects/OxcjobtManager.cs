@@ -1,10 +1,8 @@
-using BusinessTeir.Framework.Exceptions;
 using BusinessTeir.Framework.Utils;
 using DAOTeir.ListEnvelopes;
 using DAOTeir.ListHelpers;
 using EntityModel.Models;
 using System.Dynamic;
-using BusinessTeir.Framework.Utils.JasperReportParameterMappers;
 
 namespace BusinessTeir.BusinessObjects
 {

@@ -1,5 +1,3 @@
-using DAOTier.EntityRepository;
-using DAOTier.EntityRepository.Partial;
 using EntityModel.Models;
 using EntityModel.Models.PartialModel;
 using Microsoft.EntityFrameworkCore;

@@ -1,5 +1,4 @@
 using NodaTime;
-using Helpers;
 
 namespace DAOTeir.ListHelpers
 {

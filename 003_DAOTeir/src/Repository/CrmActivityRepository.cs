@@ -1,6 +1,7 @@
 using DAOTeir.Framework.Utils;
 using DAOTeir.ListEnvelopes;
 using DAOTeir.ListHelpers;
+using DAOTeir.Framework.Enums;
 using EntityModel.Models;
 using Microsoft.EntityFrameworkCore;
 using NodaTime;

@@ -85,19 +85,19 @@ namespace DAOTeir.Repository
             var resultsFromSP = this._ctx.Crmtimelinelogs.FromSqlRaw($"SELECT * FROM CrmTimeLineLog WHERE {sql}").ToList();
             return resultsFromSP;
         }
-        public void OnSavecrmactivityLog(long masterRecNo, string masterName, long subMasterRecNo, string subMasterName, int recordType, int actionType, string actionTypeName, long creationRecNo, string crmLogDescription)
+        public void OnSavecrmactivityLog(long masterRecNo, string executiveId, long subMasterRecNo, string activityId, int recordType, int activityType, string summary, long activityRecNo, string remarks)
         {
             Crmtimelinelog crmTimeLineLog = new Crmtimelinelog
             {
                 Masterrecno = masterRecNo,
                 Mastername = null,
                 Submasterrecno = subMasterRecNo,
-                Submastername = subMasterName,
+                Submastername = activityId,
                 Recordtype = recordType,
-                Actiontype = actionType,
-                Actiontypename = actionTypeName,
-                Creationrecno = creationRecNo,
-                Description = crmLogDescription,
+                Actiontype = activityType,
+                Actiontypename = summary,
+                Creationrecno = activityRecNo,
+                Description = remarks,
             };
 
             Create(crmTimeLineLog);

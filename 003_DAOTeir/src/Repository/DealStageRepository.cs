@@ -246,11 +246,11 @@ namespace DAOTeir.Repository
                     new DealRepository(_ctx).UpdateDealByDealRecNo(loginRecNo, dealRecNo,
                         stageType, stageProbabilityConstant, expRevenue, (float)deal.Amount, deal.Closingdate);
 
-                    long? parentId = newStage.Dealrecno;
+                    long parentId = newStage.Dealrecno;
 
                     string DealsubCategory = null;
 
-                    long? subentityid = stageChanged.Recno;
+                    long subentityid = stageChanged.Recno;
 
                     string remarks = null;
                     int entityType = (int)EnumsList.CRMEntity.Deal;

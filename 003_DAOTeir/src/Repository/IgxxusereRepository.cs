@@ -3,7 +3,6 @@ using Microsoft.EntityFrameworkCore;
 using EntityModel.Models;
 using System.Linq;
 using DAOTeir.ListHelpers;
-using DAOTeir.QueryCriteria;
 using DAOTeir.ListEnvelopes;
 using DAOTeir.Framework.Utils;
 using System.Collections.Generic;

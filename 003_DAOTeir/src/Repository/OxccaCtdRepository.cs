@@ -6,6 +6,7 @@ using EntityModel.Models;
 using Microsoft.EntityFrameworkCore;
 using NodaTime;
 using NodaTime.Text;
+using NodaTime.Extensions;
 
 namespace DAOTeir.Repository
 {

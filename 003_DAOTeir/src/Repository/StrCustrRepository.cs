@@ -8,7 +8,6 @@ using EntityModel.Models;
 using DAOTeir.Framework.Utils;
 using System.Linq.Expressions;
 using System.Data;
-using DAOTeir.Framework.Constants;
 using EntityModel;
 using DAOTier.Exceptions;
 

@@ -1,5 +1,4 @@
 using BusinessTeir.BusinessObjects;
-using EntityModel.DTOs;
 using EntityModel.Models;
 using Microsoft.AspNetCore.Mvc;
 
@@ -9,10 +8,10 @@ namespace V22WebAPi.Controllers
     [ApiController]
     public class CustomerController : RootApiController
     {
-        public readonly StrCustrManager _customer = new();
-        public readonly StrInvceManager _customerInvoice = new();
-        public readonly ItgcustisuManager _customerIssue = new();
-        public readonly OxcconneManager _consignmet = new();
+        public StrCustrManager _customer => _btx.GetStrCustrManager();
+        public StrInvceManager _customerInvoice => _btx.GetStrInvceManager();
+        public ItgcustisuManager _customerIssue => _btx.GetItgcustisuManager();
+        public OxcconneManager _consignmet => _btx.GetOxcconneManager();
 
         /// <summary>
         /// List of Customer
