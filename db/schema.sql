@@ -28,7 +28,7 @@ CREATE TABLE address (
     email text,
     status integer NOT NULL,
     isdefaultfortype smallint,
-    customerrecno text,  -- StrCustrRepository: UPDATE address ... WHERE customerRecNo=
+    customerrecno text GENERATED ALWAYS AS (cust_code) STORED,  -- StrCustrRepository: UPDATE address ... WHERE customerRecNo=, the address's customer code
     CONSTRAINT pk_address PRIMARY KEY (recno)
 );
 
@@ -788,7 +788,7 @@ CREATE TABLE lead (
     isconvertedtocustomer smallint NOT NULL,
     notesorderby text,
     cust_code text,
-    customerrecno text,  -- LeadRepository.GetListByCustomerRecNo
+    customerrecno text GENERATED ALWAYS AS (cust_code) STORED,  -- LeadRepository.GetListByCustomerRecNo: the lead's customer code
     rec_no integer GENERATED ALWAYS AS (recno) STORED,  -- LeadRepository.ChangeNotesOrderByLeadRecNo: WHERE rec_No=
     CONSTRAINT pk_lead PRIMARY KEY (recno)
 );

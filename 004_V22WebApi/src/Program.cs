@@ -44,6 +44,7 @@ public class Program
         builder.Services.AddControllersWithViews(options =>
         {
             options.Filters.Add<ResponseHandlerFilter>();
+            options.OutputFormatters.Insert(0, new Microsoft.AspNetCore.Mvc.WebApiCompatShim.HttpResponseMessageOutputFormatter());
         }
         );
 

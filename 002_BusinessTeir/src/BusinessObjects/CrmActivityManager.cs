@@ -57,7 +57,7 @@ namespace BusinessTeir.BusinessObjects
             {
                 dealRecNo = dealRecNo,
                 orderByFlow = "ASC",
-                statusIn = "0,1,2,4",
+                status = "0,1,2,4",
                 orderByParam = "dueDate"
             };
             List<Crmactivity> list = GetCrmActivityRepository().GetList(listHelper).Where(x => x.Duedate.HasValue).Take(5).ToList();

@@ -161,8 +161,8 @@ namespace BusinessTeir.BusinessObjects
                     // The stored deal is loaded and its editable fields are overwritten with the
                     // incoming values before it is saved.
                     Deal? dealDB = this.GetDealRepository().GetViewByRecNo(deal.Recno);
-                    // From here on the incoming deal's record number is 0, and the stage delete
-                    // and new stage row below use that value.
+                    // From here on the incoming deal's record number is 0; the stage delete and
+                    // new stage row below take the stored deal's number.
                     deal.Recno = 0;
                     deal.Modifiedbyrecno = 0;
                     
@@ -254,11 +254,11 @@ namespace BusinessTeir.BusinessObjects
 
                     // The old stage rows are removed and one new stage row is written from the
                     // incoming values, all inside this transaction.
-                    this.GetDealStageRepository().DeleteSatge(deal.Recno);
+                    this.GetDealStageRepository().DeleteSatge(dealDB.Recno);
                     Dealstage dealStage = new Dealstage
                     {
                         Recno = 0,
-                        Dealrecno = (long)deal.Recno,
+                        Dealrecno = (long)dealDB.Recno,
                         Stage = deal.Stage,
                         Amount = deal.Amount,
                         Probabilitypercentage = deal.Probabilitypercentage,

@@ -31,7 +31,7 @@ namespace BusinessTeir.BusinessObjects
                     return 0;
                 }
 
-                Oxvveche oxvveche = GetOxvvecheRepository().Get(oxvshede.FleetNo);
+                Oxvveche oxvveche = GetOxvvecheRepository().GetVehicleCode(oxvshede.FleetNo);
                 if (oxvveche == null)
                 {
                     return 0;
@@ -57,8 +57,7 @@ namespace BusinessTeir.BusinessObjects
 
                 Vehiclestatus status = GetVehicleStatusRepository().Get(fleetno);
                 Boolean updateFlag = true;
-                // A status row is created in memory only when none exists; only existing rows are
-                // passed to Update.
+                // A status row is created when none exists; existing rows are passed to Update.
                 if (status == null)
                 {
                     status = new Vehiclestatus();
@@ -77,6 +76,10 @@ namespace BusinessTeir.BusinessObjects
                 if (updateFlag == true)
                 {
                     GetVehicleStatusRepository().Update(status);
+                }
+                else
+                {
+                    GetVehicleStatusRepository().Create(status);
                 }
 
                 var response = new GPSResponse();

@@ -221,9 +221,8 @@ public class LeadManager : RootManager
 
         if (leadNote.RecNo > 0)
         {
-            // Existing notes are compared against a deal note fetched by the same record number,
-            // not a lead note.
-            Dealnote orgNote = GetDealNotesRepository().GetByRecNo((long)leadNote.RecNo);
+            // Existing notes are compared against the stored lead note of the same record number.
+            Leadnote orgNote = GetLeadRepository().GetLeadNoteByRecNo((long)leadNote.RecNo);
             actionType = (int)ActionTypeEnums.update;
             actionMsg = "Note updated";
             if(orgNote!=null)

@@ -451,7 +451,7 @@ namespace DAOTeir.Repository
             }
             if (!string.IsNullOrEmpty(listHelper.location))
             {
-                queryable = queryable.Where(x => x.Subject.Equals(listHelper.location));
+                queryable = queryable.Where(x => x.Location.Equals(listHelper.location));
             }
 
             if (listHelper.salesRepRecNo != null)

@@ -537,9 +537,9 @@ namespace DAOTeir.Repository
             var transaction = trxn ?? _ctx.Database.BeginTransaction();
             try
             {
-                // Add marks the entity as Added, so SaveChanges issues an INSERT for it. Its sort
-                // number is taken as given.
-                _ctx.Crmdropdownlists.Add(Crmdropdownlist);
+                // Update marks the existing row as Modified, so SaveChanges issues an UPDATE for it.
+                // Its sort number is taken as given.
+                _ctx.Crmdropdownlists.Update(Crmdropdownlist);
                 _ctx.SaveChanges();
                 if (isInternalTransaction)
                 {

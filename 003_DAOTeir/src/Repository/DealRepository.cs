@@ -372,7 +372,8 @@ namespace DAOTeir.Repository
             //Create the correct command
 
             selectedBackCommand = $"{selectedFieldName}={{0}} WHERE recNo in ({dealSelectedRecNos})";
-            object[] sqlParameters = { selectedFieldValue };
+            // Values go to the column in its own type: PostgreSQL takes no text for a number or a date column.
+            object[] sqlParameters = { selectedFieldName == "closingDate" ? LocalDateTime.FromDateTime(Convert.ToDateTime(selectedFieldValue)) : selectedFieldName == "dealSource" || selectedFieldName == "dealStatus" ? (object)Convert.ToInt32(selectedFieldValue) : selectedFieldValue };
             if (selectedFieldName == "amount")
             {
                 if (dealCollection != null && dealCollection.Count > 0)
@@ -382,7 +383,7 @@ namespace DAOTeir.Repository
                     {
                         expectedRevenue = Convert.ToDouble(selectedFieldValue) / Convert.ToDouble(dl.Probabilitypercentage);
                         selectedBackCommand = $"{selectedFieldName}={{0}}, expectedRevenue={{1}} WHERE recNo in ({dealSelectedRecNos})";
-                        sqlParameters = new object[] { selectedFieldValue, expectedRevenue };
+                        sqlParameters = new object[] { Convert.ToDouble(selectedFieldValue), expectedRevenue };
                     }
                 }
             }

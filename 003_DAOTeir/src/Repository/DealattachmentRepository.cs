@@ -39,7 +39,7 @@ namespace DAOTeir.Repository
         /// </summary>
         public Dealattachment GetByRecNo(long? recNo)
         {
-            return _ctx.Dealattachments.FirstOrDefault(x => x.Recno == recNo);
+            return _ctx.Dealattachments.AsNoTracking().FirstOrDefault(x => x.Recno == recNo);
         }
          /// <summary>
          /// An activityRecNo of zero means no activity filter, so every attachment of the deal is

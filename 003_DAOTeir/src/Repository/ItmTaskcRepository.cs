@@ -183,7 +183,7 @@ namespace DAOTeir.Repository
                 _ctx.SaveChanges();
 
                 // update job status
-                _ctx.Oxcconnes.FromSqlRaw("UPDATE oxcconne SET doc_status = {0} WHERE doc_no = ( {1} )", actionType ?? string.Empty, item.JobDocNo);
+                _ctx.Database.ExecuteSqlRaw("UPDATE oxcconne SET doc_status = {0} WHERE doc_no = ( {1} )", actionType ?? string.Empty, item.JobDocNo);
                 _ctx.SaveChanges();
             }
             
@@ -238,19 +238,23 @@ namespace DAOTeir.Repository
 
         public void UpdateTaskStage(int stagenum, LocalDateTime datetime, string docNos)
         {
-            _ctx.Itmtaskcs.FromSqlRaw("UPDATE itmtaskc SET time_accepted = {0} ,stage_num={1} WHERE doc_no in ( " + SafeDocNos(docNos) + " )", datetime, stagenum);
+            if (SafeDocNos(docNos).Length > 0)
+                _ctx.Database.ExecuteSqlRaw("UPDATE itmtaskc SET time_accepted = {0} ,stage_num={1} WHERE doc_no in ( " + SafeDocNos(docNos) + " )", datetime, stagenum);
         }
         public void UpdateReceiveTaskStage(int stagenum, string docNos)
         {
-            _ctx.Itmtaskcs.FromSqlRaw("UPDATE itmtaskc SET stage_num={0} WHERE doc_no in ( " + SafeDocNos(docNos) + " )", stagenum);
+            if (SafeDocNos(docNos).Length > 0)
+                _ctx.Database.ExecuteSqlRaw("UPDATE itmtaskc SET stage_num={0} WHERE doc_no in ( " + SafeDocNos(docNos) + " )", stagenum);
         }
         public void UpdateCompleteTaskStage(int stagenum, string docNos, LocalDateTime datetime)
         {
-            _ctx.Itmtaskcs.FromSqlRaw("UPDATE itmtaskc SET stage_num={0}, time_completed = {1} WHERE doc_no in ( " + SafeDocNos(docNos) + " )", stagenum, datetime);
+            if (SafeDocNos(docNos).Length > 0)
+                _ctx.Database.ExecuteSqlRaw("UPDATE itmtaskc SET stage_num={0}, time_completed = {1} WHERE doc_no in ( " + SafeDocNos(docNos) + " )", stagenum, datetime);
         }
         public void UpdateRejectedTaskStage(int stagenum, string docNos, LocalDateTime datetime)
         {
-            _ctx.Itmtaskcs.FromSqlRaw("UPDATE itmtaskc SET stage_num={0}, last_action ='reject' , job_doc_no =(job_doc_no * -1)  WHERE job_doc_no in ( " + SafeDocNos(docNos) + " )", stagenum);
+            if (SafeDocNos(docNos).Length > 0)
+                _ctx.Database.ExecuteSqlRaw("UPDATE itmtaskc SET stage_num={0}, last_action ='reject' , job_doc_no =(job_doc_no * -1)  WHERE job_doc_no in ( " + SafeDocNos(docNos) + " )", stagenum);
         }
 
         /// <summary>

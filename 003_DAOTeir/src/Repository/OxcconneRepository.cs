@@ -104,16 +104,18 @@ namespace DAOTeir.Repository
             // Only comma-separated tokens that parse as whole numbers reach the SQL text. For
             // example, "12, 7,x" becomes "12, 7". The status is passed as a parameter.
             var docNoList = string.Join(",", (docNos ?? "").Split(',').Where(d => int.TryParse(d, out _)));
-            _ctx.Oxcconnes.FromSqlRaw("UPDATE oxcconne SET doc_status = {0} WHERE doc_no in ( " + docNoList + " )", docstatus);
+            if (docNoList.Length > 0)
+                _ctx.Database.ExecuteSqlRaw("UPDATE oxcconne SET doc_status = {0} WHERE doc_no in ( " + docNoList + " )", docstatus);
         }
 
         public void UpdateCompleteConsignemtStage(string docstatus, string docNos, DateTime devicetime, String userId)
         {
             var docNoList = string.Join(",", (docNos ?? "").Split(',').Where(d => int.TryParse(d, out _)));
-            // update_date takes NodaTime's text of the full local date-time. update_time takes
+            // update_date takes the date of the device time. update_time takes
             // only hours and minutes in 24-hour form, so 2:05 PM becomes "14:05".
-            _ctx.Oxcconnes.FromSqlRaw("UPDATE oxcconne SET doc_status = {0}, update_date = {1}, update_time = {2}, update_id = {3} WHERE doc_no in ( " + docNoList + " )",
-                docstatus, NodaTime.LocalDateTime.FromDateTime(devicetime).ToString(), devicetime.ToString("HH:mm"), userId);
+            if (docNoList.Length > 0)
+                _ctx.Database.ExecuteSqlRaw("UPDATE oxcconne SET doc_status = {0}, update_date = {1}, update_time = {2}, update_id = {3} WHERE doc_no in ( " + docNoList + " )",
+                docstatus, NodaTime.LocalDate.FromDateTime(devicetime), devicetime.ToString("HH:mm"), userId);
 
         }
         private IQueryable<Oxcconne> GetQueryCriterion(OxcconneListHelper listHelper)

@@ -43,16 +43,18 @@ namespace DAOTeir.Repository
             // Only integer tokens reach the SQL text. The pickup date and the "HH:mm" time are
             // passed as parameters, so 2:05 PM becomes "14:05".
             var docNoList = string.Join(",", (docNos ?? "").Split(',').Where(d => int.TryParse(d, out _)));
-            _ctx.Itmtaskcs.FromSqlRaw("UPDATE oxcjtime SET date_job_pu={0}, time_job_pu= {1} WHERE master_doc_no in ( " + docNoList + " )",
-                LocalDateTime.FromDateTime(deviceTime).ToString(), deviceTime.ToString("HH:mm"));
+            if (docNoList.Length > 0)
+                _ctx.Database.ExecuteSqlRaw("UPDATE oxcjtime SET date_job_pu={0}, time_job_pu= {1} WHERE master_doc_no in ( " + docNoList + " )",
+                LocalDateTime.FromDateTime(deviceTime), deviceTime.ToString("HH:mm"));
         }
 
         public void UpdateCompleteDeliveryTaskTime(string docNos, DateTime deviceTime)
         {
             // Same shape as the pickup statement, but it fills the delivery date and time columns.
             var docNoList = string.Join(",", (docNos ?? "").Split(',').Where(d => int.TryParse(d, out _)));
-            _ctx.Itmtaskcs.FromSqlRaw("UPDATE oxcjtime SET date_job_del={0}, time_job_del= {1} WHERE master_doc_no in ( " + docNoList + " )",
-                LocalDateTime.FromDateTime(deviceTime).ToString(), deviceTime.ToString("HH:mm"));
+            if (docNoList.Length > 0)
+                _ctx.Database.ExecuteSqlRaw("UPDATE oxcjtime SET date_job_del={0}, time_job_del= {1} WHERE master_doc_no in ( " + docNoList + " )",
+                LocalDateTime.FromDateTime(deviceTime), deviceTime.ToString("HH:mm"));
         }
 
     }

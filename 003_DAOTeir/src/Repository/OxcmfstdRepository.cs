@@ -53,7 +53,8 @@ namespace DAOTeir.Repository
             // by con_note_no, so the statement covers every manifest line of each listed
             // consignment.
             var docNoList = string.Join(",", (docNos ?? "").Split(',').Where(d => int.TryParse(d, out _)));
-            _ctx.Oxcconnes.FromSqlRaw("delete from oxcmfstd  WHERE con_note_no in ( " + docNoList + " )");
+            if (docNoList.Length > 0)
+                _ctx.Database.ExecuteSqlRaw("delete from oxcmfstd  WHERE con_note_no in ( " + docNoList + " )");
         }
     }
 }

@@ -53,7 +53,7 @@ namespace DAOTeir.Repository
 			// exist. Otherwise account managers get no restriction from this block.
 			if (listHelper.isAccountManager)
 			{
-				var user = _ctx.Igxxuseres.Where(x => x.UserName == listHelper.userId).FirstOrDefault();
+				var user = _ctx.Igxxuseres.Where(x => x.UserId == listHelper.userId).FirstOrDefault();
 
 				if (user != null)
 				{
@@ -229,12 +229,12 @@ namespace DAOTeir.Repository
 		{
 			// Codes may be given quoted and spaced. For example, "'A', 'B'" becomes A and B.
 			List<string> codes = (custcode ?? string.Empty).Split(',').Select(c => c.Trim().Trim('\'')).ToList();
-			List<object> parameters = new List<object> { NodaTime.LocalDate.FromDateTime(inactiveDate).ToString() };
+			List<object> parameters = new List<object> { NodaTime.LocalDate.FromDateTime(inactiveDate) };
 			parameters.AddRange(codes);
 			// Placeholders start at {1} because {0} holds the date. For two codes this gives "{1},
 			// {2}".
 			string placeholders = string.Join(", ", codes.Select((c, i) => "{" + (i + 1) + "}"));
-			var result = _ctx.Oxcconnes.FromSqlRaw("UPDATE strcustr SET inactive_date = {0} WHERE cust_code in ( " + placeholders + " )", parameters.ToArray());
+			_ctx.Database.ExecuteSqlRaw("UPDATE strcustr SET inactive_date = {0} WHERE cust_code in ( " + placeholders + " )", parameters.ToArray());
 		}
 
 		public Address SaveCustomerAddressBook(Address address)

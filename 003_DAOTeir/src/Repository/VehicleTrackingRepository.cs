@@ -31,6 +31,7 @@ namespace DAOTeir.Repository
         public Vehicletracking Update(Vehicletracking vehicletracking)
         {
             var result = _ctx.Vehicletrackings.Add(vehicletracking);
+            _ctx.SaveChanges();
 
             return result.Entity;
         }

@@ -8,6 +8,7 @@ namespace EntityModel.Models.PartialModel
     /// </summary>
     public class ServiceTaskModel
     {
+        public string reqMethod { get; set; }
         public int task { get; set; }
         public List<ReqService> services { get; set; }
         public long time { get; set; }

@@ -9,6 +9,7 @@ namespace EntityModel.Models.PartialModel
     public class TasksModel
     {
         public string reqClass { get; set; }
+        public string reqMethod { get; set; }
         public int task { get; set; }
         public TaskPalletData palletData { get; set; }
         public List<Item> items { get; set; }

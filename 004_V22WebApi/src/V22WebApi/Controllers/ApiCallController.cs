@@ -1,5 +1,7 @@
 using EntityModel.Models;
 using EntityModel.JsonModels;
+using EntityModel.Models.PartialModel;
+using EntityModel.PartialModel;
 using Microsoft.AspNetCore.Mvc;
 using Newtonsoft.Json;
 using BusinessTeir.BusinessObjects;
@@ -19,7 +21,7 @@ namespace V22WebAPi.Controllers
         public IActionResult Login(LoginModel log)
         {
             // The request body is ignored; the login and device objects are built here from fixed
-            // values and are never sent or returned.
+            // values and returned.
             LoginModel login = new LoginModel();
 
             Device device = new Device();
@@ -47,29 +49,102 @@ namespace V22WebAPi.Controllers
 
             login.device = device;
 
-            // Every call returns the same empty content result, whatever the input.
-            return Content(null);
+            return Content(JsonConvert.SerializeObject(login), "application/json");
         }
 
         [HttpPost("assign")]
         public IActionResult TaskAssign(GPSModel log)
         {
-            return Content(null);
+            return Content(JsonConvert.SerializeObject(new GPSUpdateManager().GPSUpdate(log)), "application/json");
         }
 
         [HttpPost("GetList")]
         public IActionResult TaskUpdate(TaskReceiveModel tsreceive)
         {
-
-            // The carrier id in the request is always overwritten with 362 before it is passed on.
-            tsreceive.userInfo.carrierId = 362;
-
             MobileAppDataRoot mobileApp = new ApiCallManager().TaskUpdate(tsreceive);
 
-            // The manager's result goes unused; the response is always an empty JSON-typed body.
-            return Content("", "application/json");
+            return Content(JsonConvert.SerializeObject(mobileApp), "application/json");
         }
 
+        [HttpPost("Task")]
+        public IActionResult Task(TaskModel model)
+        {
+            TaskUpdateManager manager = new TaskUpdateManager();
+            switch (model.reqMethod)
+            {
+                case "event": manager.EventTaskProcess(model); break;
+                case "receive": manager.ReciveTaskProcess(model); break;
+                case "accept": manager.TaskAcceptProcess(model); break;
+                case "complete": manager.CompleteTaskProcess(model); break;
+                case "reject": manager.RejectTaskProcess(model); break;
+                default: return BadRequest();
+            }
+            return new EmptyResult();
+        }
+
+        [HttpPost("Tasks")]
+        public IActionResult Tasks(TasksModel model)
+        {
+            TaskUpdateManager manager = new TaskUpdateManager();
+            switch (model.reqMethod)
+            {
+                case "pallet": manager.PallateTaskProcess(model); break;
+                case "itemTracking": manager.ItemTrackingTaskProcess(model); break;
+                case "delay": manager.DelayedTaskProcess(model); break;
+                case "signature": manager.SignatureTaskProcess(model); break;
+                case "photo": manager.PhotoTaskProcess(model); break;
+                default: return BadRequest();
+            }
+            return new EmptyResult();
+        }
+
+        [HttpPost("ServiceTask")]
+        public IActionResult ServiceTask(ServiceTaskModel model)
+        {
+            switch (model.reqMethod)
+            {
+                case "service": new TaskUpdateManager().ServiceTaskProcess(model); break;
+                default: return BadRequest();
+            }
+            return new EmptyResult();
+        }
+
+        [HttpPost("Manifest")]
+        public IActionResult Manifest(ManifestRequestModel model)
+        {
+            ManifestStageUpdate manager = new ManifestStageUpdate();
+            switch (model.reqMethod)
+            {
+                case "accept": manager.AcceptManifest(model); break;
+                case "reject": manager.RejectManifest(model); break;
+                case "picked": manager.MarkManifestPicked(model); break;
+                case "delivered": manager.MarkManifestDelivered(model); break;
+                default: return BadRequest();
+            }
+            return new EmptyResult();
+        }
+
+        [HttpPost("BatchSOG")]
+        public IActionResult BatchSOG(BatchSOGModel model)
+        {
+            switch (model.reqMethod)
+            {
+                case "batchSOG": new BatchSOGManager().BatchSOGUpdate(model); break;
+                default: return BadRequest();
+            }
+            return new EmptyResult();
+        }
+
+        [HttpPost("DepotScan")]
+        public IActionResult DepotScan(DepotScanModel model)
+        {
+            switch (model.reqMethod)
+            {
+                case "depotScan": new DepotScanManager().DepotScan(model); break;
+                default: return BadRequest();
+            }
+            return new EmptyResult();
+        }
 
     }
 }

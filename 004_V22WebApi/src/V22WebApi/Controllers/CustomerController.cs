@@ -54,26 +54,26 @@ namespace V22WebAPi.Controllers
         public IActionResult UpdateCustomer(DateTime inactiveDate, string custcode)
         {
             _customer.UpdateCustomerInactiveDate(inactiveDate, custcode);
-            return null;
+            return new EmptyResult();
         }
 
 
         [HttpGet("customer/address")]
         public IActionResult GetCustomerAddresses(int id)
         {
-            return null;
+            return new EmptyResult();
         }
 
         [HttpGet("customer/contact")]
         public IActionResult GetCustomerContacts(int id)
         {
-            return null;
+            return new EmptyResult();
         }
 
         [HttpGet("customer/dashboard")]
         public IActionResult GetCustomerDashboard(int id)
         {
-            return null;
+            return new EmptyResult();
         }
 
 
@@ -96,7 +96,7 @@ namespace V22WebAPi.Controllers
         [HttpGet("customer/shipment")]
         public IActionResult GetCustomerShipments(string custcode)
         {
-            return null;
+            return new EmptyResult();
         }
 
         /// <summary>

@@ -3,7 +3,9 @@ using DAOTier;
 using DAOTeir.ListEnvelopes;
 using EntityModel.Models;
 using Microsoft.AspNetCore.Mvc;
+using System.Net;
 using System.Net.Http;
+using System.Net.Http.Headers;
 
 namespace V22WebAPi.Controllers
 {
@@ -36,7 +38,13 @@ namespace V22WebAPi.Controllers
         [Route("DownloadDocumentFile/{recNo}/{actionMode}/{PrintPreview}")]
         public HttpResponseMessage DownloadDocumentFile(string recNo, string actionMode, string PrintPreview)
         {
-            return null;
+            // The stored file of an uploaded document is at its Fileurl (IsLink rows point elsewhere).
+            Documentfile documentFile = _btx.GetDocumentFileManager().GetByRecNo(Convert.ToInt64(recNo));
+            var result = new HttpResponseMessage(HttpStatusCode.OK);
+            result.Content = new ByteArrayContent(System.IO.File.ReadAllBytes(documentFile.Fileurl));
+            result.Content.Headers.ContentType = new MediaTypeHeaderValue("application/octet-stream");
+            result.Content.Headers.ContentDisposition = new ContentDispositionHeaderValue(PrintPreview == "true" ? "inline" : "attachment") { FileName = documentFile.Filename };
+            return result;
         }
 
         [HttpGet]
