@@ -2,7 +2,7 @@ using Serilog;
 using Business.Facade;
 using V6.WebApp.Handlers;
 
-public class Program
+class Program
 {
     static void Main(string[] args)
     {

@@ -39,9 +39,9 @@ namespace Tests.Api
         {
             var user = TestApi.User();
 
-            Assert.Equal(HttpStatusCode.Unauthorized, (await TestApi.Client().GetAsync("V22/Api/Deal/list")).StatusCode);
-            Assert.Equal(HttpStatusCode.Unauthorized, (await TestApi.Client("no-such-token").GetAsync("V22/Api/Deal/list")).StatusCode);
-            Assert.Equal(HttpStatusCode.OK, (await TestApi.Client(user.AuthToken).GetAsync("V22/Api/Deal/list")).StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, (await TestApi.Client().GetAsync("V22/Api/customer/terms/list")).StatusCode);
+            Assert.Equal(HttpStatusCode.Unauthorized, (await TestApi.Client("no-such-token").GetAsync("V22/Api/customer/terms/list")).StatusCode);
+            Assert.Equal(HttpStatusCode.OK, (await TestApi.Client(user.AuthToken).GetAsync("V22/Api/customer/terms/list")).StatusCode);
         }
     }
 }

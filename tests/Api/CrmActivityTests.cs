@@ -113,6 +113,30 @@ namespace Tests.Api
         }
 
         [Fact]
+        public async Task Editing_a_repeated_task_for_all_upcoming_remakes_its_later_occurrences()
+        {
+            var user = TestApi.User();
+            var client = TestApi.Client(user.AuthToken);
+            var cust = TestApi.NewKey("C");
+            var master = Activity(cust, "Call round", 3, new LocalDateTime(2026, 10, 1, 0, 0), a => { a.Repeattype = 1; a.Repeatends = 2; });
+            TestApi.Insert(master);
+            TestApi.Insert(Enumerable.Range(2, 2).Select(d => (object)Activity(cust, "Call round", 3, new LocalDateTime(2026, 10, d, 0, 0), a => a.Mastercrmactivityrecno = master.Recno)).ToArray());
+
+            await client.PostJson(Base + "Create/", new
+            {
+                recno = master.Recno, subject = "Call round v2", recordtype = 3, custCode = cust, formattedDueDate = "2026-10-01T00:00:00",
+                isRepeatFlagAllUpcomingActivity = 1, repeatflag = 1, repeattype = 1, repeatends = 2, repeatedtimes = 4,
+            });
+
+            var rows = (await ByCustomer(client, cust)).OrderBy(r => (int)r["duedate"]["day"]).ToList();
+            Assert.Equal(new[] { 1, 2, 3, 4 }, rows.Select(r => (int)r["duedate"]["day"]));
+            Assert.All(rows, r => Assert.Equal("Call round v2", (string)r["subject"]));
+            Assert.Equal(master.Recno, (int)rows[0]["recno"]);
+            Assert.All(rows.Skip(1), r => Assert.Equal(master.Recno, (long)r["mastercrmactivityrecno"]));
+            Assert.Equal(user.UserId, (string)rows[0]["modifiedbyuser"]);
+        }
+
+        [Fact]
         public async Task List_is_paged_filtered_and_shows_owner_and_priority()
         {
             var user = TestApi.User();

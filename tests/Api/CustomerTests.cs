@@ -148,7 +148,9 @@ namespace Tests.Api
             TestApi.Insert(
                 new Itgcustisu { CustCode = code, Status = "Open", Problem = "late" },
                 new Itgcustisu { CustCode = code, Status = "Closed", Problem = "lost" },
-                new Itgcustisu { CustCode = TestApi.NewKey("C"), Status = "Open" });
+                new Itgcustisu { CustCode = TestApi.NewKey("C"), Status = "Open" },
+                new Strinvce { CustCode = code, InvNo = "I1" },
+                new Strinvce { CustCode = TestApi.NewKey("C"), InvNo = "I2" });
 
             foreach (var part in new[] { "address", "contact", "dashboard", "shipment" })
                 Assert.True((bool)(await client.GetJson(Base + $"customer/{part}?custcode={code}"))["success"]);
@@ -156,7 +158,7 @@ namespace Tests.Api
             var issues = await client.GetJson(Base + $"customer/issue?custcode={code}");
             Assert.Equal(new[] { "late", "lost" }, issues["results"].Select(r => (string)r["problem"]));
             Assert.Equal(0, (int)(await client.GetJson(Base + "customer/issue?custcode=" + TestApi.NewKey("C")))["totalCount"]);
-            Assert.True((bool)(await client.GetJson(Base + "customer/invoice"))["success"]);
+            Assert.Equal(new[] { "I1" }, (await client.GetJson(Base + $"customer/invoice?custcode={code}"))["results"].Select(r => (string)r["invNo"]));
         }
 
         [Fact]

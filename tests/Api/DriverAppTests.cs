@@ -63,6 +63,103 @@ namespace Tests.Api
             Assert.Equal(2, second["man"].Single()["taskIdList"].Count());
         }
 
+        private static Itmtaskc Task(Oxcconne con, string type = "PIC", int stage = 10)
+        {
+            var task = new Itmtaskc { JobDocNo = con.DocNo, RefNo = con.RefNo, TaskType = type, StageNum = stage, Complete = "N", CarrierId = con.Carrierid };
+            TestApi.Insert(task);
+            return task;
+        }
+
+        /// <summary>Sets the mobile property, adding its row when there is none.</summary>
+        private static void Prop(string resource, string value)
+        {
+            using var ctx = new localdbContext();
+            var prop = ctx.Igxxpropes.FirstOrDefault(p => p.ResourceId == resource);
+            if (prop == null)
+                ctx.Igxxpropes.Add(prop = new Igxxprope { OwnerId = "SYSTEM", ModuleId = "mobile", ResourceId = resource });
+            prop.PropValue = value;
+            ctx.SaveChanges();
+        }
+
+        private static object TaskRequest(Igxxusere user, string method, params Itmtaskc[] tasks) =>
+            new { reqClass = "Task", reqMethod = method, task = tasks.Select(t => t.DocNo), time = 1_700_000_000_000L, timezone = "Australia/Melbourne", userInfo = new { userId = user.UserId } };
+
+        [Fact]
+        public async Task Task_event_receive_accept_and_complete_move_the_task_and_its_consignment()
+        {
+            var (client, user) = await Driver();
+            var (_, con) = Consignment(NewCarrier(), status: "NEW");
+            var task = Task(con);
+
+            await client.PostJson(Base + "Task", TaskRequest(user, "event", task));
+            Prop("ma.acceptTaskRequired", "true");
+            await client.PostJson(Base + "Task", TaskRequest(user, "receive", task));
+            using (var ctx = new localdbContext())
+            {
+                Assert.Equal("event", ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo).LastAction);
+                Assert.Equal(35, ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo).StageNum);
+                Assert.Contains(ctx.Jobtrackings, j => j.Jobid == con.DocNo && j.Eventtype == "Event");
+                Assert.Equal(con.DocNo, ctx.Oxcjtimes.Single(t => t.RefNo == con.RefNo).MasterDocNo);
+            }
+
+            await client.PostJson(Base + "Task", TaskRequest(user, "accept", task));
+            using (var ctx = new localdbContext())
+            {
+                var accepted = ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo);
+                Assert.Equal(40, accepted.StageNum);
+                Assert.NotNull(accepted.TimeAccepted);
+                Assert.Equal("PIC", ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo).DocStatus);
+                Assert.Contains(ctx.Oxccactds, a => a.DocNo == con.DocNo && a.ActionCode == "ACC");
+            }
+
+            await client.PostJson(Base + "Task", TaskRequest(user, "complete", task));
+            using (var ctx = new localdbContext())
+            {
+                var completed = ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo);
+                Assert.Equal(60, completed.StageNum);
+                Assert.NotNull(completed.TimeCompleted);
+                var consignment = ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo);
+                Assert.Equal("DEL", consignment.DocStatus);
+                Assert.Equal(user.UserId, consignment.UpdateId);
+                Assert.Contains(ctx.Jobtrackings, j => j.Jobid == con.DocNo && j.Eventtype == "TaskComplete");
+                Assert.Contains(ctx.Itmtaskts, t => t.TaskId == task.DocNo && t.ActionCode == "CompleteTask");
+            }
+        }
+
+        [Fact]
+        public async Task Receive_accepts_at_once_when_acceptance_is_not_required_and_reject_hands_the_consignment_back()
+        {
+            var (client, user) = await Driver();
+            var carrier = NewCarrier();
+            var (man, con) = Consignment(carrier, status: "ACC");
+            var task = Task(con);
+            TestApi.Insert(new Oxcmfstd { DocNo = man.DocNo, LineNo = 1, ConNoteNo = con.DocNo, ConRefNo = con.RefNo });
+
+            Prop("ma.acceptTaskRequired", "false");
+            await client.PostJson(Base + "Task", TaskRequest(user, "receive", task));
+            using (var ctx = new localdbContext())
+                Assert.Equal(40, ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo).StageNum);
+
+            await client.PostJson(Base + "Task", TaskRequest(user, "reject", task));
+            using (var ctx = new localdbContext())
+            {
+                var rejected = ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo);
+                Assert.Equal(30, rejected.StageNum);
+                Assert.Equal("reject", rejected.LastAction);
+                Assert.Equal(-con.DocNo, rejected.JobDocNo);
+                var consignment = ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo);
+                Assert.Equal("ALO", consignment.DocStatus);
+                Assert.Equal(0, consignment.Carrierid);
+                Assert.Contains(ctx.Oxccactds, a => a.DocNo == con.DocNo && a.ActionCode == "RJT");
+                Assert.DoesNotContain(ctx.Oxcmfstds, d => d.ConNoteNo == con.DocNo);
+            }
+
+            // A rejected task is no longer open, and a method the route does not know is refused.
+            await client.PostJson(Base + "Task", TaskRequest(user, "complete", task));
+            var refused = await client.PostAsync(Base + "Task", new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(TaskRequest(user, "finish", task)), System.Text.Encoding.UTF8, "application/json"));
+            Assert.Equal(System.Net.HttpStatusCode.BadRequest, refused.StatusCode);
+        }
+
         [Fact]
         public async Task Assign_stores_the_fix_for_the_drivers_scheduled_vehicle()
         {

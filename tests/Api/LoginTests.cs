@@ -21,7 +21,7 @@ namespace Tests.Api
             Assert.True((bool)ok["success"]);
             Assert.Equal("SYD", (string)ok["authDetails"]["depotCode"]);
             var token = (string)ok["authDetails"]["authToken"];
-            Assert.Equal(HttpStatusCode.OK, (await TestApi.Client().GetAsync("V22/Api/Deal/list?AuthToken=" + token)).StatusCode);
+            Assert.Equal(HttpStatusCode.OK, (await TestApi.Client().GetAsync("V22/Api/customer/terms/list?AuthToken=" + token)).StatusCode);
 
             foreach (var (user, password) in new[] { (withRole, "wrong"), (withoutRole, "secret") })
             {

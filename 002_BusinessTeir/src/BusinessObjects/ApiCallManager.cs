@@ -191,6 +191,7 @@ namespace BusinessTeir.BusinessObjects {
             Oxccpale oxccpale = ((IEnumerable<Oxccpale>)palltes).Where<Oxccpale>((Func<Oxccpale, bool>)(s => s.ConDocNo == ts.JobDocNo)).FirstOrDefault<Oxccpale>();
             job.refNo = ts.RefNo;
             if (oxcsertr != null) {
+                job.serviceType = new ServiceType();
                 job.serviceType.code = oxcsertr.ServiceType;
                 job.serviceType.desc = oxcsertr.Description;
             }
@@ -366,6 +367,7 @@ namespace BusinessTeir.BusinessObjects {
                 return false;
             })).Select<Oxcconne, string>((Func<Oxcconne, string>)(x => x.Service)).FirstOrDefault<string>());
             if (services != null) {
+                job.availServices = new List<AvailService>();
                 foreach (Oxcuserr oxcuserr in services) {
                     AvailService availService = new AvailService() {
                         code = oxcuserr.ServiceType,

@@ -2054,5 +2054,18 @@ namespace BusinessTeir.BusinessObjects
         {
             GetCrmActivityRepository().printlog(printing);
         }
+
+        /// <summary>
+        /// System.Convert as this class calls it, except that the activity's NodaTime dates
+        /// (LocalDateTime, not IConvertible) convert to the same DateTime.
+        /// </summary>
+        private static class Convert
+        {
+            public static DateTime ToDateTime(object value) => value is LocalDateTime local ? local.ToDateTimeUnspecified() : System.Convert.ToDateTime(value);
+            public static short ToInt16(object value) => System.Convert.ToInt16(value);
+            public static int ToInt32(object value) => System.Convert.ToInt32(value);
+            public static long ToInt64(object value) => System.Convert.ToInt64(value);
+            public static string ToString(object value) => System.Convert.ToString(value);
+        }
     }
 }

@@ -38,7 +38,6 @@ namespace BusinessTeir.BusinessObjects
                     Starttime = LocalDateTime.FromDateTime(deviceTime),
                 };
                 GetJobTrackingRepository().CreateJob(Jobtracking, model.userInfo.userId, model.timezone, deviceTime, Decimal.Zero, Decimal.Zero);
-                GetJobTrackingRepository().Create(Jobtracking);
                 if (ocxjimeTaskTimes.Where(s => s.MasterDocNo == ts.JobDocNo).FirstOrDefault() == null)
                 {
                     Oxcjtime oxcjtime = new Oxcjtime()

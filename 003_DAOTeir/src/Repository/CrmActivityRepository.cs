@@ -92,12 +92,12 @@ namespace DAOTeir.Repository
 
         public List<Crmactivity> GetByMasterCrmActivityRecNoAndSupplierRecNo(long masterCrmActivityRecNo)
         {
-            return _ctx.Crmactivities.Where(x => x.Recno == masterCrmActivityRecNo || x.Mastercrmactivityrecno == masterCrmActivityRecNo).ToList();
+            return _ctx.Crmactivities.AsNoTracking().Where(x => x.Recno == masterCrmActivityRecNo || x.Mastercrmactivityrecno == masterCrmActivityRecNo).ToList();
         }
 
         public List<Crmactivity> GetByMasterCrmActivityRecNoAndSupplierRecNoAndNotStarted(long masterCrmActivityRecNo)
         {
-            return _ctx.Crmactivities.Where(x => (x.Recno == masterCrmActivityRecNo || x.Mastercrmactivityrecno == masterCrmActivityRecNo) && x.Status == 0).ToList();
+            return _ctx.Crmactivities.AsNoTracking().Where(x => (x.Recno == masterCrmActivityRecNo || x.Mastercrmactivityrecno == masterCrmActivityRecNo) && x.Status == 0).ToList();
         }
 
         public void onChangeStatusActivity(long recNo, Int32 status)
@@ -236,6 +236,8 @@ namespace DAOTeir.Repository
 
         public Crmactivity Create(Crmactivity crmActivity)
         {
+            // The repeats pass the same activity once for each occurrence: each call inserts a new row.
+            if (crmActivity.Recno > 0) { _ctx.Entry(crmActivity).State = EntityState.Detached; crmActivity.Recno = 0; }
             _ctx.Crmactivities.Add(crmActivity);
             _ctx.SaveChanges();
 

@@ -35,9 +35,9 @@ namespace DAOTeir.Repository
         }
         public List<Igxxprope> GetListByModule(string module, string resource)
         {
-            // The containment is reversed: a row matches when its ResourceId appears inside the
-            // given string. For example, resource "A,B" matches rows with ResourceId "A" and "B".
-            return _ctx.Igxxpropes.Where(x => x.ModuleId == module && resource.Contains(x.ResourceId)).ToList(); 
+            // A row matches when the given string appears inside its ResourceId, so "ma." matches
+            // "ma.acceptTaskRequired".
+            return _ctx.Igxxpropes.Where(x => x.ModuleId == module && x.ResourceId.Contains(resource)).ToList(); 
         }
 
         public void Create(Igxxprope igxxprope)

@@ -88,7 +88,7 @@ namespace V22WebAPi.Controllers
         [HttpGet("customer/invoice")]
         public DAOTeir.ListEnvelopes.StrinvceListEnvelope GetCustomerInvoices(string custcode)
         {
-            var listHelper = new DAOTeir.ListHelpers.StrInvceListHelper();
+            var listHelper = new DAOTeir.ListHelpers.StrInvceListHelper { custCode = custcode };
             var listEnvelope = _customerInvoice.GetListEnvelope(listHelper);
             return listEnvelope;
         }
