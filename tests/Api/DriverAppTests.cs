@@ -154,10 +154,130 @@ namespace Tests.Api
                 Assert.DoesNotContain(ctx.Oxcmfstds, d => d.ConNoteNo == con.DocNo);
             }
 
-            // A rejected task is no longer open, and a method the route does not know is refused.
-            await client.PostJson(Base + "Task", TaskRequest(user, "complete", task));
+            // A method the route does not know is refused.
             var refused = await client.PostAsync(Base + "Task", new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(TaskRequest(user, "finish", task)), System.Text.Encoding.UTF8, "application/json"));
             Assert.Equal(System.Net.HttpStatusCode.BadRequest, refused.StatusCode);
+        }
+
+        private static object TasksRequest(Igxxusere user, string method, Itmtaskc task, object fields = null)
+        {
+            var request = JObject.FromObject(new { reqClass = "Task", reqMethod = method, task = task.DocNo, time = 1_700_000_000_000L, timezone = "Australia/Melbourne", userInfo = new { userId = user.UserId }, loc = new { latitude = -37.8, longitude = 144.9 } });
+            if (fields != null)
+                request.Merge(JObject.FromObject(fields));
+            return request;
+        }
+
+        [Fact]
+        public async Task Pallets_and_services_are_stored_for_the_tasks_consignment()
+        {
+            var (client, user) = await Driver();
+            var carrier = NewCarrier();
+            var (_, con) = Consignment(carrier);
+            await client.PostJson(Base + "GetList", new { userInfo = new { userId = user.UserId, carrierId = carrier } });
+            Itmtaskc task;
+            using (var ctx = new localdbContext())
+                task = ctx.Itmtaskcs.Single(t => t.JobDocNo == con.DocNo && t.TaskType == "PIC");
+            var service = new Oxcuserr { Code = "TAIL", Description = "Tail lift", CustCode = "CUST", ServiceType = con.Service, Amount = 12m };
+            TestApi.Insert(service);
+
+            await client.PostJson(Base + "Tasks", TasksRequest(user, "pallet", task, new { palletData = new { chepOut = 5, chepReturned = 1, chepDate = 1_700_000_000_000L } }));
+            await client.PostJson(Base + "ServiceTask", new { reqMethod = "service", task = task.DocNo, time = 1_700_000_000_000L, services = new[] { new { serviceId = service.DocNo, comment = "asked", complete = 0 } }, userInfo = new { userId = user.UserId } });
+            await client.PostJson(Base + "ServiceTask", new { reqMethod = "service", task = task.DocNo, time = 1_700_000_000_000L, services = new[] { new { serviceId = service.DocNo, comment = "done", complete = 1 } }, userInfo = new { userId = user.UserId } });
+
+            using (var ctx = new localdbContext())
+            {
+                var pallet = ctx.Oxccpales.Single(p => p.ConDocNo == con.DocNo);
+                Assert.Equal(5, pallet.ChepOut);
+                Assert.Equal(1, pallet.ChepRet);
+                Assert.NotNull(pallet.ChepDate);
+                var requested = ctx.Itgreqservices.Single(r => r.ConDocNo == con.DocNo);
+                Assert.Equal(service.DocNo, requested.UdrId);
+                Assert.Equal("asked", requested.AddUserComment);
+                Assert.Equal("done", requested.CompleteUserComment);
+                Assert.Equal(user.UserId, requested.CompleteUser);
+                Assert.Equal("service", ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo).LastAction);
+            }
+
+            var job = (await client.PostJson(Base + "GetList", new { userInfo = new { userId = user.UserId, carrierId = carrier } }))["task"]["job"].Single();
+            Assert.Equal(5, (int)job["palletData"]["chepOut"]);
+            Assert.Equal(service.DocNo, (int)job["availServices"].Single()["serviceId"]);
+        }
+
+        [Fact]
+        public async Task Item_tracking_records_the_load_and_a_reject_reason_rejects_the_task()
+        {
+            var (client, user) = await Driver();
+            var (_, con) = Consignment(NewCarrier(), status: "ACC");
+            var task = Task(con);
+            int lineId;
+            using (var ctx = new localdbContext())
+                lineId = ctx.Oxcitemes.Single(i => i.DocNo == con.DocNo).LineId;
+            Prop("ma.itemTrackingStatusNormal", "NORMAL");
+            Prop("itemTrackingRejectByDelayReason", "DAMAGED");
+
+            await client.PostJson(Base + "Tasks", TasksRequest(user, "itemTracking", task, new { actionType = "balinka", reasonCode = "NORMAL", reasonText = "all good", items = new[] { new { itemId = lineId, quantity = 2 } } }));
+            using (var ctx = new localdbContext())
+            {
+                var leg = ctx.Oxcitemds.Single(d => d.DocNo == con.DocNo);
+                Assert.Equal(2, leg.LodQty);
+                Assert.Equal(1, leg.NonLodQty);
+                Assert.Equal(user.UserId, leg.LodUser);
+                Assert.Contains(ctx.Jobtrackings, j => j.Jobid == con.DocNo && j.Eventtype == "TaskBarcode");
+                Assert.Equal("itemTracking", ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo).LastAction);
+            }
+
+            await client.PostJson(Base + "Tasks", TasksRequest(user, "itemTracking", task, new { actionType = "count", reasonCode = "DAMAGED", items = new[] { new { itemId = lineId, quantity = 1 } } }));
+            using (var ctx = new localdbContext())
+            {
+                Assert.Equal(1, ctx.Oxcitemds.Single(d => d.DocNo == con.DocNo).LodQty);
+                Assert.Equal(30, ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo).StageNum);
+                Assert.Equal("ALO", ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo).DocStatus);
+            }
+        }
+
+        [Fact]
+        public async Task Delay_signature_and_photo_are_tracked_on_the_task()
+        {
+            var (client, user) = await Driver();
+            var (_, con) = Consignment(NewCarrier());
+            var task = Task(con, "DEL", 40);
+            using (var ctx = new localdbContext())
+                if (!ctx.Oxcdelays.Any(d => d.DelayReasonCode == "FUTILE"))
+                    TestApi.Insert(new Oxcdelay { DelayReasonCode = "FUTILE", DelayDesc = "Futile", HideFromCust = "N" });
+
+            // An unknown delay reason leaves the task as it is.
+            await client.PostJson(Base + "Tasks", TasksRequest(user, "delay", task, new { reasonCode = TestApi.NewKey("R"), reasonText = "?" }));
+            using (var ctx = new localdbContext())
+                Assert.Null(ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo).LastAction);
+
+            await client.PostJson(Base + "Tasks", TasksRequest(user, "delay", task, new { reasonCode = "FUTILE", reasonText = "closed" }));
+            using (var ctx = new localdbContext())
+            {
+                Assert.Equal("true", ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo).Futile);
+                Assert.Contains(ctx.Oxccactds, a => a.DocNo == task.DocNo && a.ActionCode == "FUTILE" && a.Description == "closed");
+                Assert.Contains(ctx.Jobtrackings, j => j.Jobid == con.DocNo && j.Eventtype == "TaskDelay" && j.Content == "closed");
+                Assert.Equal("delay", ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo).LastAction);
+            }
+
+            await client.PostJson(Base + "Tasks", TasksRequest(user, "signature", task, new { signer = "Sam", signature = "SIGDATA", quantity = 3 }));
+            using (var ctx = new localdbContext())
+            {
+                Assert.Contains(ctx.Jobtrackings, j => j.Jobid == con.DocNo && j.Eventtype == "TaskSign" && j.Signer == "Sam" && j.Comment == "Delivery Signature");
+                Assert.Contains(ctx.Oxccactds, a => a.DocNo == task.DocNo && a.ActionCode == "POP" && a.Description == "Delivery signature of Sam");
+                Assert.NotNull(ctx.Oxcjtimes.Single(t => t.RefNo == con.RefNo).DateJobDel);
+                Assert.Equal("signature", ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo).LastAction);
+            }
+
+            await client.PostJson(Base + "Tasks", TasksRequest(user, "photo", task, new { signature = "PHOTODATA", photo = "p.jpg", photoType = "image/jpeg", info = "door" }));
+            using (var ctx = new localdbContext())
+            {
+                var photo = ctx.Jobtrackings.Single(j => j.Jobid == con.DocNo && j.Eventtype == "TaskPhoto");
+                Assert.Equal("door", photo.Comment);
+                var file = ctx.Itgfs.Single(f => f.FileId == int.Parse(photo.Content));
+                Assert.Equal("image/jpeg", file.MimeType);
+                Assert.Equal(9, file.FileSize);
+                Assert.Equal("photo", ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo).LastAction);
+            }
         }
 
         [Fact]

@@ -57,7 +57,7 @@ namespace BusinessTeir.BusinessObjects
 
                 // The owner is looked up by the text form of its record number, so the key must
                 // match that string exactly.
-                Itgslspr? itgslSpr = this.GetItgslSprRepository().Get(deal.Dealownerrecno.ToString());
+                Itgslspr? itgslSpr = this.GetItgslSprRepository().Get(deal.Dealownerrecno?.ToString());
                 if (itgslSpr != null)
                 {
                     deal.dealOwnerName = itgslSpr.SmanName;

@@ -53,7 +53,7 @@ public class LeadManager : RootManager
                 leadRec.customerName = ObjCustomer.BusName;
             }
 
-            Igxxusere? SalesRepLogin = GetIgxxusereRepository().Get(leadRec.Salesreprecno.ToString());
+            Igxxusere? SalesRepLogin = GetIgxxusereRepository().Get(leadRec.Salesreprecno?.ToString());
             if (SalesRepLogin != null)
             {
                 leadRec.salesRepName = SalesRepLogin.UserName;
@@ -86,7 +86,7 @@ public class LeadManager : RootManager
         {
             lead.ViewDescription = lead.Description;
         }
-        Igxxusere? objSalesRep = GetIgxxusereRepository().Get(lead.Salesreprecno.ToString());
+        Igxxusere? objSalesRep = GetIgxxusereRepository().Get(lead.Salesreprecno?.ToString());
         if (objSalesRep != null)
         {
             lead.leadOwnerName = objSalesRep.UserName;

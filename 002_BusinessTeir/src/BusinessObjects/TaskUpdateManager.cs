@@ -109,13 +109,13 @@ namespace BusinessTeir.BusinessObjects
             GetOxcconneRepository().UpdateCompleteConsignemtStage("PIC", String.Join(",", consignments.Where(s => pickupStatuesCheck.Contains(s.DocStatus))
                             .Select(s => s.DocNo).ToList()), deviceTime, model.userInfo.userId);
             GetOxcjtimeRepository().UpdateCompletePickupTaskTime(String.Join(",", tasksList.Where(s => s.TaskType == "PIC")
-                            .Select(s => s.DocNo).ToList()), deviceTime);
+                            .Select(s => s.JobDocNo).ToList()), deviceTime);
             GetItmTaskcRepository().UpdateCompleteTaskStage(60,
                 String.Join(",", tasksList.Select(s => s.DocNo).ToList()), LocalDateTime.FromDateTime(deviceTime));
             GetOxcconneRepository().UpdateCompleteConsignemtStage("DEL", String.Join(",", consignments.Where(s => deliveryStatuesCheck.Contains(s.DocStatus))
                             .Select(s => s.DocNo).ToList()), deviceTime, model.userInfo.userId);
             GetOxcjtimeRepository().UpdateCompleteDeliveryTaskTime(String.Join(",", tasksList.Where(s => s.TaskType == "DEL")
-                            .Select(s => s.DocNo).ToList()), deviceTime);
+                            .Select(s => s.JobDocNo).ToList()), deviceTime);
         }
 
         public void RejectTaskProcess(TaskModel model)
@@ -334,7 +334,7 @@ namespace BusinessTeir.BusinessObjects
                     reqClass = model.reqClass,
                     reqMethod = "reject",
                     deviceId = model.deviceId,
-                    task = new List<int>(model.task),
+                    task = new List<int> { model.task },
                     time = model.time,
                     timezone = model.timezone,
                     userInfo = model.userInfo
@@ -396,6 +396,7 @@ namespace BusinessTeir.BusinessObjects
                     var delayReasonCode = GetOxcdelayRepository().Get(model.reasonCode);
                     if (delayReasonCode is not null)
                     {
+                        GetJobTrackingRepository().Create(Jobtracking);
                         GetOxccaCtdRepository().Create(task.DocNo, delayReasonCode.DelayReasonCode, model.userInfo.userId, consignment.RefNo, model.reasonText, delayReasonCode.HideFromCust);
                         if (delayReasonCode.DelayReasonCode == "FUTILE")
                         {
@@ -431,19 +432,19 @@ namespace BusinessTeir.BusinessObjects
                 {
                     oxcjtime = new Oxcjtime();
                     oxcjtime.RefNo = task.RefNo;
-                    oxcjtime.MasterDocNo = task.DocNo;
+                    oxcjtime.MasterDocNo = task.JobDocNo;
                     GetOxcjtimeRepository().Create(oxcjtime);
                 }
 
                 if (task.TaskType == "PIC")
                 {
-                    GetOxcjtimeRepository().UpdateCompletePickupTaskTime(String.Join(",", task.DocNo), deviceTime);
+                    GetOxcjtimeRepository().UpdateCompletePickupTaskTime(String.Join(",", task.JobDocNo), deviceTime);
                     Jobtracking.Comment = "Pickup Signature";
                 }
                 else if (task.TaskType == "DEL")
                 {
                     Jobtracking.Comment = "Delivery Signature";
-                    GetOxcjtimeRepository().UpdateCompleteDeliveryTaskTime(String.Join(",", task.DocNo), deviceTime);
+                    GetOxcjtimeRepository().UpdateCompleteDeliveryTaskTime(String.Join(",", task.JobDocNo), deviceTime);
                     GetOxccaCtdRepository().Create(task.DocNo, "POP", model.userInfo.userId, consignment.RefNo, string.Format("Delivery signature of {0}", model.signer), "N");
                 }
                 GetJobTrackingRepository().CreateJob(Jobtracking, model.userInfo.userId, model.timezone, deviceTime, Convert.ToDecimal(model.loc.latitude), Convert.ToDecimal(model.loc.longitude));

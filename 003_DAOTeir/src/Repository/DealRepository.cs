@@ -74,7 +74,7 @@ namespace DAOTeir.Repository
                     deal.contactName = contact.name;
                 }
                 //ASSIGN DEAL OWNER NAME
-                var dealOwner = dealOwnerName.Where(x => x.SmanCode == deal.Dealownerrecno.ToString()).FirstOrDefault();
+                var dealOwner = dealOwnerName.Where(x => x.SmanCode == deal.Dealownerrecno?.ToString()).FirstOrDefault();
                 if (dealOwner != null)
                 {
                     deal.dealOwnerName = dealOwner.SmanName;

@@ -1,3 +1,4 @@
+using Microsoft.EntityFrameworkCore;
 using EntityModel.Models;
 
 namespace DAOTeir.Repository
@@ -13,7 +14,7 @@ namespace DAOTeir.Repository
         public Oxccpale Get(int ConDocNo)
         {
             // Returns one pallet row for the document, or null. GetPallets returns every row.
-            return _ctx.Oxccpales.FirstOrDefault(x => x.ConDocNo == ConDocNo);
+            return _ctx.Oxccpales.AsNoTracking().FirstOrDefault(x => x.ConDocNo == ConDocNo);
         }
 
         /// <summary>
