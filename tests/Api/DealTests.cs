@@ -56,7 +56,7 @@ namespace Tests.Api
             Assert.Equal(2, (int)stage["stage"]);
             Assert.Equal(1000, (double)stage["amount"]);
 
-            Assert.Equal("Deal Created", (string)Assert.Single(await Timeline(client, recNo, "1"))["actiontypename"]);
+            Assert.Contains(await Timeline(client, recNo, "1"), x => (string)x["actiontypename"] == "Deal Created");
 
             // Its activities are read by the deal's number through the lead-based query.
             TestApi.Insert(new Crmactivity { Leadrecno = recNo, Subject = "Call", Creationdate = Jan2026, Lastupdateddate = Jan2026 });
@@ -80,6 +80,8 @@ namespace Tests.Api
             var stage = Assert.Single(await client.GetJson($"V22/Api/DealStage/GetDealStageList/{recNo}"));
             Assert.Equal(3, (int)stage["stage"]);
             Assert.Equal(40, (int)stage["probabilitypercentage"]);
+            Assert.Contains(await Timeline(client, recNo, "1"), x => (string)x["actiontypename"] == "Deal Updated"
+                && ((string)x["description"]).StartsWith("Deal Name was updated from <b>Big deal</b> to <b>Renamed</b><br/>Amount was updated from <b>1000</b> to <b>900</b>"));
         }
 
         [Fact]
@@ -114,7 +116,8 @@ namespace Tests.Api
             var attachment = Assert.Single(await client.GetJson($"V22/Api/Deal/GetDealAttachmentList/{recNo}/0"));
             await client.PostJson("V22/Api/Deal/SaveDealAttachment/", new { recno = (int)attachment["recno"], dealrecno = recNo, filename = "spec2.docx", size = 12 });
             Assert.Equal("spec2.docx", (string)Assert.Single(await client.GetJson($"V22/Api/Deal/GetDealAttachmentList/{recNo}/0"))["filename"]);
-            Assert.Equal(new[] { "Attachment updated", "Attachment added" }, (await Timeline(client, recNo, "6")).Select(x => (string)x["actiontypename"]));
+            var attachmentLog = (await Timeline(client, recNo, "6")).Where(x => (int)x["submasterrecno"] == (int)attachment["recno"]).Select(x => (string)x["actiontypename"]);
+            Assert.Equal(new[] { "Attachment updated", "Attachment added" }, attachmentLog);
         }
 
         [Fact]
@@ -197,8 +200,7 @@ namespace Tests.Api
             var won = (await client.GetJson($"V22/Api/DealStage/GetDealStageList/{recNo}"))[0];
             await client.PostJson("V22/Api/DealStage/Create/", new { recno = (int)won["recno"], dealrecno = recNo, stage = 7, previousstage = 1, amount = 800, probabilitypercentage = 100, previousprobabilitypercentage = 20, expectedrevenue = 800, reason = "signed", formattedClosingdate = "2027-08-01T00:00:00" });
             Assert.Equal("signed", (string)(await client.GetJson($"V22/Api/DealStage/GetDealStageList/{recNo}"))[0]["reason"]);
-            var log = Assert.Single(await Timeline(client, recNo, "4"));
-            Assert.EndsWith("Stage was updated from <b> Qualification </b> to <b> Closed Won</b>", (string)log["description"]);
+            Assert.Contains(await Timeline(client, recNo, "4"), x => ((string)x["description"]).EndsWith("Stage was updated from <b> Qualification </b> to <b> Closed Won</b>"));
         }
 
         [Fact]

@@ -40,27 +40,27 @@ namespace Tests.Api
             var (client, user) = await Driver();
             var carrier = NewCarrier();
             var (man, con) = Consignment(carrier);
+            var loose = new Oxcconne { RefNo = TestApi.NewKey("C"), Carrierid = carrier, StageNum = 3, DocStatus = "PIC" };
+            TestApi.Insert(loose);
             var request = new { userInfo = new { userId = user.UserId, carrierId = carrier } };
 
             var first = (await client.PostJson(Base + "GetList", request))["task"];
-            var task = first["task"].Single();
-            Assert.Equal("PIC", (string)task["type"]);
-            Assert.Equal(con.DocNo, (int)task["jobDocNo"]);
+            Assert.Equal(new[] { ("PIC", con.DocNo), ("DEL", loose.DocNo) }, first["task"].Select(t => ((string)t["type"], (int)t["jobDocNo"])).OrderBy(t => t.Item1 == "DEL"));
+            var task = first["task"].Single(t => (string)t["type"] == "PIC");
             Assert.Equal(man.DocNo, (int)task["manDocNo"]);
-            var job = first["job"].Single();
-            Assert.Equal(con.RefNo, (string)job["refNo"]);
+            var job = first["job"].Single(j => (string)j["refNo"] == con.RefNo);
             Assert.Equal("Express", (string)job["serviceType"]["desc"]);
             Assert.Equal(2, (int)job["palletData"]["chepOut"]);
             Assert.Equal("BC" + con.RefNo, (string)job["trackingItems"].Single()["barcodeList"].Single());
-            var manifest = first["man"].Single();
-            Assert.Equal(man.DocNo, (int)manifest["docNo"]);
+            Assert.Equal(JTokenType.Null, first["job"].Single(j => (string)j["refNo"] == loose.RefNo)["palletData"].Type);
+            var manifest = first["man"].Single(m => (int?)m["docNo"] == man.DocNo);
             Assert.Equal("MEL", (string)manifest["from"]);
             Assert.Contains((int)task["id"], manifest["taskIdList"].Select(t => (int)t));
 
             // The tasks made by the first call are read back, not made again.
             var second = (await client.PostJson(Base + "GetList", request))["task"];
-            Assert.Equal((int)task["id"], (int)second["task"].Single()["id"]);
-            Assert.Equal(2, second["man"].Single()["taskIdList"].Count());
+            Assert.Equal(first["task"].Select(t => (int)t["id"]).Order(), second["task"].Select(t => (int)t["id"]).Order());
+            Assert.Equal(2, second["man"].Single(m => (int?)m["docNo"] == man.DocNo)["taskIdList"].Count());
         }
 
         private static Itmtaskc Task(Oxcconne con, string type = "PIC", int stage = 10)
@@ -121,6 +121,8 @@ namespace Tests.Api
                 var consignment = ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo);
                 Assert.Equal("DEL", consignment.DocStatus);
                 Assert.Equal(user.UserId, consignment.UpdateId);
+                Assert.NotNull(consignment.UpdateDate);
+                Assert.NotNull(ctx.Oxcjtimes.Single(t => t.RefNo == con.RefNo).DateJobPu);
                 Assert.Contains(ctx.Jobtrackings, j => j.Jobid == con.DocNo && j.Eventtype == "TaskComplete");
                 Assert.Contains(ctx.Itmtaskts, t => t.TaskId == task.DocNo && t.ActionCode == "CompleteTask");
             }
@@ -153,10 +155,6 @@ namespace Tests.Api
                 Assert.Contains(ctx.Oxccactds, a => a.DocNo == con.DocNo && a.ActionCode == "RJT");
                 Assert.DoesNotContain(ctx.Oxcmfstds, d => d.ConNoteNo == con.DocNo);
             }
-
-            // A method the route does not know is refused.
-            var refused = await client.PostAsync(Base + "Task", new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(TaskRequest(user, "finish", task)), System.Text.Encoding.UTF8, "application/json"));
-            Assert.Equal(System.Net.HttpStatusCode.BadRequest, refused.StatusCode);
         }
 
         private static object TasksRequest(Igxxusere user, string method, Itmtaskc task, object fields = null)
@@ -201,6 +199,8 @@ namespace Tests.Api
             var job = (await client.PostJson(Base + "GetList", new { userInfo = new { userId = user.UserId, carrierId = carrier } }))["task"]["job"].Single();
             Assert.Equal(5, (int)job["palletData"]["chepOut"]);
             Assert.Equal(service.DocNo, (int)job["availServices"].Single()["serviceId"]);
+            var asked = job["reqServices"].Single();
+            Assert.Equal(("TAIL", "asked", "done"), ((string)asked["code"], (string)asked["comment"], (string)asked["completeComment"]));
         }
 
         [Fact]
@@ -278,6 +278,133 @@ namespace Tests.Api
                 Assert.Equal(9, file.FileSize);
                 Assert.Equal("photo", ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo).LastAction);
             }
+        }
+
+        private static object ManifestRequest(Igxxusere user, string method, Oxcmfste man) =>
+            new { reqClass = "Manifest", reqMethod = method, man = new[] { man.DocNo }, time = 1_700_000_000_000L, timezone = "Australia/Melbourne", userInfo = new { userId = user.UserId } };
+
+        [Fact]
+        public async Task Manifests_are_accepted_picked_up_delivered_and_rejected()
+        {
+            var (client, user) = await Driver();
+            Prop("manifestAccept", "[\"ACC\"]");
+            Prop("manifestUnLoading", "[\"UNL\"]");
+            Prop("manifestLoading", "[\"LOD\"]");
+            var carrier = NewCarrier();
+            var (man, con) = Consignment(carrier);
+            var offered = Task(con, "PIC", 10);
+            offered.ManifestId = man.DocNo;
+            using (var ctx = new localdbContext()) { ctx.Update(offered); ctx.SaveChanges(); }
+
+            await client.PostJson(Base + "Manifest", ManifestRequest(user, "accept", man));
+            using (var ctx = new localdbContext())
+            {
+                var task = ctx.Itmtaskcs.Single(t => t.DocNo == offered.DocNo);
+                Assert.Equal(("ACC", "Y", 40), (task.TaskType, task.Complete, task.StageNum));
+                Assert.NotNull(task.TimeAccepted);
+                Assert.Equal("Accepted", ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo).DocStatus);
+                Assert.Contains(ctx.Jobtrackings, j => j.Jobid == con.DocNo && j.Eventtype == "ManStage" && j.Comment == $"Accepted manifest {man.ManNo}  to ");
+                Assert.Contains(ctx.Itmtaskts, t => t.TaskId == offered.DocNo && t.ActionCode == "ManStagetask");
+            }
+
+            // Accepted pickup and delivery tasks are picked up and delivered.
+            var pickup = Task(con, "PIC", 40);
+            var delivery = Task(con, "DEL", 40);
+            using (var ctx = new localdbContext())
+            {
+                pickup.ManifestId = delivery.ManifestId = man.DocNo;
+                ctx.UpdateRange(pickup, delivery);
+                ctx.SaveChanges();
+            }
+            await client.PostJson(Base + "Manifest", ManifestRequest(user, "picked", man));
+            using (var ctx = new localdbContext())
+            {
+                var task = ctx.Itmtaskcs.Single(t => t.DocNo == pickup.DocNo);
+                Assert.Equal(("PIC", "Y", 60), (task.TaskType, task.Complete, task.StageNum));
+                Assert.Equal("Picked Up", ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo).DocStatus);
+                Assert.Equal(40, ctx.Itmtaskcs.Single(t => t.DocNo == delivery.DocNo).StageNum);
+            }
+            await client.PostJson(Base + "Manifest", ManifestRequest(user, "delivered", man));
+            using (var ctx = new localdbContext())
+            {
+                var task = ctx.Itmtaskcs.Single(t => t.DocNo == delivery.DocNo);
+                Assert.Equal(("DEL", "Y", 60), (task.TaskType, task.Complete, task.StageNum));
+                Assert.NotNull(task.TimeCompleted);
+                Assert.Equal("Delivered", ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo).DocStatus);
+            }
+
+            // A rejected manifest gives up its consignment and the offered task.
+            var (other, otherCon) = Consignment(carrier);
+            var rejected = Task(otherCon, "PIC", 10);
+            using (var ctx = new localdbContext()) { rejected.ManifestId = other.DocNo; ctx.Update(rejected); ctx.SaveChanges(); }
+            await client.PostJson(Base + "Manifest", ManifestRequest(user, "reject", other));
+            using (var ctx = new localdbContext())
+            {
+                Assert.Null(ctx.Oxcconnes.Single(c => c.DocNo == otherCon.DocNo).ManNo);
+                Assert.Equal(30, ctx.Itmtaskcs.Single(t => t.DocNo == rejected.DocNo).StageNum);
+            }
+        }
+
+        [Fact]
+        public async Task BatchSOG_tracks_each_scan_with_its_photos_and_marks_the_consignment_delivered()
+        {
+            var (client, user) = await Driver();
+            Prop("ma.sogConsignmentStage", "DEL");
+            var (_, con) = Consignment(NewCarrier(), stage: 4);
+
+            await client.PostJson(Base + "BatchSOG", new
+            {
+                reqMethod = "batchSOG", scans = new[] { new[] { con.RefNo, "2" } }, quantity = 2, signature = "SIG", time = 1_700_000_000_000L, timezone = "Australia/Melbourne",
+                photoList = new[] { new { message = "left at door", image = "IMG", imageType = "jpg" } },
+                userInfo = new { userId = user.UserId }, loc = new { latitude = -37.8, longitude = 144.9 }
+            });
+
+            using var ctx = new localdbContext();
+            Assert.Equal(5, ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo).StageNum);
+            var rows = ctx.Jobtrackings.Where(j => j.Jobid == con.DocNo && j.Eventtype != "PreScan").OrderBy(j => j.Id).ToList();
+            Assert.Equal(new[] { "ScanIn", "ConStage", "SOGPhoto" }, rows.Select(r => r.Eventtype));
+            Assert.Equal((2m, con.RefNo, user.UserId), (rows[0].Value1.Value, rows[0].Content, rows[0].User));
+            Assert.Equal((5m, "DEL"), (rows[1].Value1.Value, rows[1].Comment));
+            Assert.Equal(("left at door", (decimal)rows[1].Id), (rows[2].Content, rows[2].Value1.Value));
+        }
+
+        [Fact]
+        public async Task DepotScan_tracks_scans_in_or_out()
+        {
+            var (client, user) = await Driver();
+            var (_, con) = Consignment(NewCarrier());
+            var unknown = TestApi.NewKey("C");
+            object Scan(string loadType) => new { reqMethod = "depotScan", loadType, depot = "MEL", scans = new[] { new[] { con.RefNo, "3" }, new[] { unknown, "1" } }, time = 1_700_000_000_000L, userInfo = new { userId = user.UserId }, loc = new { latitude = -37.8, longitude = 144.9 } };
+
+            await client.PostJson(Base + "DepotScan", Scan("true"));
+            await client.PostJson(Base + "DepotScan", Scan("false"));
+
+            using var ctx = new localdbContext();
+            var rows = ctx.Jobtrackings.Where(j => j.Content == con.RefNo || j.Content == unknown).OrderBy(j => j.Id).ToList();
+            Assert.Equal(new[] { "ScanIn", "ScanIn", "ScanOut", "ScanOut" }, rows.Select(r => r.Eventtype));
+            Assert.Equal(new int?[] { con.DocNo, null, con.DocNo, null }, rows.Select(r => r.Jobid));
+            Assert.Equal(3m, rows[0].Value1);
+        }
+
+        [Fact]
+        public async Task Each_route_refuses_a_reqMethod_it_does_not_know()
+        {
+            var (client, _) = await Driver();
+            foreach (var route in new[] { "Task", "Tasks", "ServiceTask", "Manifest", "BatchSOG", "DepotScan" })
+            {
+                var response = await client.PostAsync(Base + route, new StringContent("{\"reqMethod\":\"unknown\"}", System.Text.Encoding.UTF8, "application/json"));
+                Assert.Equal(System.Net.HttpStatusCode.BadRequest, response.StatusCode);
+            }
+        }
+
+        [Fact]
+        public async Task LoginTest_answers_with_the_login_request_it_builds()
+        {
+            var (client, _) = await Driver();
+
+            var login = await client.PostJson(Base + "LoginTest", new { username = "someone" });
+            Assert.Equal(("Admin", "login", "user@mail.example"), ((string)login["reqClass"], (string)login["reqMethod"], (string)login["username"]));
+            Assert.Equal(("Android", 30), ((string)login["device"]["pdaOS"], (int)login["device"]["pdaSDK"]));
         }
 
         [Fact]

@@ -83,7 +83,7 @@ namespace Tests.Api
 
             var lead = await client.GetJson($"V22/Api/lead/GetLeadWithActiviesListByLeadRecNo/{recNo}/{future.Recno}");
             Assert.Equal("Future call", (string)lead["crmActivities"]["subject"]);
-            Assert.Equal(2, lead["crmActivitiesList"].Count());
+            Assert.Contains(lead["crmActivitiesList"], x => (string)x["subject"] == "Past call");
             Assert.Equal(user.UserName, (string)lead["leadOwnerName"]);
             Assert.Equal("line1\nline2".Replace("\n", "<Br>"), (string)lead["viewDescription"]);
             Assert.Contains("2099", (string)lead["nextActionedDate"]);

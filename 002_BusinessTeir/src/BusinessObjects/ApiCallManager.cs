@@ -185,9 +185,8 @@ namespace BusinessTeir.BusinessObjects {
             })).Select<Oxcconne, string>((Func<Oxcconne, string>)(x => x.JobType)).FirstOrDefault<string>());
 
             Job job = new Job();
-            // FirstOrDefault can return null when no pallet row exists for the consignment, and
-            // the pallet block below reads its fields without a null check, so a consignment with
-            // no pallet row throws there.
+            // FirstOrDefault gives null when no pallet row exists for the consignment, and the
+            // job then has no pallet data.
             Oxccpale oxccpale = ((IEnumerable<Oxccpale>)palltes).Where<Oxccpale>((Func<Oxccpale, bool>)(s => s.ConDocNo == ts.JobDocNo)).FirstOrDefault<Oxccpale>();
             job.refNo = ts.RefNo;
             if (oxcsertr != null) {
@@ -319,7 +318,7 @@ namespace BusinessTeir.BusinessObjects {
                 })).Select<Oxcconne, string>((Func<Oxcconne, string>)(x => x.RecState)).FirstOrDefault<string>()
             };
             job.receiver = receiver;
-            PalletData palletData = new PalletData() {
+            PalletData palletData = oxccpale == null ? null : new PalletData() {
                 otherDate = oxccpale.OtherDate,
                 prirolorExchanged = oxccpale.PrirolorExch,
                 otherReturned = oxccpale.OtherRet,
@@ -378,9 +377,10 @@ namespace BusinessTeir.BusinessObjects {
                     job.availServices.Add(availService);
                 }
             }
-            // Looked up by the task's own DocNo, not by JobDocNo.
-            List<Itgreqservice> byConsignmentId = this.GetItgReqServicesRepository().GetByConsignmentId(new int?(ts.DocNo));
+            // Looked up by the task's consignment, JobDocNo.
+            List<Itgreqservice> byConsignmentId = this.GetItgReqServicesRepository().GetByConsignmentId(new int?(ts.JobDocNo));
             if (byConsignmentId.Count > 0) {
+                job.reqServices = new List<ReqService>();
                 foreach (Itgreqservice requests in byConsignmentId) {
                     ReqService reqService = new ReqService() {
                         instanceId = 1
@@ -419,6 +419,7 @@ namespace BusinessTeir.BusinessObjects {
                             return nullable.HasValue;
                         return false;
                     })).Select<Oxcuserr, string>((Func<Oxcuserr, string>)(s => s.Code)).FirstOrDefault<string>();
+                    job.reqServices.Add(reqService);
                 }
             }
             return job;

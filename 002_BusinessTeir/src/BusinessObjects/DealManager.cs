@@ -166,26 +166,6 @@ namespace BusinessTeir.BusinessObjects
                     deal.Recno = 0;
                     deal.Modifiedbyrecno = 0;
                     
-                    dealDB.Dealname = deal.Dealname;
-                    dealDB.Relatedto = deal.Relatedto;
-                    dealDB.CustCode = deal.CustCode;
-                    dealDB.Leadrecno = deal.Leadrecno;
-                    dealDB.Contactrecno = deal.Contactrecno;
-                    dealDB.Amount = deal.Amount;
-                    dealDB.Probabilitypercentage = deal.Probabilitypercentage;
-                    dealDB.Grossprofit = deal.Grossprofit;
-                    dealDB.Dealownerrecno = deal.Dealownerrecno;
-                    dealDB.Closingdate = deal.Closingdate;
-                    dealDB.Nextstep = deal.Nextstep;
-                    dealDB.Stage = deal.Stage;
-                    dealDB.Dealsource = deal.Dealsource;
-                    dealDB.Dealstatus = deal.Dealstatus;
-                    dealDB.Description = deal.Description;
-
-                    // The stored deal is saved before the change log is built, so the comparisons
-                    // below run against values already overwritten.
-                    this.GetDealRepository().Update(dealDB);
-
                     //CURRENT ACTIVITY LOG
                     {
                         string? remarks = null;
@@ -251,6 +231,26 @@ namespace BusinessTeir.BusinessObjects
                             }
                         }
                     }
+
+                    dealDB.Dealname = deal.Dealname;
+                    dealDB.Relatedto = deal.Relatedto;
+                    dealDB.CustCode = deal.CustCode;
+                    dealDB.Leadrecno = deal.Leadrecno;
+                    dealDB.Contactrecno = deal.Contactrecno;
+                    dealDB.Amount = deal.Amount;
+                    dealDB.Probabilitypercentage = deal.Probabilitypercentage;
+                    dealDB.Grossprofit = deal.Grossprofit;
+                    dealDB.Dealownerrecno = deal.Dealownerrecno;
+                    dealDB.Closingdate = deal.Closingdate;
+                    dealDB.Nextstep = deal.Nextstep;
+                    dealDB.Stage = deal.Stage;
+                    dealDB.Dealsource = deal.Dealsource;
+                    dealDB.Dealstatus = deal.Dealstatus;
+                    dealDB.Description = deal.Description;
+
+                    // The stored deal is saved after the change log is built, so the comparisons
+                    // above run against the stored values.
+                    this.GetDealRepository().Update(dealDB);
 
                     // The old stage rows are removed and one new stage row is written from the
                     // incoming values, all inside this transaction.

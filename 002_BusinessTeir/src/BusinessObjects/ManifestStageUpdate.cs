@@ -35,7 +35,7 @@ namespace BusinessTeir.BusinessObjects
         }
         public void RejectManifest(ManifestRequestModel model)
         {
-            var taskList = CreateMissingTasksFromConsignments(model, "RJT");
+            var taskList = CreateMissingTasksFromConsignments(model, "PIC");
              UpdateManifestStage(model, taskList.Where(s => s.StageNum == 10).ToList(), "RJT", "RJT", 30, "Rejected");
         }
         public void MarkManifestPicked(ManifestRequestModel model)
@@ -93,10 +93,10 @@ namespace BusinessTeir.BusinessObjects
                 var toname = tolocations.Where(s => s.Code == manifest.ToLoc).Select(s => s.Name).FirstOrDefault();
                 // For example "Accepted manifest M1 Depot A to Depot B".
                 var comment = $"{manifestStage} manifest {manifest.ManNo} {fromname} to "+ toname;
-                // The manifest's own task is the one whose JobDocNo equals the manifest DocNo.
-                PopulateTaskforManifest(manifest, manifestAction, activityActionCode, taskStag, deviceTime, model.timezone, tasks.Where(s => s.JobDocNo == manifest.DocNo).FirstOrDefault(), activityActionCode);
+                // The manifest's own task is the "MPC" task whose JobDocNo equals the manifest DocNo.
+                PopulateTaskforManifest(manifest, manifestAction, activityActionCode, taskStag, deviceTime, model.timezone, tasks.Where(s => s.JobDocNo == manifest.DocNo && s.TaskType == "MPC").FirstOrDefault(), activityActionCode);
 
-                if(activityActionCode.Equals("Rejected"))
+                if(manifestStage.Equals("Rejected"))
                 {
                     GetOxcmfsteRepository().UpdateManifestReject(consignmentsList.Where(s => s.ManNo == manifest.ManNo).Select(s=>s.DocNo).ToList(), manifest.DocNo);
                     return 0;
