@@ -133,10 +133,11 @@ namespace Tests.Api
             var client = await DriverClient();
             var barcode = TestApi.NewKey("S");
 
-            await client.PostJson("V22/Api/Vehicle/AddJobtracking", new { content = barcode, eventtype = "ScanCode", itemid = 5, eventdateStr = "now" });
+            await client.PostJson("V22/Api/Vehicle/AddJobtracking", new { content = barcode, eventtype = "ScanCode", itemid = 5, eventdateStr = "now", servertimeStr = "now" });
             var found = await client.GetJson($"V22/Api/Vehicle/consignmentArticles/{barcode}");
             Assert.Equal(5, (int)found["itemid"]);
             Assert.NotNull(found["eventdate"]);
+            Assert.NotEqual(JTokenType.Null, found["servertime"].Type);
             Assert.Equal((int)found["id"], (int)(await client.GetJson($"V22/Api/Vehicle/GetArticleId/{barcode}"))["id"]);
 
             await client.PostJson("V22/Api/Loading/RemoveArticlesLoadedJobTracking", new { content = barcode });

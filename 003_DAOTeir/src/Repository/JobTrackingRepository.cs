@@ -222,10 +222,13 @@ namespace DAOTeir.Repository
                     dateTime.Minute), 
                     Offset.Zero);
 
-                // This block parses the server clock, but nothing is assigned from the result, so
-                // Servertime is left as the caller supplied it.
                 var nodaTimePatternParser = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, offsetDateTime);
                 ParseResult<OffsetDateTime> parseResult = nodaTimePatternParser.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+
+                if (parseResult.Success)
+                {
+                    jobtracking.Servertime = parseResult.Value.LocalDateTime;
+                }
             }
             _ctx.Jobtrackings.Add(jobtracking);
             _ctx.SaveChanges();
