@@ -432,53 +432,12 @@ namespace BusinessTeir.BusinessObjects
         }
 
         /// <summary>
-        /// Gives each carrier's share of the late shipments (DeliveredDays below zero) as whole
-        /// percentages, with the late total sent as a string, in the shape of GetTotalShipment.
+        /// Each carrier's share of the late shipments (DeliveredDays below zero), in the shape of
+        /// GetTotalShipment.
         /// </summary>
         public JObject GetTotalLateShipmentByCarrier(List<EntityModel.UiModels.DifotDBData> difotDBData)
         {
-            var label = new List<string> { };
-            var series = new List<int> { };
-            var totalPercentage = new List<int> { };
-
-            var lateDBData = difotDBData.Where(x => x.DeliveredDays < 0).ToList();
-            int totalLateShipments = 0;
-            foreach (var data in lateDBData.Select(x => x.CarrierCode).Distinct())
-            {
-                // Carriers are labelled as in GetTotalShipment, so both charts name them alike.
-                if (data == "NA")
-                {
-                    label.Add("NORTHWIND");
-                }
-                else
-                {
-                    var carrierName = data;
-                    var records = lateDBData.Where(x => x.CarrierCode == data).FirstOrDefault();
-                    if (records != null)
-                    {
-                        carrierName = string.Format("{0} ({1})", carrierName, records.CarrierName);
-                    }
-                    label.Add(carrierName);
-                }
-                var lateCarrier = lateDBData.Where(x => x.CarrierCode == data).Count();
-
-                series.Add(lateCarrier);
-                totalLateShipments += lateCarrier;
-            }
-            // Only carriers with a late shipment are in series, so totalLateShipments is above
-            // zero whenever this loop runs.
-            foreach (var total in series)
-            {
-                int depercentage = Convert.ToInt32(Convert.ToDecimal(total) / Convert.ToDecimal(totalLateShipments) * 100);
-                totalPercentage.Add(depercentage);
-            }
-
-            JObject jsonData = new JObject(
-                new JProperty("total", $"{totalLateShipments}"),
-                new JProperty("series", totalPercentage),
-                new JProperty("labels", label)
-            );
-            return jsonData;
+            return GetTotalShipment(difotDBData.Where(x => x.DeliveredDays < 0).ToList());
         }
 
         /// <summary>
