@@ -13,7 +13,7 @@ if ! ls /usr/lib/postgresql/*/bin/postgres >/dev/null 2>&1; then
 fi
 cluster=$(pg_lsclusters -h | head -n 1)
 if [ -z "$cluster" ]; then
-  pg_createcluster 15 main >/dev/null
+  pg_createcluster "$(ls /usr/lib/postgresql | sort -n | tail -n 1)" main >/dev/null
   cluster=$(pg_lsclusters -h | head -n 1)
 fi
 pg_ctlcluster $(echo "$cluster" | cut -d' ' -f1,2) start >/dev/null 2>&1 || true

@@ -82,7 +82,7 @@ namespace BusinessTeir.BusinessObjects
             jt = this.GetJobTrackingRepository().CreateJob(jt, model.userInfo.userId, model.timezone, deviceTime, Convert.ToDecimal(model.loc.latitude), Convert.ToDecimal(model.loc.longitude));
             if (userPropertys != null)
             {
-                jt = new Jobtracking { Jobid = jt.Jobid, Jobref = jt.Jobref, Image = jt.Image, Signer = jt.Signer, Value2 = jt.Value2, Starttime = jt.Starttime };
+                jt = new Jobtracking { Jobid = jt.Jobid, Jobref = jt.Jobref, Image = jt.Image, Signer = jt.Signer, Value1 = jt.Value1, Value2 = jt.Value2, Starttime = jt.Starttime };
                 jt.Eventtype = "ConStage";
                 jt.Content = itemlist.Where(s => s.RefNo == scan[0]).Select(s => s.RefNo).FirstOrDefault();
                 jt.Comment = userPropertys.PropValue;

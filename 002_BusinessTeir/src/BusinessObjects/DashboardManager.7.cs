@@ -189,6 +189,7 @@ namespace BusinessTeir.BusinessObjects
 
             return transactionData;
         }
+        
 
         /// <summary>
         /// The yearly spend table of GetFinancialSpendYearlyDashboardData as CSV: one line per
@@ -231,13 +232,10 @@ namespace BusinessTeir.BusinessObjects
 
             var stringBuilder = new System.Text.StringBuilder();
             stringBuilder.AppendLine(string.Join(",", new List<string> { "Receiver State", "Spend" }));
-            foreach (var data in dbDataList.Where(x => x.ReceiverState != null).Select(x => x.ReceiverState).Distinct())
+            JObject chart = GetTotalReceiverStateAmount(dbDataList);
+            for (int i = 0; i < chart["labels"].Count(); i++)
             {
-                double amount = Math.Round(dbDataList.Where(x => x.ReceiverState == data).Sum(x => x.Amount), 2);
-                if (amount > 0)
-                {
-                    stringBuilder.AppendLine(string.Join(",", new List<string> { data, amount.ToString() }.Select(CsvCell)));
-                }
+                stringBuilder.AppendLine(string.Join(",", new List<string> { (string)chart["labels"][i], ((double)chart["series"][i]).ToString() }.Select(CsvCell)));
             }
             return stringBuilder.ToString();
         }
@@ -253,9 +251,10 @@ namespace BusinessTeir.BusinessObjects
 
             var stringBuilder = new System.Text.StringBuilder();
             stringBuilder.AppendLine(string.Join(",", new List<string> { "Service Type", "Consignment Count" }));
-            foreach (var data in dbDataList.Where(x => x.ServiceType != null).Select(x => x.ServiceType).Distinct())
+            JObject chart = GetConsignmentCount(dbDataList);
+            for (int i = 0; i < chart["labels"].Count(); i++)
             {
-                stringBuilder.AppendLine(string.Join(",", new List<string> { data, dbDataList.Where(x => x.ServiceType == data).Count().ToString() }.Select(CsvCell)));
+                stringBuilder.AppendLine(string.Join(",", new List<string> { (string)chart["labels"][i], ((int)chart["series"]["data"][0]["data"][i]).ToString() }.Select(CsvCell)));
             }
             return stringBuilder.ToString();
         }
