@@ -47,7 +47,7 @@ namespace Tests.Api
             Assert.Equal("Sam Seller", (string)view["dealOwnerName"]);
             Assert.Equal(2027, (int)view["closingdate"]["year"]);
             Assert.Equal(20, (int)view["initialprobabilitypercentage"]);
-            Assert.Equal("Big deal", (string)(await client.GetJson($"V22/Api/Deal?id={recNo}"))["dealname"]);
+            Assert.Equal("Big deal", (string)(await client.GetJson($"V22/Api/Deal/{recNo}"))["dealname"]);
 
             var byLead = await client.GetJson($"V22/Api/Deal/GetListbyLeadRecNo?Leadrecno={lead.Recno}");
             Assert.Equal("Lead title", (string)Assert.Single(byLead)["leadByName"]);

@@ -16,6 +16,7 @@ namespace V22WebAPi.Controllers
             return list;
         }
 
+        [HttpGet("{id}")]
         public Deal Get(long id)
         {
             return _btx.GetDealManager().GetByRecNo(id);
