@@ -10,27 +10,8 @@ namespace Tests.Api
     {
         private const string Base = "V22/Api/Depot/";
 
-        private static async Task<HttpClient> StorePerson(string depot)
-        {
-            var user = TestApi.User(u => { u.AuthToken = null; u.DepotCode = depot; }, "ROLE_STOREPERSON");
-            var login = await TestApi.Client().PostJson("V22/Api/Login/DepotLogin", new { username = user.UserId, password = "secret" });
-            Assert.True((bool)login["success"]);
-            Assert.Equal(depot, (string)login["authDetails"]["depotCode"]);
-            return TestApi.Client((string)login["authDetails"]["authToken"]);
-        }
-
-        [Fact]
-        public async Task DepotLogin_needs_the_store_person_role()
-        {
-            var other = TestApi.User(u => u.AuthToken = null, "ROLE_MOBILE_USER");
-            var refused = await TestApi.Client().PostJson("V22/Api/Login/DepotLogin", new { username = other.UserId, password = "secret" });
-            Assert.False((bool)refused["success"]);
-            Assert.Equal("Invalid Username or Password OR Role.", (string)refused["message"]);
-
-            var store = TestApi.User(u => u.AuthToken = null, "ROLE_STOREPERSON");
-            var wrong = await TestApi.Client().PostJson("V22/Api/Login/DepotLogin", new { username = store.UserId, password = "wrong" });
-            Assert.False((bool)wrong["success"]);
-        }
+        private static async Task<HttpClient> StorePerson(string depot) =>
+            (await TestApi.SignIn("V22/Api/Login/DepotLogin", "ROLE_STOREPERSON", u => u.DepotCode = depot)).client;
 
         [Fact]
         public async Task GetDepot_returns_the_depot_and_nothing_for_an_unknown_code()

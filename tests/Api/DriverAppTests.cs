@@ -10,13 +10,7 @@ namespace Tests.Api
     {
         private const string Base = "V22/Api/Test/";
 
-        private static async Task<(HttpClient client, Igxxusere user)> Driver()
-        {
-            var user = TestApi.User(u => u.AuthToken = null, "ROLE_MOBILE_USER");
-            var login = await TestApi.Client().PostJson("V22/Api/Login/DriverLogin", new { username = user.UserId, password = "secret" });
-            Assert.True((bool)login["success"]);
-            return (TestApi.Client((string)login["authDetails"]["authToken"]), user);
-        }
+        private static Task<(HttpClient client, Igxxusere user)> Driver() => TestApi.SignIn("V22/Api/Login/DriverLogin", "ROLE_MOBILE_USER");
 
         private static int NewCarrier() => Random.Shared.Next(1_000_000, int.MaxValue);
 

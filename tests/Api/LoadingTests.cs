@@ -10,13 +10,7 @@ namespace Tests.Api
     public class LoadingTests
     {
         /// <summary>A driver (ROLE_MOBILE_USER) signs in through DriverLogin; returns a client with the token it gets.</summary>
-        internal static async Task<HttpClient> DriverClient()
-        {
-            var user = TestApi.User(u => u.AuthToken = null, "ROLE_MOBILE_USER");
-            var login = await TestApi.Client().PostJson("V22/Api/Login/DriverLogin", new { username = user.UserId, password = "secret" });
-            Assert.True((bool)login["success"]);
-            return TestApi.Client((string)login["authDetails"]["authToken"]);
-        }
+        internal static async Task<HttpClient> DriverClient() => (await TestApi.SignIn("V22/Api/Login/DriverLogin", "ROLE_MOBILE_USER")).client;
 
         /// <summary>A route and today's open manifest on it, from one depot to another.</summary>
         internal static Oxcmfste Manifest(string depot, string toDepot, int? loadingStatus = null, string driver = null)

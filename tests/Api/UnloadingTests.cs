@@ -7,13 +7,7 @@ namespace Tests.Api
     /// <summary>Unloading a manifest at its destination depot with the depot app (ROLE_STOREPERSON).</summary>
     public class UnloadingTests
     {
-        private static async Task<HttpClient> DepotClient()
-        {
-            var user = TestApi.User(u => u.AuthToken = null, "ROLE_STOREPERSON");
-            var login = await TestApi.Client().PostJson("V22/Api/Login/DepotLogin", new { username = user.UserId, password = "secret" });
-            Assert.True((bool)login["success"]);
-            return TestApi.Client((string)login["authDetails"]["authToken"]);
-        }
+        private static async Task<HttpClient> DepotClient() => (await TestApi.SignIn("V22/Api/Login/DepotLogin", "ROLE_STOREPERSON")).client;
 
         [Fact]
         public async Task A_loaded_manifest_is_listed_for_unloading_until_it_is_unloaded()

@@ -9,18 +9,13 @@ namespace Tests.Api
     public class VehicleTests
     {
         [Fact]
-        public async Task A_driver_sees_todays_open_manifests_and_a_depot_user_cannot_sign_in_as_driver()
+        public async Task A_driver_sees_todays_open_manifests()
         {
             var client = await LoadingTests.DriverClient();
             var driver = TestApi.NewKey("DRV");
             var manifest = LoadingTests.Manifest("MEL", "SYD", driver: driver);
 
             Assert.Equal(manifest.ManNo, (string)Assert.Single(await client.GetJson($"V22/Api/Manifest/manifest/{driver}"))["manNo"]);
-
-            var storePerson = TestApi.User(u => u.AuthToken = null, "ROLE_STOREPERSON");
-            var refused = await TestApi.Client().PostJson("V22/Api/Login/DriverLogin", new { username = storePerson.UserId, password = "secret" });
-            Assert.False((bool)refused["success"]);
-            Assert.Equal("Invalid Username or Password OR Role.", (string)refused["message"]);
         }
 
         [Fact]

@@ -57,6 +57,15 @@ namespace Tests.Support
             return user;
         }
 
+        /// <summary>A new user with the role signs in through the login route; returns a client with the token it gets.</summary>
+        public static async Task<(HttpClient client, Igxxusere user)> SignIn(string loginUrl, string role, Action<Igxxusere> set = null)
+        {
+            var user = User(u => { u.AuthToken = null; set?.Invoke(u); }, role);
+            var login = await Client().PostJson(loginUrl, new { username = user.UserId, password = "secret" });
+            Assert.True((bool)login["success"]);
+            return (Client((string)login["authDetails"]["authToken"]), user);
+        }
+
         public static async Task<JToken> GetJson(this HttpClient client, string url)
         {
             var response = await client.GetAsync(url);
