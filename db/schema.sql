@@ -171,6 +171,7 @@ CREATE TABLE crmactivity (
     meeting_objectives text,
     related_activity_recno bigint,
     is_engagement_meeting boolean,
+    notesorderby text,
     CONSTRAINT pk_crmactivity PRIMARY KEY (recno)
 );
 

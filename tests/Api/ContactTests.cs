@@ -51,8 +51,8 @@ namespace Tests.Api
             var found = await client.GetJson(Base + $"list?custCode={code}&quickSearch=Ann&orderByParam=recNo&direction=DESC");
             Assert.Equal(new[] { a.Recno }, found["results"].Select(c => (int)c["recno"]));
 
-            // This route answers an empty customer whatever the contact.
-            Assert.Null((string)(await client.GetJson(Base + $"GetCustomerByContantRecNo?contantRecNo={a.Recno}"))["custCode"]);
+            TestApi.Insert(new Strcustr { CustCode = code, BusName = "Ann's firm" });
+            Assert.Equal("Ann's firm", (string)(await client.GetJson(Base + $"GetCustomerByContantRecNo?contantRecNo={a.Recno}"))["busName"]);
         }
     }
 }

@@ -137,6 +137,21 @@ namespace Tests.Api
         }
 
         [Fact]
+        public async Task Editing_a_task_stores_its_new_subject_location_and_dates()
+        {
+            var client = TestApi.Client(TestApi.User().AuthToken);
+            var cust = TestApi.NewKey("C");
+            var task = Activity(cust, "Ring back", 0, new LocalDateTime(2026, 10, 1, 0, 0));
+            TestApi.Insert(task);
+
+            await client.PostJson(Base + "Create/", new { recno = task.Recno, subject = "Ring back v2", location = "Office", recordtype = 0, custCode = cust, formattedDueDate = "2026-10-05T00:00:00" });
+
+            var row = (await ByCustomer(client, cust)).Single();
+            Assert.Equal(new[] { "Ring back v2", "Office" }, new[] { (string)row["subject"], (string)row["location"] });
+            Assert.Equal(5, (int)row["duedate"]["day"]);
+        }
+
+        [Fact]
         public async Task List_is_paged_filtered_and_shows_owner_and_priority()
         {
             var user = TestApi.User();
@@ -274,6 +289,7 @@ namespace Tests.Api
             Assert.Equal(new[] { "second", "changed" }, (await client.GetJson(Base + $"GetCrmActivityNotesList/undefined/{activity.Recno}")).Select(n => (string)n["note"]));
 
             await client.PostJson(Base + $"ChangeNotesOrderByByCrmActivityRecNo/{activity.Recno}/ASC");
+            Assert.Equal("ASC", (string)(await client.GetJson(Base + "GetEditCrmActivityByActivityRecNo/" + activity.Recno))["notesorderby"]);
             await client.PostJson(Base + $"DeleteCrmActivityNotesByRecNo/{first}");
             Assert.Equal("second", (string)(await client.GetJson(Base + $"GetCrmActivityNotesList/DESC/{activity.Recno}")).Single()["note"]);
 

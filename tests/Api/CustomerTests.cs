@@ -46,6 +46,10 @@ namespace Tests.Api
             Assert.Equal("", (string)updated["riskLevyCode"]);
             Assert.Equal(JTokenType.Null, updated["cubicRate"].Type);
 
+            // Create on an existing code updates it.
+            await client.PostJson(Base + "CreateCustomer", new { custCode = code, busName = "Acme Group", inActive = "False" });
+            Assert.Equal("Acme Group", (string)(await client.GetJson(Base + code))["busName"]);
+
             // An unknown code answers with no customer.
             var unknown = await client.GetAsync(Base + TestApi.NewKey("C"));
             Assert.Equal(HttpStatusCode.NoContent, unknown.StatusCode);
@@ -146,14 +150,20 @@ namespace Tests.Api
             var client = Signed(out _);
             var code = TestApi.NewKey("C");
             TestApi.Insert(
-                new Itgcustisu { CustCode = code, Status = "Open", Problem = "late" },
+                new Itgcustisu { CustCode = code, Status = "OPE", Problem = "late" },
                 new Itgcustisu { CustCode = code, Status = "Closed", Problem = "lost" },
                 new Itgcustisu { CustCode = TestApi.NewKey("C"), Status = "Open" },
                 new Strinvce { CustCode = code, InvNo = "I1" },
-                new Strinvce { CustCode = TestApi.NewKey("C"), InvNo = "I2" });
+                new Strinvce { CustCode = TestApi.NewKey("C"), InvNo = "I2" },
+                new Address { CustCode = code, Entitytype = 4, Addressname = "Head office" },
+                new Contact { CustCode = code, Firstname = "Jo", Status = 1 },
+                new Oxcconne { CustCode = code, RefNo = "R1", StageNum = 2, DocStatus = "PIC" },
+                new Oxcconne { CustCode = code, RefNo = "R2", StageNum = 5, DocStatus = "DEL" });
 
-            foreach (var part in new[] { "address", "contact", "dashboard", "shipment" })
-                Assert.True((bool)(await client.GetJson(Base + $"customer/{part}?custcode={code}"))["success"]);
+            Assert.Equal("Head office", (string)(await client.GetJson(Base + $"customer/address?custcode={code}")).Single()["addressname"]);
+            Assert.Equal("Jo", (string)(await client.GetJson(Base + $"customer/contact?custcode={code}")).Single()["firstname"]);
+            Assert.Equal(1, (int)(await client.GetJson(Base + $"customer/dashboard?custcode={code}"))["openIssues"]);
+            Assert.Equal("R1", (string)(await client.GetJson(Base + $"customer/shipment?custcode={code}")).Single()["refNo"]);
 
             var issues = await client.GetJson(Base + $"customer/issue?custcode={code}");
             Assert.Equal(new[] { "late", "lost" }, issues["results"].Select(r => (string)r["problem"]));

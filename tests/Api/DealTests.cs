@@ -126,9 +126,12 @@ namespace Tests.Api
             var client = TestApi.Client(TestApi.User().AuthToken);
             var custCode = TestApi.NewKey("C");
             var a = await NewDeal(client, custCode);
-            var b = await NewDeal(client, custCode);
+            var b = await NewDeal(client, custCode, new { probabilitypercentage = 50 });
 
             await client.PostJson($"V22/Api/Deal/DealMassUpdateByDealRecNos/{a},{b}/amount/500");
+            // Expected revenue of the amount update is amount over each deal's own probability.
+            Assert.Equal(25, (double)(await client.GetJson($"V22/Api/Deal/GetView/{a}"))["expectedrevenue"]);
+            Assert.Equal(10, (double)(await client.GetJson($"V22/Api/Deal/GetView/{b}"))["expectedrevenue"]);
             await client.PostJson($"V22/Api/Deal/DealMassUpdateByDealRecNos/{a},{b}/dealStatus/3");
             await client.PostJson($"V22/Api/Deal/DealMassUpdateByDealRecNos/{a}/closingDate/2028-01-15");
             await client.PostJson($"V22/Api/Deal/DealMassUpdateByDealRecNos/{a}/stage/5");
@@ -141,8 +144,7 @@ namespace Tests.Api
             Assert.Equal(5, (int)view["stage"]);
             Assert.Equal(75, (int)view["probabilitypercentage"]);
             Assert.Equal("OWNER2", (string)view["dealownerrecno"]);
-            // Expected revenue of the amount update is amount over probability.
-            Assert.Equal(25, (double)(await client.GetJson($"V22/Api/Deal/GetView/{b}"))["expectedrevenue"]);
+            Assert.Equal(new[] { a }, (await client.GetJson($"V22/Api/Deal/list?custcode={custCode}&dealOwnerRecNo=OWNER2"))["results"].Select(r => (int)r["recno"]));
             var log = (await Timeline(client, a, "1")).Select(x => (string)x["description"]).ToList();
             Assert.Contains("Amount was updated from <b>1000</b> to <b>500</b>", log);
             Assert.Contains("Deal Status was updated from <b>Attempted to Contact</b> to <b>Contacted</b>", log);
@@ -199,7 +201,10 @@ namespace Tests.Api
 
             var won = (await client.GetJson($"V22/Api/DealStage/GetDealStageList/{recNo}"))[0];
             await client.PostJson("V22/Api/DealStage/Create/", new { recno = (int)won["recno"], dealrecno = recNo, stage = 7, previousstage = 1, amount = 800, probabilitypercentage = 100, previousprobabilitypercentage = 20, expectedrevenue = 800, reason = "signed", formattedClosingdate = "2027-08-01T00:00:00" });
-            Assert.Equal("signed", (string)(await client.GetJson($"V22/Api/DealStage/GetDealStageList/{recNo}"))[0]["reason"]);
+            var edited = (await client.GetJson($"V22/Api/DealStage/GetDealStageList/{recNo}"))[0];
+            Assert.Equal("signed", (string)edited["reason"]);
+            // The edit keeps the row's creation date and creator.
+            Assert.Equal(((int)won["creationdate"]["year"], (int?)won["createdbyrecno"]), ((int)edited["creationdate"]["year"], (int?)edited["createdbyrecno"]));
             Assert.Contains(await Timeline(client, recNo, "4"), x => ((string)x["description"]).EndsWith("Stage was updated from <b> Qualification </b> to <b> Closed Won</b>"));
         }
 

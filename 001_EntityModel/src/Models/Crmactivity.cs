@@ -85,6 +85,7 @@ namespace EntityModel.Models
         public string MeetingObjectives { get; set; }
         public long? RelatedActivityRecno { get; set; }
         public bool? IsEngagementMeeting { get; set; }
+        public string Notesorderby { get; set; }
         [NotMapped]
         public bool highlighted { get; set; }
         [NotMapped]

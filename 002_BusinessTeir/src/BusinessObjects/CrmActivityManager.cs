@@ -709,6 +709,7 @@ namespace BusinessTeir.BusinessObjects
         {
             switch (crmActivity.Recordtype)
             {
+                case (int)CrmActivityRecordType.Task:
                 case (int)CrmActivityRecordType.Actionitem:
                     onRepeat_Task(crmActivity, dbCrmActivity);
 

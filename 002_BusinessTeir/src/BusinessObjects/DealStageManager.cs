@@ -50,6 +50,10 @@ namespace BusinessTeir.BusinessObjects
             // previous values carried on the incoming row; a new row logs nothing.
             if (dealStage.Recno > 0)
             {
+                Dealstage stored = this.GetDealStageRepository().GetByRecNo(dealStage.Recno);
+                dealStage.Creationdate = stored.Creationdate;
+                dealStage.Createdbyrecno = stored.Createdbyrecno;
+                _ctx.Entry(stored).State = Microsoft.EntityFrameworkCore.EntityState.Detached;
                 this.GetDealStageRepository().Update(dealStage);
                 // Stage numbers outside 1 to 9 produce empty names in the remarks.
                 Remarks = string.Format(

@@ -128,9 +128,6 @@ namespace BusinessTeir.BusinessObjects
      strcustr.InactiveDate = null;
     }
    
-   // The result of this Get is discarded; the Upsert below does the write whether or not the
-   // customer exists.
-   Get(strcustr.CustCode);
    // Upsert is used, so Create against an existing code updates it too.
    GetStrCustrRepository().Upsert(strcustr);
   }

@@ -139,6 +139,7 @@ namespace DAOTeir.Repository
 
         public void ChangeNotesOrderByByCrmActivityRecNo(long recNo, string notesOrderBy)
         {
+            _ctx.Database.ExecuteSqlRaw("UPDATE crmactivity SET notesorderby={1} WHERE recno={0}", recNo, notesOrderBy);
         }
 
 

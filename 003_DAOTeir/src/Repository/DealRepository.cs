@@ -382,8 +382,9 @@ namespace DAOTeir.Repository
                     foreach (Deal dl in dealCollection)
                     {
                         expectedRevenue = Convert.ToDouble(selectedFieldValue) / Convert.ToDouble(dl.Probabilitypercentage);
-                        selectedBackCommand = $"{selectedFieldName}={{0}}, expectedRevenue={{1}} WHERE recNo in ({dealSelectedRecNos})";
-                        sqlParameters = new object[] { Convert.ToDouble(selectedFieldValue), expectedRevenue };
+                        selectedBackCommand = $"{selectedFieldName}={{0}}, expectedRevenue={{1}} WHERE recNo={{2}}";
+                        sqlParameters = new object[] { Convert.ToDouble(selectedFieldValue), expectedRevenue, dl.Recno };
+                        _ctx.Database.ExecuteSqlRaw($"UPDATE Deal SET {selectedBackCommand}", sqlParameters);
                     }
                 }
             }
@@ -469,7 +470,7 @@ namespace DAOTeir.Repository
             }
             if (listHelper.dealOwnerRecNo != null)
             {
-                query = query.Where(x => x.Dealownerrecno.ToString() == listHelper.dealOwnerRecNo);
+                query = query.Where(x => x.Dealownerrecno == listHelper.dealOwnerRecNo);
             }
             //Filter by status
             if (listHelper.dealStatusList != null && listHelper.dealStatusList.Count > 0)

@@ -25,7 +25,7 @@ namespace V22WebAPi.Controllers
         [Route("GetCustomerByContantRecNo")]
         public Strcustr GetCustomerByContantRecNo(long contantRecNo)
         {
-            return new Strcustr();
+            return _btx.GetStrCustrManager().Get(_btx.GetContactManager().GetByRecNo(contantRecNo).CustCode);
         }
 
         [HttpPost]

@@ -59,21 +59,21 @@ namespace V22WebAPi.Controllers
 
 
         [HttpGet("customer/address")]
-        public IActionResult GetCustomerAddresses(int id)
+        public IActionResult GetCustomerAddresses(string custcode)
         {
-            return new EmptyResult();
+            return Ok(_customer.GetCustomerAddressList(custcode));
         }
 
         [HttpGet("customer/contact")]
-        public IActionResult GetCustomerContacts(int id)
+        public IActionResult GetCustomerContacts(string custcode)
         {
-            return new EmptyResult();
+            return Ok(_btx.GetContactManager().ContactListByCustomerRecNo(custcode));
         }
 
         [HttpGet("customer/dashboard")]
-        public IActionResult GetCustomerDashboard(int id)
+        public IActionResult GetCustomerDashboard(string custcode)
         {
-            return new EmptyResult();
+            return Ok(_btx.GetDashboardManager().GetCustomerDashboardData(custcode));
         }
 
 
@@ -96,7 +96,7 @@ namespace V22WebAPi.Controllers
         [HttpGet("customer/shipment")]
         public IActionResult GetCustomerShipments(string custcode)
         {
-            return new EmptyResult();
+            return Ok(_consignmet.GetListByCustomer(custcode));
         }
 
         /// <summary>
