@@ -274,8 +274,8 @@ namespace Tests.Api
             }
         }
 
-        private static object ManifestRequest(Igxxusere user, string method, Oxcmfste man) =>
-            new { reqClass = "Manifest", reqMethod = method, man = new[] { man.DocNo }, time = 1_700_000_000_000L, timezone = "Australia/Melbourne", userInfo = new { userId = user.UserId } };
+        private static object ManifestRequest(Igxxusere user, string method, params Oxcmfste[] man) =>
+            new { reqClass = "Manifest", reqMethod = method, man = man.Select(m => m.DocNo), time = 1_700_000_000_000L, timezone = "Australia/Melbourne", userInfo = new { userId = user.UserId } };
 
         [Fact]
         public async Task Manifests_are_accepted_picked_up_delivered_and_rejected()
@@ -294,34 +294,25 @@ namespace Tests.Api
             using (var ctx = new localdbContext())
             {
                 var task = ctx.Itmtaskcs.Single(t => t.DocNo == offered.DocNo);
-                Assert.Equal(("ACC", "Y", 40), (task.TaskType, task.Complete, task.StageNum));
+                Assert.Equal(("PIC", "N", 40), (task.TaskType, task.Complete, task.StageNum));
                 Assert.NotNull(task.TimeAccepted);
                 Assert.Equal("Accepted", ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo).DocStatus);
                 Assert.Contains(ctx.Jobtrackings, j => j.Jobid == con.DocNo && j.Eventtype == "ManStage" && j.Comment == $"Accepted manifest {man.ManNo}  to ");
                 Assert.Contains(ctx.Itmtaskts, t => t.TaskId == offered.DocNo && t.ActionCode == "ManStagetask");
             }
 
-            // Accepted pickup and delivery tasks are picked up and delivered.
-            var pickup = Task(con, "PIC", 40);
-            var delivery = Task(con, "DEL", 40);
-            using (var ctx = new localdbContext())
-            {
-                pickup.ManifestId = delivery.ManifestId = man.DocNo;
-                ctx.UpdateRange(pickup, delivery);
-                ctx.SaveChanges();
-            }
+            // The same task is picked up and then delivered, and no second task is made.
             await client.PostJson(Base + "Manifest", ManifestRequest(user, "picked", man));
             using (var ctx = new localdbContext())
             {
-                var task = ctx.Itmtaskcs.Single(t => t.DocNo == pickup.DocNo);
+                var task = ctx.Itmtaskcs.Single(t => t.JobDocNo == con.DocNo);
                 Assert.Equal(("PIC", "Y", 60), (task.TaskType, task.Complete, task.StageNum));
                 Assert.Equal("Picked Up", ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo).DocStatus);
-                Assert.Equal(40, ctx.Itmtaskcs.Single(t => t.DocNo == delivery.DocNo).StageNum);
             }
             await client.PostJson(Base + "Manifest", ManifestRequest(user, "delivered", man));
             using (var ctx = new localdbContext())
             {
-                var task = ctx.Itmtaskcs.Single(t => t.DocNo == delivery.DocNo);
+                var task = ctx.Itmtaskcs.Single(t => t.JobDocNo == con.DocNo);
                 Assert.Equal(("DEL", "Y", 60), (task.TaskType, task.Complete, task.StageNum));
                 Assert.NotNull(task.TimeCompleted);
                 Assert.Equal("Delivered", ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo).DocStatus);
@@ -337,6 +328,29 @@ namespace Tests.Api
                 Assert.Null(ctx.Oxcconnes.Single(c => c.DocNo == otherCon.DocNo).ManNo);
                 Assert.Equal(30, ctx.Itmtaskcs.Single(t => t.DocNo == rejected.DocNo).StageNum);
             }
+        }
+
+        /// <summary>A manifest, one of its consignments and that consignment's offered pickup task on the manifest.</summary>
+        private static (Oxcmfste man, Oxcconne con, Itmtaskc task) OfferedManifest(int carrier)
+        {
+            var (man, con) = Consignment(carrier);
+            var task = new Itmtaskc { JobDocNo = con.DocNo, RefNo = con.RefNo, TaskType = "PIC", StageNum = 10, Complete = "N", CarrierId = carrier, ManifestId = man.DocNo };
+            TestApi.Insert(task);
+            return (man, con, task);
+        }
+
+        [Fact]
+        public async Task Rejecting_two_manifests_rejects_both()
+        {
+            var (client, user) = await Driver();
+            var carrier = NewCarrier();
+            var (first, firstCon, firstTask) = OfferedManifest(carrier);
+            var (second, secondCon, secondTask) = OfferedManifest(carrier);
+
+            await client.PostJson(Base + "Manifest", ManifestRequest(user, "reject", first, second));
+            using var ctx = new localdbContext();
+            Assert.All(ctx.Oxcconnes.Where(c => c.DocNo == firstCon.DocNo || c.DocNo == secondCon.DocNo).ToList(), c => Assert.Null(c.ManNo));
+            Assert.Equal(new int?[] { 30, 30 }, ctx.Itmtaskcs.Where(t => t.DocNo == firstTask.DocNo || t.DocNo == secondTask.DocNo).Select(t => t.StageNum));
         }
 
         [Fact]

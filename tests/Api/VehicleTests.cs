@@ -19,6 +19,14 @@ namespace Tests.Api
         }
 
         [Fact]
+        public async Task Status_of_an_unknown_manifest_answers_as_on_success()
+        {
+            var client = await LoadingTests.DriverClient();
+
+            Assert.True((bool)(await client.PutJson("V22/Api/Vehicle/Status", new { manNo = TestApi.NewKey("M"), loadingStatus = 1 }))["success"]);
+        }
+
+        [Fact]
         public async Task Consignments_routes_vehicles_and_articles_are_looked_up_by_their_codes()
         {
             var client = await LoadingTests.DriverClient();

@@ -49,12 +49,13 @@ namespace BusinessTeir.BusinessObjects
         {
             var manifestAction = GetmanifestAction("manifestLoading");
             var taskList = CreateMissingTasksFromConsignments(model, "DEL");
-            UpdateManifestStage(model, taskList.Where(s => s.StageNum == 40 || s.StageNum == 50).ToList(), manifestAction, "DEL", 60, "Delivered");
+            // Delivering also applies to the pickup tasks already picked up (stage 60).
+            UpdateManifestStage(model, taskList.Where(s => s.StageNum == 40 || s.StageNum == 50 || s.TaskType == "PIC" && s.StageNum == 60).ToList(), manifestAction, "DEL", 60, "Delivered");
         }
         /// <summary>
-        /// Loads the manifests and their tasks of the given type, and creates tasks for
-        /// consignments that have none. Returns the existing tasks plus the new ones. A null result
-        /// from the consignment query is treated as an empty list.
+        /// Loads the manifests, their open tasks of the given type and their tasks at stage 60, and
+        /// creates tasks for consignments that have none. Returns the existing tasks plus the new
+        /// ones. A null result from the consignment query is treated as an empty list.
         /// </summary>
         public List<Itmtaskc> CreateMissingTasksFromConsignments(ManifestRequestModel model, string taskType)
         {
@@ -99,7 +100,7 @@ namespace BusinessTeir.BusinessObjects
                 if(manifestStage.Equals("Rejected"))
                 {
                     GetOxcmfsteRepository().UpdateManifestReject(consignmentsList.Where(s => s.ManNo == manifest.ManNo).Select(s=>s.DocNo).ToList(), manifest.DocNo);
-                    return 0;
+                    continue;
                 }
 
                 // Consignments are matched to this manifest by ManNo, and tasks by ManifestId.
@@ -127,9 +128,9 @@ namespace BusinessTeir.BusinessObjects
             return null;
         }
         /// <summary>
-        /// Marks a consignment task complete with the given type. Returns null without changes when
-        /// the task already has this type and is complete, so repeated calls keep the earlier
-        /// times. Accepted sets stage 40; picked up or delivered set stage 60.
+        /// Accepted sets stage 40 and keeps the task open with its type; picked up or delivered mark
+        /// it complete with the given type at stage 60. Returns null without changes when the task
+        /// already has this type and is complete, so repeated calls keep the earlier times.
         /// </summary>
         private Itmtaskc PopulateTask(Oxcconne con,string manAction,string defaultStage,int stageNum,DateTime deviceTime,string timezone,Itmtaskc task,string actionType)
         {
@@ -142,8 +143,6 @@ namespace BusinessTeir.BusinessObjects
 
             task.JobDocNo = con.DocNo;
             task.RefNo = con.RefNo;
-            task.TaskType = defaultStage;
-            task.Complete = "Y";
             if (actionType.Equals("Accepted"))
             {
                 task.TimeAccepted = LocalDateTime.FromDateTime(deviceTime);
@@ -151,6 +150,8 @@ namespace BusinessTeir.BusinessObjects
             }
             else if (actionType.Equals("Picked Up") || actionType.Equals("Delivered"))
             {
+                task.TaskType = defaultStage;
+                task.Complete = "Y";
                 task.StageNum = 60;
                 task.TimeCompleted = LocalDateTime.FromDateTime(deviceTime);
             }

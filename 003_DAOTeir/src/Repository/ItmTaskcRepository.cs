@@ -227,7 +227,7 @@ namespace DAOTeir.Repository
             int?[] statues = new int?[] { 5, 30, 60 };
             // && binds tighter than ||, so "MPC" tasks not at stages 5, 30 or 60 are returned
             // whatever their manifest or Complete value.
-            return _ctx.Itmtaskcs.Where(s => (docsno.Contains((int)s.ManifestId) && s.Complete == "N" && s.TaskType == taskType) || s.TaskType == "MPC" && !statues.Contains(s.StageNum)).ToList();
+            return _ctx.Itmtaskcs.Where(s => (docsno.Contains((int)s.ManifestId) && (s.Complete == "N" && s.TaskType == taskType || s.StageNum == 60)) || s.TaskType == "MPC" && !statues.Contains(s.StageNum)).ToList();
         }
 
         public List<Itmtaskc> TasksByTaskIds(List<int> docsno)

@@ -214,12 +214,9 @@ namespace DAOTeir.Repository
                 {
                     mfdata.UnloadingStatus = oxcmfste.UnloadingStatus;
                 }
+                _ctx.Oxcmfstes.Update(mfdata);
+                _ctx.SaveChanges();
             }
-
-
-            // This runs even when no manifest matched, which passes null to Update.
-            _ctx.Oxcmfstes.Update(mfdata);
-            _ctx.SaveChanges();
         }
     }
 }
