@@ -399,8 +399,8 @@ namespace DAOTeir.Repository
                 }
             }
 
-            //Do the mass update
-            if (selectedFieldName != "stage")
+            //Do the mass update (an amount is written deal by deal above)
+            if (selectedFieldName != "stage" && selectedFieldName != "amount")
             {
                 sql = $"UPDATE Deal SET {selectedBackCommand}";
                 _ctx.Database.ExecuteSqlRaw(sql, sqlParameters);
