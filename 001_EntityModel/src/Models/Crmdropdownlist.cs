@@ -46,9 +46,8 @@ public partial class Crmdropdownlist
     {
         if (instance is not null)
         {
-            // Entitytype is always set to "0" and never copied from the source, so a copy never
-            // keeps the source's entity type.
-            this.Entitytype = "0";
+            // Entitytype is copied from the source, so a copy keeps the source's entity type.
+            this.Entitytype = instance.Entitytype;
             // Recno is left unset, so the copy gets a fresh key when it is inserted.
             this.Fieldname = instance.Fieldname;
             this.Sortingnumber = instance.Sortingnumber; ;
