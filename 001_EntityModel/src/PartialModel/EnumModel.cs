@@ -23,7 +23,7 @@ namespace EntityModel.PartialModel
             public const string PICKED = "PIC";
             public const string ACCEPTED = "ACC";
             public const string INTRANSIT = "POP";
-            public const string PROOFOFDELIVERY = "POP";
+            public const string PROOFOFDELIVERY = "POD";
             public const string DELIVERED = "DEL";
         }
 
