@@ -63,6 +63,8 @@ namespace BusinessTeir.BusinessObjects
 
         public void Create(Contact contact)
         {
+           using (var trans = contact.Recno > 0 ? null : _ctx.Database.BeginTransaction())
+           {
            if(!string.IsNullOrEmpty(contact.UserId)){
             var existigUser =GetIgxxusereRepository().Get(contact.UserId);
             if(existigUser!=null)
@@ -113,7 +115,6 @@ namespace BusinessTeir.BusinessObjects
             }
             else
             {
-                using (var trans=_ctx.Database.BeginTransaction())
                 {
                 try
                  {
@@ -130,6 +131,7 @@ namespace BusinessTeir.BusinessObjects
                  }
                }
             }
+           }
 
            
         }

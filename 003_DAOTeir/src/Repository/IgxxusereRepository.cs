@@ -157,7 +157,7 @@ namespace DAOTeir.Repository
                 throw new Exception("Problem while creating User");
             }
 
-            using (var transaction = _ctx.Database.BeginTransaction())
+            using (var transaction = _ctx.Database.CurrentTransaction == null ? _ctx.Database.BeginTransaction() : null)
             {
                 try
                 {
@@ -190,12 +190,12 @@ namespace DAOTeir.Repository
                     }
 
                     _ctx.SaveChanges();
-                    transaction.Commit();
+                    transaction?.Commit();
 
                 }
                 catch (Exception e)
                 {
-                    transaction.Rollback();
+                    transaction?.Rollback();
                     // Only the inner message is kept. The original exception and its stack are
                     // dropped.
                     throw new ErrorMessageException(string.Format("Problem while creating User. Error: {0}", e.Message));
@@ -210,7 +210,7 @@ namespace DAOTeir.Repository
         /// </summary>
         public void Update(Igxxusere igxxusere)
         {
-            using (var transaction = _ctx.Database.BeginTransaction())
+            using (var transaction = _ctx.Database.CurrentTransaction == null ? _ctx.Database.BeginTransaction() : null)
             {
                 try
                 {
@@ -236,12 +236,12 @@ namespace DAOTeir.Repository
                     // written from the passed object.
                     _ctx.Igxxuseres.Update(igxxusere);
                     _ctx.SaveChanges();
-                    transaction.Commit();
+                    transaction?.Commit();
 
                 }
                 catch (Exception e)
                 {
-                    transaction.Rollback();
+                    transaction?.Rollback();
                     throw new ErrorMessageException(string.Format("Problem while Editing User. Error: {0}", e.Message));
                 }
             }
