@@ -110,6 +110,10 @@ namespace Tests.Api
             var log = await client.GetJson(Base + $"GetCrmTimeLineLogList/{deal}/0/1");
             var update = log.First(l => (string)l["actiontypename"] == "Meeting Updated ");
             Assert.Equal("Subject from <b>Plan</b> to <b>Plan B</b><br/>Location from <b>Room Plan</b> to <b>Room Plan B</b>", (string)update["description"]);
+            // An edit of the past meeting that sends no minute list keeps its minutes.
+            edited.Remove("minuteList");
+            await client.PostJson(Base + "Create/", edited);
+            Assert.Equal(2, (await client.GetJson(Base + "GetEditCrmActivityByActivityRecNo/" + meetingNo))["minuteList"].Count());
         }
 
         [Fact]
@@ -134,6 +138,25 @@ namespace Tests.Api
             Assert.Equal(master.Recno, (int)rows[0]["recno"]);
             Assert.All(rows.Skip(1), r => Assert.Equal(master.Recno, (long)r["mastercrmactivityrecno"]));
             Assert.Equal(user.UserId, (string)rows[0]["modifiedbyuser"]);
+        }
+
+        [Fact]
+        public async Task A_weekly_series_remade_for_all_upcoming_ends_on_its_end_date()
+        {
+            var client = TestApi.Client(TestApi.User().AuthToken);
+            var cust = TestApi.NewKey("C");
+            var master = Activity(cust, "Visit", 3, new LocalDateTime(2026, 10, 1, 0, 0), a => { a.Repeattype = 2; a.Repeatends = 3; });
+            TestApi.Insert(master);
+            TestApi.Insert(Activity(cust, "Visit", 3, new LocalDateTime(2026, 10, 8, 0, 0), a => a.Mastercrmactivityrecno = master.Recno));
+
+            await client.PostJson(Base + "Create/", new
+            {
+                recno = master.Recno, subject = "Visit", recordtype = 3, custCode = cust, formattedDueDate = "2026-10-01T00:00:00",
+                isRepeatFlagAllUpcomingActivity = 1, repeatflag = 1, repeattype = 2, repeatends = 3, formattedRepeatedDate = "2026-10-22T00:00:00",
+            });
+
+            var days = (await ByCustomer(client, cust)).Select(r => (int)r["duedate"]["month"] * 100 + (int)r["duedate"]["day"]).OrderBy(d => d);
+            Assert.Equal(new[] { 1001, 1008, 1015, 1022 }, days);
         }
 
         [Fact]

@@ -484,7 +484,7 @@ namespace BusinessTeir.BusinessObjects
                 {
                     if ((crmActivity.Isallday == 0 && crmActivity.Startdate <= LocalDateTime.FromDateTime(DateTime.Now)) || (crmActivity.Isallday == 1 && crmActivity.Enddate <= LocalDateTime.FromDateTime(DateTime.Now)))
                     {
-                        if (GetCrmActivityRepository().GetCrmActivityNotesByActivityRecNo("DESC", crmActivity.Recno).Count > 0 || crmActivity.minuteList.Count > 0)
+                        if (GetCrmActivityRepository().GetCrmActivityNotesByActivityRecNo("DESC", crmActivity.Recno).Count > 0 || (crmActivity.minuteList != null && crmActivity.minuteList.Count > 0))
                         {
                             GetCrmActivityRepository().updateStatus(crmActivity.Recno, (int)CrmActivityStatus.Complete, null, null, 0, null);
                         }
@@ -750,11 +750,11 @@ namespace BusinessTeir.BusinessObjects
 
                         string dateFormat = "MM/dd/yyyy";
                         var provider = new CultureInfo("en-GB", true);
-                        string strDate = Convert.ToDateTime(dbCrmActivity.Duedate).ToString("MM/dd/yyyy");
+                        string strDate = Convert.ToDateTime(dbCrmActivity.Duedate).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
                         DateTime dateTime = DateTime.ParseExact(strDate, dateFormat, provider);
 
-                        List<Crmactivity> lessCrmActivities = crmActivities.Where(x => DateTime.ParseExact(Convert.ToDateTime(x.Duedate).ToString("MM/dd/yyyy"), "MM/dd/yyyy", CultureInfo.InvariantCulture) < dateTime).ToList();
-                        List<Crmactivity> moreCrmActivities = crmActivities.Where(x => DateTime.ParseExact(Convert.ToDateTime(x.Duedate).ToString("MM/dd/yyyy"), "MM/dd/yyyy", CultureInfo.InvariantCulture) > dateTime).ToList();
+                        List<Crmactivity> lessCrmActivities = crmActivities.Where(x => DateTime.ParseExact(Convert.ToDateTime(x.Duedate).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), "MM/dd/yyyy", CultureInfo.InvariantCulture) < dateTime).ToList();
+                        List<Crmactivity> moreCrmActivities = crmActivities.Where(x => DateTime.ParseExact(Convert.ToDateTime(x.Duedate).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), "MM/dd/yyyy", CultureInfo.InvariantCulture) > dateTime).ToList();
 
                         if (lessCrmActivities != null && lessCrmActivities.Count > 0)
                         {
@@ -1176,7 +1176,7 @@ namespace BusinessTeir.BusinessObjects
             int days = Convert.ToInt16((Convert.ToDateTime(dbCrmActivity.Repeateddate) - Convert.ToDateTime(dbCrmActivity.Duedate)).TotalDays);
             while (repeatDate < maxRepeatDate)
             {
-                if (repeatCount == days)
+                if (repeatDate.Date > Convert.ToDateTime(dbCrmActivity.Repeateddate).Date)
                 {
                     break;
                 }
@@ -1207,7 +1207,7 @@ namespace BusinessTeir.BusinessObjects
                     dbCrmActivity.Creationdate = LocalDateTime.FromDateTime(DateTime.Now);
                     GetCrmActivityRepository().Create(dbCrmActivity);
                 }
-                if (dbCrmActivity.Frequency == (int)CrmActivityRepeatsFrequency.WeekDay && dbCrmActivity.Repeateveryweekofday.Split(',').Length > 1)
+                if (dbCrmActivity.Frequency == (int)CrmActivityRepeatsFrequency.WeekDay && dbCrmActivity.Repeateveryweekofday.Split(',').Length > 0)
                 {
                     int currentValue = 0, previousValue = 0;
                     DateTime currentDates = repeatDate;
@@ -1236,7 +1236,7 @@ namespace BusinessTeir.BusinessObjects
                         int month = repeatDate.Month;
                         int year = repeatDate.Year;
                         int day = dbCrmActivity.Frequenceveryonday == null ? 0 : Convert.ToInt32(dbCrmActivity.Frequenceveryonday);
-                        dbCrmActivity.Duedate = LocalDateTime.FromDateTime(new DateTime(year, month, day));
+                        dbCrmActivity.Duedate = LocalDateTime.FromDateTime(new DateTime(year, month, Math.Min(day, DateTime.DaysInMonth(year, month))));
                         dbCrmActivity.Mastercrmactivityrecno = crmActivityMasterRecNo;
                         dbCrmActivity.Creationdate = LocalDateTime.FromDateTime(DateTime.Now);
                         GetCrmActivityRepository().Create(dbCrmActivity);
@@ -1288,7 +1288,7 @@ namespace BusinessTeir.BusinessObjects
                 firstOfTheMonth.DayOfWeek == Day ?
                 firstOfTheMonth :
                 firstOfTheMonth.AddDays((int)Day - (int)firstOfTheMonth.DayOfWeek);
-            if (firstMatchingDayOfTheMonth.Month < CurDate.Month)
+            if (firstMatchingDayOfTheMonth < firstOfTheMonth)
             {
                 Occurrence = Occurrence + 1;
             }
@@ -1321,7 +1321,7 @@ namespace BusinessTeir.BusinessObjects
                     dbCrmActivity.Creationdate = LocalDateTime.FromDateTime(DateTime.Now);
                     GetCrmActivityRepository().Create(dbCrmActivity);
                 }
-                if (dbCrmActivity.Frequency == (int)CrmActivityRepeatsFrequency.WeekDay && dbCrmActivity.Repeateveryweekofday.Split(',').Length > 1)
+                if (dbCrmActivity.Frequency == (int)CrmActivityRepeatsFrequency.WeekDay && dbCrmActivity.Repeateveryweekofday.Split(',').Length > 0)
                 {
                     int currentValue = 0, previousValue = 0;
                     DateTime currentDates = repeatDate;
@@ -1350,7 +1350,7 @@ namespace BusinessTeir.BusinessObjects
                         int month = repeatDate.Month;
                         int year = repeatDate.Year;
                         int day = dbCrmActivity.Frequenceveryonday == null ? 0 : Convert.ToInt32(dbCrmActivity.Frequenceveryonday);
-                        dbCrmActivity.Duedate = LocalDateTime.FromDateTime(new DateTime(year, month, day));
+                        dbCrmActivity.Duedate = LocalDateTime.FromDateTime(new DateTime(year, month, Math.Min(day, DateTime.DaysInMonth(year, month))));
                         dbCrmActivity.Mastercrmactivityrecno = crmActivityMasterRecNo;
                         dbCrmActivity.Creationdate = LocalDateTime.FromDateTime(DateTime.Now);
                         GetCrmActivityRepository().Create(dbCrmActivity);
@@ -1407,7 +1407,7 @@ namespace BusinessTeir.BusinessObjects
             while (repeatDate < maxRepeatDate)
             {
 
-                if (repeatCount == days)
+                if (repeatDate.Date > Convert.ToDateTime(dbCrmActivity.Repeateddate).Date)
                 {
                     break;
                 }
@@ -1425,7 +1425,7 @@ namespace BusinessTeir.BusinessObjects
                     dbCrmActivity.Creationdate = LocalDateTime.FromDateTime(DateTime.Now);
                     GetCrmActivityRepository().Create(dbCrmActivity);
                 }
-                if (dbCrmActivity.Frequency == (int)CrmActivityRepeatsFrequency.WeekDay && dbCrmActivity.Repeateveryweekofday.Split(',').Length > 1)
+                if (dbCrmActivity.Frequency == (int)CrmActivityRepeatsFrequency.WeekDay && dbCrmActivity.Repeateveryweekofday.Split(',').Length > 0)
                 {
                     int currentValue = 0, previousValue = 0;
                     DateTime currentDates = repeatDate;
@@ -1454,7 +1454,7 @@ namespace BusinessTeir.BusinessObjects
                         int month = repeatDate.Month;
                         int year = repeatDate.Year;
                         int day = dbCrmActivity.Frequenceveryonday == null ? 0 : Convert.ToInt32(dbCrmActivity.Frequenceveryonday);
-                        dbCrmActivity.Duedate = LocalDateTime.FromDateTime(new DateTime(year, month, day));
+                        dbCrmActivity.Duedate = LocalDateTime.FromDateTime(new DateTime(year, month, Math.Min(day, DateTime.DaysInMonth(year, month))));
                         dbCrmActivity.Mastercrmactivityrecno = crmActivityMasterRecNo;
                         dbCrmActivity.Creationdate = LocalDateTime.FromDateTime(DateTime.Now);
                         GetCrmActivityRepository().Create(dbCrmActivity);
@@ -1597,7 +1597,7 @@ namespace BusinessTeir.BusinessObjects
             int days = Convert.ToInt16((Convert.ToDateTime(dbCrmActivity.Repeateddate) - Convert.ToDateTime(dbCrmActivity.Startdate)).TotalDays);
             while (startDate < maxStartDate)
             {
-                if (repeatCount == days)
+                if (startDate.Date > Convert.ToDateTime(dbCrmActivity.Repeateddate).Date)
                 {
                     break;
                 }
@@ -1667,7 +1667,7 @@ namespace BusinessTeir.BusinessObjects
                         int month = startDate.Month;
                         int year = startDate.Year;
                         int day = dbCrmActivity.Frequenceveryonday == null ? 0 : Convert.ToInt32(dbCrmActivity.Frequenceveryonday);
-                        dbCrmActivity.Startdate = LocalDateTime.FromDateTime(new DateTime(year, month, day));
+                        dbCrmActivity.Startdate = LocalDateTime.FromDateTime(new DateTime(year, month, Math.Min(day, DateTime.DaysInMonth(year, month))));
                         dbCrmActivity.Enddate = LocalDateTime.FromDateTime(Convert.ToDateTime(dbCrmActivity.Startdate).AddDays(days));
                         dbCrmActivity.Mastercrmactivityrecno = crmActivityMasterRecNo;
                         dbCrmActivity.Creationdate = LocalDateTime.FromDateTime(DateTime.Now);
@@ -1773,7 +1773,7 @@ namespace BusinessTeir.BusinessObjects
                         int month = startDate.Month;
                         int year = startDate.Year;
                         int day = dbCrmActivity.Frequenceveryonday == null ? 0 : Convert.ToInt32(dbCrmActivity.Frequenceveryonday);
-                        dbCrmActivity.Startdate = LocalDateTime.FromDateTime(new DateTime(year, month, day));
+                        dbCrmActivity.Startdate = LocalDateTime.FromDateTime(new DateTime(year, month, Math.Min(day, DateTime.DaysInMonth(year, month))));
                         dbCrmActivity.Enddate = LocalDateTime.FromDateTime(Convert.ToDateTime(dbCrmActivity.Startdate).AddDays(days));
                         dbCrmActivity.Mastercrmactivityrecno = crmActivityMasterRecNo;
                         dbCrmActivity.Creationdate = LocalDateTime.FromDateTime(DateTime.Now);
@@ -1832,7 +1832,7 @@ namespace BusinessTeir.BusinessObjects
             int days1 = Convert.ToInt16(dsa.TotalDays);
             while (startDate < maxStartDate)
             {
-                if (repeatCount == days1)
+                if (startDate.Date > Convert.ToDateTime(dbCrmActivity.Repeateddate).Date)
                 {
                     break;
                 }
@@ -1848,7 +1848,7 @@ namespace BusinessTeir.BusinessObjects
                     dbCrmActivity.Creationdate = LocalDateTime.FromDateTime(DateTime.Now);
                     GetCrmActivityRepository().Create(dbCrmActivity);
                 }
-                if (dbCrmActivity.Frequency == (int)CrmActivityRepeatsFrequency.WeekDay && dbCrmActivity.Repeateveryweekofday.Split(',').Length > 1)
+                if (dbCrmActivity.Frequency == (int)CrmActivityRepeatsFrequency.WeekDay && dbCrmActivity.Repeateveryweekofday.Split(',').Length > 0)
                 {
                     int currentValue = 0, previousValue = 0;
                     DateTime currentDates = startDate;
@@ -1880,7 +1880,7 @@ namespace BusinessTeir.BusinessObjects
                         int month = startDate.Month;
                         int year = startDate.Year;
                         int day = dbCrmActivity.Frequenceveryonday == null ? 0 : Convert.ToInt32(dbCrmActivity.Frequenceveryonday);
-                        dbCrmActivity.Startdate = LocalDateTime.FromDateTime(new DateTime(year, month, day));
+                        dbCrmActivity.Startdate = LocalDateTime.FromDateTime(new DateTime(year, month, Math.Min(day, DateTime.DaysInMonth(year, month))));
                         dbCrmActivity.Enddate = LocalDateTime.FromDateTime(Convert.ToDateTime(dbCrmActivity.Startdate).AddDays(days));
                         dbCrmActivity.Mastercrmactivityrecno = crmActivityMasterRecNo;
                         dbCrmActivity.Creationdate = LocalDateTime.FromDateTime(DateTime.Now);
