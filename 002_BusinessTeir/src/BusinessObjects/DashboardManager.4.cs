@@ -274,9 +274,9 @@ namespace BusinessTeir.BusinessObjects
         public JObject GetReceiverStateDifot(string stateCode, int totalConsignment, int totalLateConsignment)
         {
             // The chart has a single column labelled with stateCode. The "On Time" series receives
-            // totalConsignment as passed in.
+            // totalConsignment minus totalLateConsignment.
             var label = new List<string> { stateCode };
-            var onTimeData = new List<decimal> { totalConsignment };
+            var onTimeData = new List<decimal> { totalConsignment - totalLateConsignment };
             var lateData = new List<decimal> { totalLateConsignment };
             JObject onTimeDataObject = new JObject(
             new JProperty("name", "On Time"),
