@@ -80,9 +80,9 @@ namespace BusinessTeir.BusinessObjects
                 {
                     foreach (var data in serviceTypes)
                     {
-                        // Labels are appended inside the customer loop, so with N matched
-                        // customers the label list holds the service types N times over.
-                        labels.Add(data);
+                        // Labels are appended only for the first matched customer, so the label
+                        // list holds each service type once.
+                        if (jContent.Count == 0) labels.Add(data);
                         yearlyCounts.Add(dbDataList.Where(x => x.CustCode == customer && x.ServiceType == data).Count());
                     }
                     JObject subJContent = new JObject(new JProperty("name", stcustomer.BusName), new JProperty("type", "bar"), new JProperty("data", yearlyCounts));
