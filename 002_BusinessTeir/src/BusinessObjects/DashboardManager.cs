@@ -93,7 +93,7 @@ namespace BusinessTeir.BusinessObjects
             // Activity status 1 is the value treated as open, in both this count and the overdue
             // count below.
             openTaskCount = crmActivityList != null && crmActivityList.Count == 0 ? 0 : crmActivityList.Where(x => x.Status == 1).Count();
-            overdueTaskCount = crmActivityList != null && crmActivityList.Count == 0 ? 0 : crmActivityList.Where(x => x.Status == 1 && x.Duedate > LocalDateTime.FromDateTime(DateTime.Now)).Count();
+            overdueTaskCount = crmActivityList != null && crmActivityList.Count == 0 ? 0 : crmActivityList.Where(x => x.Status == 1 && x.Duedate < LocalDateTime.FromDateTime(DateTime.Now)).Count();
 
 
             // Each repository result is read from its first row only. An empty or null list gives
@@ -102,11 +102,11 @@ namespace BusinessTeir.BusinessObjects
             totalAmountSpend = customerOutStandingOverduesAmountSpend != null && customerOutStandingOverduesAmountSpend.Count > 0 ? Convert.ToDouble(customerOutStandingOverduesAmountSpend[0].Amount) : 0;
             averageDaysToPayBill = customerOutStandingOverduesAvgDays != null && customerOutStandingOverduesAvgDays.Count > 0 ? Convert.ToDouble(customerOutStandingOverduesAvgDays[0].Amount) : 0;
 
-            // Budget rows are matched on the year as a string. The total covers July–December from
-            // last year's row and January–June from this year's row. For example, in 2024 it sums
-            // Jul–Dec of "2023" and Jan–Jun of "2024".
-            CustomerBudget previousBudgetData = customerBudgetList.Where(x => x.Year == (currentYear -1).ToString()).FirstOrDefault();
-            CustomerBudget currentBudgetData = customerBudgetList.Where(x => x.Year == currentYear.ToString()).FirstOrDefault();
+            // Budget rows are matched on the year as a string. The total covers the financial year
+            // in progress: July–December from the row of the year it began and January–June from the
+            // next year's row. For example, in March 2024 it sums Jul–Dec of "2023" and Jan–Jun of "2024".
+            CustomerBudget previousBudgetData = customerBudgetList.Where(x => x.Year == (currentDate.Month >= 7 ? currentYear : currentYear - 1).ToString()).FirstOrDefault();
+            CustomerBudget currentBudgetData = customerBudgetList.Where(x => x.Year == (currentDate.Month >= 7 ? currentYear + 1 : currentYear).ToString()).FirstOrDefault();
 
             // A missing budget row contributes 0 for each of its six months, so the total can hold
             // just half a year.
