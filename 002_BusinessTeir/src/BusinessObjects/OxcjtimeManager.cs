@@ -27,7 +27,7 @@ namespace BusinessTeir.BusinessObjects
 		public void Create(Oxcjtime oxcjtime)
 		{
 
-			GetOxcjtimeRepository().Update(oxcjtime);
+			GetOxcjtimeRepository().Create(oxcjtime);
 		}
 
 		public void Update(Oxcjtime oxcjtime)
