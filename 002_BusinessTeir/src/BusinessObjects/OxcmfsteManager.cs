@@ -66,7 +66,7 @@ namespace BusinessTeir.BusinessObjects
 
   public void Create(Oxcmfste oxcmfste)
   {
-   GetOxcmfsteRepository().Update(oxcmfste);
+   GetOxcmfsteRepository().Create(oxcmfste);
   }
 
   public void Update(Oxcmfste oxcmfste)
