@@ -108,12 +108,12 @@ namespace Tests.Api
         public async Task A_customer_is_drafted_from_a_lead()
         {
             var client = Signed(out _);
-            var lead = new Lead { Companyname = "Lead Co", Streetline1 = "1 Main St", Statecode = "NSW", Postcode = "2000", Email = "l@x.com", Firstname = "Ann", Lastname = "Lee", Country = "AU", Countryname = "Australia" };
+            var lead = new Lead { Companyname = "Lead Co", Streetline1 = "1 Main St", Streetline2 = "Suite 2", Statecode = "NSW", Postcode = "2000", Email = "l@x.com", Firstname = "Ann", Lastname = "Lee", Country = "AU", Countryname = "Australia" };
             TestApi.Insert(lead);
 
             var draft = await client.GetJson(Base + "lead/" + lead.Recno);
             Assert.Equal("Lead Co", (string)draft["busName"]);
-            Assert.Equal("1 Main St", (string)draft["address2"]);
+            Assert.Equal("Suite 2", (string)draft["address2"]);
             Assert.Equal("Lead Co", (string)draft["city"]);
             Assert.Equal("Ann Lee", (string)draft["contact"]);
             Assert.Equal("2000", (string)draft["zip"]);
