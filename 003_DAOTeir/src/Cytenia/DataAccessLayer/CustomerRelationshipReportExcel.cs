@@ -9,8 +9,8 @@ namespace Cytenia.DataAccessLayer
 {
     /// <summary>
     /// Builds a comma-separated report with one header row and then one row per customer. Values
-    /// are joined with plain commas and nothing is quoted or escaped, so every row must add exactly
-    /// as many cells as the header for the columns to line up.
+    /// are joined with commas, and a row value holding a comma, quote or line break is quoted, so
+    /// every row must add exactly as many cells as the header for the columns to line up.
     /// </summary>
     public class CustomerRelationshipReportExcel
     {
@@ -203,11 +203,18 @@ namespace Cytenia.DataAccessLayer
                 td.Add(customer.PresentationLink);
                 td.Add("");
                 td.Add("");
-                stringBuilder.AppendLine(string.Join(",", td));
+                stringBuilder.AppendLine(string.Join(",", td.Select(EscapeCell)));
             }
             
             // Converting to ASCII turns every character above 127 in names or notes into '?'.
             return Encoding.ASCII.GetBytes(stringBuilder.ToString());
+        }
+
+        private static string EscapeCell(string value)
+        {
+            if (value == null) return "";
+            if (value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0) return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
         /// <summary>
         /// Returns the financial-year budget: July to December of year plus January to June of year
