@@ -38,7 +38,7 @@ namespace DAOTeir.ListHelpers
         public int pageNumber
         {
             // When page is set it wins outright; otherwise the page comes from startRowNo, e.g.
-            // startRowNo 40 with pageSize 20 gives 2.
+            // startRowNo 40 with pageSize 20 gives 3.
             get
             {
                 if (page != 0)
@@ -55,9 +55,9 @@ namespace DAOTeir.ListHelpers
                     // 计算起始数目
                     else
                     {
-                        // Integer division with no +1, so startRowNo 40 and size 20 gives page 2,
-                        // and 50 also gives 2.
-                        return (startRowNo / this.pageSize);
+                        // Integer division plus one, so startRowNo 40 and size 20 gives page 3,
+                        // and 50 also gives 3.
+                        return (startRowNo / this.pageSize) + 1;
                     }
                 }
             }
