@@ -20,6 +20,10 @@ namespace DAOTeir.Repository
         public void RemoveArticlesLoaded(ArticleTracking articleTracking)
         {
             ArticleTracking getArticle = _ctx.ArticleTrackings.Where(x => x.ScanId.Equals(articleTracking.ScanId) && x.ActivityType.Equals("LOADED")).FirstOrDefault();
+            if (getArticle == null)
+            {
+                return;
+            }
             if (!string.IsNullOrEmpty(articleTracking.ActivityTimeStr) && !articleTracking.ActivityTimeStr.Equals("0001-01-01T00:00:00"))
             {
                 DateTime dateValue = DateTime.Now;
@@ -34,6 +38,10 @@ namespace DAOTeir.Repository
         public void RemoveArticlesUnloaded(ArticleTracking articleTracking)
         {
             ArticleTracking getArticle = _ctx.ArticleTrackings.Where(x => x.ScanId.Equals(articleTracking.ScanId) && x.ActivityType.Equals("UNLOADED")).FirstOrDefault();
+            if (getArticle == null)
+            {
+                return;
+            }
             if (!string.IsNullOrEmpty(articleTracking.ActivityTimeStr) && !articleTracking.ActivityTimeStr.Equals("0001-01-01T00:00:00"))
             {
                 DateTime dateValue = DateTime.Now;
