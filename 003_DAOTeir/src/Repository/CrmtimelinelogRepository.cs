@@ -115,7 +115,7 @@ namespace DAOTeir.Repository
         }
         public void Update(Crmtimelinelog crmTimeLineLog)
         {
-            this._ctx.Crmtimelinelogs.Add(crmTimeLineLog);
+            this._ctx.Crmtimelinelogs.Update(crmTimeLineLog);
             this._ctx.SaveChanges();
         }
 
