@@ -361,8 +361,8 @@ namespace DAOTeir.Repository
             DateTime firstDate = new DateTime(currentDate.Year, currentDate.Month, 1);
             DateTime previousMonth = firstDate.AddMonths(-1);
             DateTime lastDay = firstDate.AddDays(-1);
-            var fromDate = $"{previousMonth}";
-            var toDate = $"{lastDay}";
+            var fromDate = previousMonth.ToString("yyyy-MM-dd");
+            var toDate = $"{lastDay.ToString("yyyy-MM-dd")} 23:59:59.999999";
             var query = $"select count(*) as Qty, description as BusName, 0 as Month from itgcustisu , itgcustissuetype where cust_code In ({customerCodes}) and add_time between '{fromDate}' and '{toDate}' and itgcustisu.issue_type=itgcustissuetype.code group by description order by count(*) desc";
             return _ctx.CustomerMonthlyConsignments.FromSqlRaw(query).ToList();
         }
@@ -375,8 +375,8 @@ namespace DAOTeir.Repository
             DateTime firstDate = new DateTime(currentDate.Year, currentDate.Month, 1);
             DateTime previousMonth = firstDate.AddMonths(-1);
             DateTime lastDay = firstDate.AddDays(-1);
-            var fromDate = $"{previousMonth}";
-            var toDate = $"{lastDay}";
+            var fromDate = previousMonth.ToString("yyyy-MM-dd");
+            var toDate = $"{lastDay.ToString("yyyy-MM-dd")} 23:59:59.999999";
             string query = "";
             if (string.IsNullOrEmpty(custCode))
             {
@@ -423,7 +423,7 @@ namespace DAOTeir.Repository
             string fromDate = $"{currentYear}-01-01";
             string toDate = $"{currentYear}-12-31";
 
-            string query = $"select '' as BusName, EXTRACT(MONTH FROM doc_date) AS Month, count(*) as Qty from oxcconne, strcustr where doc_date between '{fromDate}' and '{toDate}' and oxcconne.cust_code = '{EscapeLiteral(custCode)}' and oxcconne.doc_type = 'C' and doc_status != 'CAN' group by strcustr.bus_name, EXTRACT(MONTH FROM doc_date) order by count(*) desc";
+            string query = $"select '' as BusName, EXTRACT(MONTH FROM doc_date) AS Month, count(*) as Qty from oxcconne, strcustr where doc_date between '{fromDate}' and '{toDate}' and oxcconne.cust_code = '{EscapeLiteral(custCode)}' and oxcconne.cust_code = strcustr.cust_code and oxcconne.doc_type = 'C' and doc_status != 'CAN' group by strcustr.bus_name, EXTRACT(MONTH FROM doc_date) order by count(*) desc";
             return _ctx.CustomerMonthlyConsignments.FromSqlRaw(query).ToList();
         }
 
@@ -492,7 +492,7 @@ namespace DAOTeir.Repository
 
         public List<CustomerCount> GetGlobalCustomerList_OverDueTask(string userID, bool isVerticalManager, bool isAccountManager)
         {
-            string query = $"Select count(recno)  from Crmactivity where recordtype=3 and status=1 and duedate>CURRENT_DATE ";
+            string query = $"Select count(recno)  from Crmactivity where recordtype=3 and status=1 and duedate<CURRENT_DATE ";
 
             if (isVerticalManager || isAccountManager)
             {
