@@ -404,7 +404,6 @@ CREATE TABLE documentfile (
     cust_code text,
     is_link boolean,
     entity_type integer,
-    supplierrecno bigint,  -- DocumentFileRepository.GetListByEntityRecNo
     CONSTRAINT pk_documentfile PRIMARY KEY (recno)
 );
 

@@ -51,10 +51,7 @@ namespace Tests.Api
             TestApi.Insert(assigned, other);
             var entityRecNo = 900000000 + assigned.Recno;
             using (var ctx = new localdbContext())
-            {
-                ctx.Database.ExecuteSqlRaw("UPDATE documentfile SET supplierrecno={0} WHERE cust_code={1}", (long)entityRecNo, custCode);
                 ctx.Database.ExecuteSqlRaw("INSERT INTO documentfileassigned (documentfilerecno, entitytype, entityrecno) VALUES ({0}, 2, {1})", assigned.Recno, (long)entityRecNo);
-            }
 
             var list = await client.GetJson($"V22/Api/documentfile/GetListByEntityRecNo/{entityRecNo}/2");
 

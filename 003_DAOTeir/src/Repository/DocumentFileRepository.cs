@@ -87,9 +87,8 @@ namespace DAOTeir.Repository
 
         public List<Documentfile> GetListByEntityRecNo(long entityRecNo, int entityType)
         {
-            // A row must match the supplier column and also be assigned to the entity of the given
-            // type. The same value fills both checks.
-            var sqlQuery = string.Format(@"SELECT * from DocumentFile where supplierRecNo={0} AND recNo In (Select documentFileRecNo from DocumentFileAssigned where entityType={1} and entityRecNo={0})", entityRecNo, entityType);
+            // A row must be assigned to the entity of the given type.
+            var sqlQuery = string.Format(@"SELECT * from DocumentFile where recNo In (Select documentFileRecNo from DocumentFileAssigned where entityType={1} and entityRecNo={0})", entityRecNo, entityType);
             return _ctx.Documentfiles.FromSqlRaw(sqlQuery).ToList();
         }
 
