@@ -38,7 +38,7 @@ namespace DAOTeir.Repository
                     DateTime dateTime = DateTime.Now;
                     OffsetDateTime dt = new OffsetDateTime(new LocalDateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute), NodaTime.Offset.Zero);
                     OffsetDateTimePattern offsetDateTimePattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, dt);
-                    ParseResult<OffsetDateTime> result = offsetDateTimePattern.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                    ParseResult<OffsetDateTime> result = offsetDateTimePattern.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
                 }
                 // The supplied string only decides whether a time is stamped; its text is never
                 // parsed. If it is empty or equals "0001-01-01T00:00:00", DateTimeUnloaded stays
@@ -50,7 +50,7 @@ namespace DAOTeir.Repository
                     DateTime dateTime = DateTime.Now;
                     OffsetDateTime dt = new OffsetDateTime(new LocalDateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute), NodaTime.Offset.Zero);
                     OffsetDateTimePattern offsetDateTimePattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, dt);
-                    ParseResult<OffsetDateTime> result = offsetDateTimePattern.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                    ParseResult<OffsetDateTime> result = offsetDateTimePattern.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
                     if (result.Success)
                     {
                         t.DateTimeUnloaded = ((OffsetDateTime)result.Value).LocalDateTime;
@@ -78,7 +78,7 @@ namespace DAOTeir.Repository
                     DateTime dateTime = DateTime.Now;
                     OffsetDateTime dt = new OffsetDateTime(new LocalDateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute), NodaTime.Offset.Zero);
                     OffsetDateTimePattern offsetDateTimePattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, dt);
-                    ParseResult<OffsetDateTime> result = offsetDateTimePattern.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                    ParseResult<OffsetDateTime> result = offsetDateTimePattern.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
                     if (result.Success)
                     {
                         t.DateTimeLoaded = ((OffsetDateTime)result.Value).LocalDateTime;
@@ -108,7 +108,7 @@ namespace DAOTeir.Repository
                     DateTime dateTime = DateTime.Now;
                     OffsetDateTime dt = new OffsetDateTime(new LocalDateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute), NodaTime.Offset.Zero);
                     OffsetDateTimePattern offsetDateTimePattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, dt);
-                    ParseResult<OffsetDateTime> result = offsetDateTimePattern.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                    ParseResult<OffsetDateTime> result = offsetDateTimePattern.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
                     if (result.Success)
                     {
                         item.DateTimeUnloaded = ((OffsetDateTime)result.Value).LocalDateTime;
@@ -135,7 +135,7 @@ namespace DAOTeir.Repository
                     DateTime dateTime = DateTime.Now;
                     OffsetDateTime dt = new OffsetDateTime(new LocalDateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute), NodaTime.Offset.Zero);
                     OffsetDateTimePattern offsetDateTimePattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, dt);
-                    ParseResult<OffsetDateTime> result = offsetDateTimePattern.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                    ParseResult<OffsetDateTime> result = offsetDateTimePattern.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
                     if (result.Success)
                     {
                         t.DateTimeLoaded = ((OffsetDateTime)result.Value).LocalDateTime;
@@ -158,7 +158,7 @@ namespace DAOTeir.Repository
                 DateTime dateTime = DateTime.Now;
                 OffsetDateTime dt = new OffsetDateTime(new LocalDateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute), NodaTime.Offset.Zero);
                 OffsetDateTimePattern offsetDateTimePattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, dt);
-                ParseResult<OffsetDateTime> result = offsetDateTimePattern.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                ParseResult<OffsetDateTime> result = offsetDateTimePattern.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
                 if (result.Success)
                 {
                     equipmenttrans.DateTimeLoaded = ((OffsetDateTime)result.Value).LocalDateTime;
