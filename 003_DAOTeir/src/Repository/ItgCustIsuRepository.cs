@@ -202,9 +202,11 @@ namespace DAOTeir.Repository
             }
 
 
+            query = query.Where(predicate);
+
             // With no sort column given, results are ordered by Id so paging stays stable between
             // requests; the third argument is passed to the OrderBy extension as shown.
-            query = query.Where(predicate).OrderBy(string.IsNullOrEmpty(listHelper.orderByParam) ? "Id" : listHelper.orderByParam, listHelper.isSortOrderDescending, false);
+            query = query.OrderBy(string.IsNullOrEmpty(listHelper.orderByParam) ? "Id" : listHelper.orderByParam, listHelper.isSortOrderDescending, false);
 
             return query;
         }
