@@ -72,6 +72,8 @@ namespace Tests.Api
             var waiting = TestApi.NewKey("S");
             TestApi.Insert(
                 new Oxcmfstd { DocNo = manDocNo, LineNo = 1, ConNoteNo = con.DocNo, ConRefNo = con.RefNo },
+                // A manifest line whose consignment is gone is left out.
+                new Oxcmfstd { DocNo = manDocNo, LineNo = 2, ConNoteNo = -1, ConRefNo = TestApi.NewKey("C") },
                 new Jobtracking { Jobid = con.DocNo, Jobref = con.RefNo, Itemid = item.LineId, Eventtype = "PreScan", Content = loaded },
                 new Jobtracking { Jobid = con.DocNo, Jobref = con.RefNo, Itemid = item.LineId, Eventtype = "ScanCode", Content = waiting },
                 new Jobtracking { Jobid = con.DocNo, Jobref = con.RefNo, Itemid = item.LineId, Eventtype = "Delivered", Content = TestApi.NewKey("S") },

@@ -41,13 +41,14 @@ namespace DAOTeir.Repository
             List<ArticleTracking> articleTrackings = _ctx.ArticleTrackings.Where(x => x.ManDocNo!=null && x.ManDocNo.Equals(doc_no) && x.ActivityType.Equals("LOADED")).ToList();
             foreach (var shipment in shipments)
             {
-                // A shipment with no matching consignment, or a destination code with no locality
-                // row, leaves a null that is dereferenced on the next lines.
+                // A shipment with no matching consignment is skipped; a destination code with no
+                // locality row leaves the suburb empty.
                 Oxcconne? consignment=_ctx.Oxcconnes.Where(x=>x.RefNo.Equals(shipment.ConRefNo)).FirstOrDefault();
+                if (consignment == null) continue;
                 // The suburb shown comes from the locality table for the consignment's destination
                 // code. The unloading view shows the raw code instead.
                 Igtllocar? towncode=_ctx.Igtllocars.Where(x=>x.LocCode==consignment.DestinCode).FirstOrDefault();
-                Consignment Consignment=new Consignment(consignment.DocNo, consignment.RefNo, consignment.SendName,consignment.RecName, consignment.RAddress1, towncode.Suburb, consignment.RecState, consignment.RecPostCode);
+                Consignment Consignment=new Consignment(consignment.DocNo, consignment.RefNo, consignment.SendName,consignment.RecName, consignment.RAddress1, towncode?.Suburb, consignment.RecState, consignment.RecPostCode);
                 Consignments.Add(Consignment);
                 List<Jobtracking>? conjobtrackings = jobtrackings.Where(x => x.Jobref == consignment.RefNo).ToList();
                 if (conjobtrackings != null && conjobtrackings.Count > 0)
@@ -55,7 +56,7 @@ namespace DAOTeir.Repository
                     foreach (Jobtracking conjobtracking in conjobtrackings)
                     {
                         // The item supplies weight and volume; an item id with no matching line
-                        // dereferences null below.
+                        // gives no weight and volume.
                         Oxciteme? itemee = _ctx.Oxcitemes.Where(x => x.LineId == conjobtracking.Itemid).FirstOrDefault();
                         // The first LOADED scan with the same scan id wins; duplicates for the
                         // same article are ignored.
@@ -63,14 +64,14 @@ namespace DAOTeir.Repository
                         if (artTrackings == null)
                         {
                             // Not yet loaded: flag false, with no user and no trailer.
-                            ConsignmentArticle consignmentArticle = new ConsignmentArticle(consignment.DocNo,conjobtracking.Itemid.ToString(),conjobtracking.Content,"",false, null, null, itemee.ItemWt, itemee.ItemVol, "", "");
+                            ConsignmentArticle consignmentArticle = new ConsignmentArticle(consignment.DocNo,conjobtracking.Itemid.ToString(),conjobtracking.Content,"",false, null, null, itemee?.ItemWt, itemee?.ItemVol, "", "");
                             Consignment.articles.Add(consignmentArticle);
                         }
                         else
                         {
                             // Loaded: flag true, plus the scanning user and trailer from the
                             // LOADED record.
-                            ConsignmentArticle consignmentArticle = new ConsignmentArticle(consignment.DocNo,conjobtracking.Itemid.ToString(),conjobtracking.Content,"",true, "", artTrackings.UserId, itemee.ItemWt, itemee.ItemVol, "", artTrackings.TrailerNo);
+                            ConsignmentArticle consignmentArticle = new ConsignmentArticle(consignment.DocNo,conjobtracking.Itemid.ToString(),conjobtracking.Content,"",true, "", artTrackings.UserId, itemee?.ItemWt, itemee?.ItemVol, "", artTrackings.TrailerNo);
                             Consignment.articles.Add(consignmentArticle);
                         }
                     }
@@ -92,6 +93,7 @@ namespace DAOTeir.Repository
             foreach (var shipment in shipments)
             {
                 Oxcconne? consignment=_ctx.Oxcconnes.Where(x=>x.RefNo.Equals(shipment.ConRefNo)).FirstOrDefault();
+                if (consignment == null) continue;
                 Consignment Consignment=new Consignment(consignment.DocNo, consignment.RefNo, consignment.SendName,consignment.RecName, consignment.RAddress1, consignment.DestinCode, consignment.RecState, consignment.RecPostCode);
                 Consignments.Add(Consignment);
                 // Unloading lists only articles already scanned LOADED on this manifest, so a
@@ -271,8 +273,9 @@ namespace DAOTeir.Repository
         public void RemoveArticlesLoadedJobTracking(Jobtracking Jobtracking)
         { 
 
-            // Only a row with no Jobref is matched. If none exists, null is passed to Remove.
+            // Only a row with no Jobref is matched. If none exists, nothing is removed.
             Jobtracking? Jobtr = _ctx.Jobtrackings.Where(x => x.Content.Equals(Jobtracking.Content) && x.Jobref == null).FirstOrDefault();
+            if (Jobtr == null) return;
           
             _ctx.Jobtrackings.Remove(Jobtr);
             _ctx.SaveChanges();
@@ -362,9 +365,8 @@ namespace DAOTeir.Repository
         }
         public Jobtracking LastInsertData(int? id, int? itemid)
         {
-            // LastOrDefault has no ordering here, so which row counts as "last" is not defined by
-            // this query.
-            Jobtracking? record = _ctx.Jobtrackings.LastOrDefault(a => a.Jobid == id && a.Itemid == itemid);
+            // Rows are ordered by Id, so "last" is the most recently inserted matching row.
+            Jobtracking? record = _ctx.Jobtrackings.Where(a => a.Jobid == id && a.Itemid == itemid).OrderBy(a => a.Id).LastOrDefault();
             return record;
         }
         /// <summary>
