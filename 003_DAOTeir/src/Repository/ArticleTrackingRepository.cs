@@ -29,7 +29,7 @@ namespace DAOTeir.Repository
                 DateTime dateValue = DateTime.Now;
                 var localDtm = new NodaTime.OffsetDateTime(new LocalDateTime(dateValue.Year, dateValue.Month, dateValue.Day, dateValue.Hour, dateValue.Minute), Offset.Zero);
                 OffsetDateTimePattern parser = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, localDtm);
-                var parseResult = parser.Parse(dateValue.ToString("MM/dd/yyyy hh:mm:ss"));
+                var parseResult = parser.Parse(dateValue.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
             }
             _ctx.ArticleTrackings.Remove(getArticle);
             _ctx.SaveChanges();
@@ -47,7 +47,7 @@ namespace DAOTeir.Repository
                 DateTime dateValue = DateTime.Now;
                 var localDtm = new NodaTime.OffsetDateTime(new LocalDateTime(dateValue.Year, dateValue.Month, dateValue.Day, dateValue.Hour, dateValue.Minute), Offset.Zero);
                 OffsetDateTimePattern parser = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, localDtm);
-                var parseResult = parser.Parse(dateValue.ToString("MM/dd/yyyy hh:mm:ss"));
+                var parseResult = parser.Parse(dateValue.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
             }
             _ctx.ArticleTrackings.Remove(getArticle);
             _ctx.SaveChanges();
@@ -60,7 +60,7 @@ namespace DAOTeir.Repository
                 DateTime dateValue = DateTime.Now;
                 var localDtm = new NodaTime.OffsetDateTime(new LocalDateTime(dateValue.Year, dateValue.Month, dateValue.Day, dateValue.Hour, dateValue.Minute), Offset.Zero);
                 OffsetDateTimePattern parser = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, localDtm);
-                var parseResult = parser.Parse(dateValue.ToString("MM/dd/yyyy hh:mm:ss"));
+                var parseResult = parser.Parse(dateValue.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
                 if (parseResult.Success)
                 {
                     articleTracking.ActivityTime = parseResult.Value.LocalDateTime;

@@ -53,7 +53,7 @@ namespace DAOTeir.Repository
                 var pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture, template);
                 // hh is a 12-hour field with no AM/PM marker, so afternoon times are stored twelve
                 // hours early.
-                var result = pattern.Parse(recTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                var result = pattern.Parse(recTime.ToString("MM/dd/yyyy hh:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
                 if (result.Success)
                     depotArticle.RecievedTime = result.Value.LocalDateTime;
             }

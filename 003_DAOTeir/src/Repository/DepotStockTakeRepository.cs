@@ -39,7 +39,7 @@ namespace DAOTeir.Repository
                 var pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, offsetDateTime);
                 // The parsed text is the current clock, so StartTime records when the session was
                 // stored. It is not the time sent by the client.
-                var startTime = pattern.Parse(currentDateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                var startTime = pattern.Parse(currentDateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
 
                 if (startTime.Success)
                 {
@@ -52,7 +52,7 @@ namespace DAOTeir.Repository
                 var localDateTime = new LocalDateTime(currentDateTime.Year, currentDateTime.Month, currentDateTime.Day, currentDateTime.Hour, currentDateTime.Minute);
                 var offsetDateTime = new OffsetDateTime(localDateTime, Offset.Zero);
                 var pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, offsetDateTime);
-                var endTime = pattern.Parse(currentDateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                var endTime = pattern.Parse(currentDateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
             }
 
             // The session is inserted whether or not a start time was set.
@@ -82,7 +82,7 @@ namespace DAOTeir.Repository
                     var localDateTime = new LocalDateTime(currentDateTime.Year, currentDateTime.Month, currentDateTime.Day, currentDateTime.Hour, currentDateTime.Minute);
                     var offsetDateTime = new OffsetDateTime(localDateTime, Offset.Zero);
                     var pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, offsetDateTime);
-                    var endTime = pattern.Parse(currentDateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                    var endTime = pattern.Parse(currentDateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
 
                     if (endTime.Success)
                     {
@@ -96,7 +96,7 @@ namespace DAOTeir.Repository
                     var localDateTime = new LocalDateTime(currentDateTime.Year, currentDateTime.Month, currentDateTime.Day, currentDateTime.Hour, currentDateTime.Minute);
                     var offsetDateTime = new OffsetDateTime(localDateTime, Offset.Zero);
                     var pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, offsetDateTime);
-                    var startTime = pattern.Parse(currentDateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                    var startTime = pattern.Parse(currentDateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
                 }
 
                 _ctx.DepotStockTakes.Update(dbStockTake);
@@ -207,7 +207,7 @@ namespace DAOTeir.Repository
                 var localDateTime = new LocalDateTime(currentDateTime.Year, currentDateTime.Month, currentDateTime.Day, currentDateTime.Hour, currentDateTime.Minute);
                 var offsetDateTime = new OffsetDateTime(localDateTime, Offset.Zero);
                 var pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, offsetDateTime);
-                var startTime = pattern.Parse(currentDateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                var startTime = pattern.Parse(currentDateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
                 if (startTime.Success)
                 {
                     // Uses the current culture's default DateTime format, not the pattern above.

@@ -174,7 +174,7 @@ namespace DAOTeir.Repository
                 // The string parsed is built from the server clock, so EventdateStr only decides
                 // whether a date is set, never which date; the result is always today's date in
                 // server local time.
-                ParseResult<OffsetDateTime> parseResult = nodaTimePatternParser.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                ParseResult<OffsetDateTime> parseResult = nodaTimePatternParser.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
                 
                 if (parseResult.Success)
                 {
@@ -202,7 +202,7 @@ namespace DAOTeir.Repository
                 var nodaTimePatternParser = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, offsetDateTime);
                 // As with the event date, StarttimeStr only gates the assignment; the stored value
                 // comes from the server clock.
-                ParseResult<OffsetDateTime> parseResult = nodaTimePatternParser.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                ParseResult<OffsetDateTime> parseResult = nodaTimePatternParser.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
                 
                 if (parseResult.Success)
                 {
@@ -225,7 +225,7 @@ namespace DAOTeir.Repository
                     Offset.Zero);
 
                 var nodaTimePatternParser = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, offsetDateTime);
-                ParseResult<OffsetDateTime> parseResult = nodaTimePatternParser.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                ParseResult<OffsetDateTime> parseResult = nodaTimePatternParser.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
 
                 if (parseResult.Success)
                 {
@@ -258,7 +258,7 @@ namespace DAOTeir.Repository
                 // Same clock-based parse as in AddJobtracking: ActivityTimeStr only gates it, and
                 // the 12-hour "hh" field drops the afternoon.
                 var nodaTimePatternParser = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, offsetDateTime);
-                ParseResult<OffsetDateTime> parseResult = nodaTimePatternParser.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss"));
+                ParseResult<OffsetDateTime> parseResult = nodaTimePatternParser.Parse(dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture));
                 
                 if (parseResult.Success)
                 {

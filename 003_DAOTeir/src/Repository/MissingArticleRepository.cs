@@ -44,7 +44,7 @@ namespace DAOTeir.Repository
 
                     // "hh" is a 12-hour field with no AM/PM marker, so 14:30 is written as 02:30
                     // and the parsed value loses the afternoon.
-                    string dateStr = dateTime.ToString("MM/dd/yyyy hh:mm:ss");
+                    string dateStr = dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture);
 
                     OffsetDateTimePattern pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, dt);
 
@@ -63,7 +63,7 @@ namespace DAOTeir.Repository
 
                     OffsetDateTime odts = new OffsetDateTime(new LocalDateTime(dateTimes.Year, dateTimes.Month, dateTimes.Day, dateTimes.Hour, dateTimes.Minute), Offset.Zero);
 
-                    string dateStr = dateTimes.ToString("MM/dd/yyyy hh:mm:ss");
+                    string dateStr = dateTimes.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture);
 
                     OffsetDateTimePattern pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, odts);
 
@@ -96,7 +96,7 @@ namespace DAOTeir.Repository
 
                     OffsetDateTime dt = new OffsetDateTime(new LocalDateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute), Offset.Zero);
 
-                    string dateStr = dateTime.ToString("MM/dd/yyyy hh:mm:ss");
+                    string dateStr = dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture);
 
                     OffsetDateTimePattern pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, dt);
 
@@ -114,7 +114,7 @@ namespace DAOTeir.Repository
 
                     OffsetDateTime odts = new OffsetDateTime(new LocalDateTime(dateTimes.Year, dateTimes.Month, dateTimes.Day, dateTimes.Hour, dateTimes.Minute), Offset.Zero);
 
-                    String dateStr = dateTimes.ToString("MM/dd/yyyy hh:mm:ss");
+                    String dateStr = dateTimes.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture);
 
                     OffsetDateTimePattern pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, odts);
 
@@ -136,7 +136,7 @@ namespace DAOTeir.Repository
 
                 OffsetDateTime odts = new OffsetDateTime(new LocalDateTime(dateTimes.Year, dateTimes.Month, dateTimes.Day, dateTimes.Hour, dateTimes.Minute), Offset.Zero);
                  
-                String dateStr = dateTimes.ToString("MM/dd/yyyy hh:mm:ss");
+                String dateStr = dateTimes.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture);
 
                 OffsetDateTimePattern pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, odts);
 
@@ -147,7 +147,7 @@ namespace DAOTeir.Repository
 
                 OffsetDateTime od = new OffsetDateTime(new LocalDateTime(dateTim.Year, dateTim.Month, dateTim.Day, dateTim.Hour, dateTim.Minute), Offset.Zero);
 
-                String dateStr = dateTim.ToString("MM/dd/yyyy hh:mm:ss");
+                String dateStr = dateTim.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture);
 
                 OffsetDateTimePattern pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, od);
 
@@ -175,7 +175,7 @@ namespace DAOTeir.Repository
 
                 OffsetDateTime od = new OffsetDateTime(new LocalDateTime(dateTim.Year, dateTim.Month, dateTim.Day, dateTim.Hour, dateTim.Minute), Offset.Zero);
 
-                String dateStr = dateTim.ToString("MM/dd/yyyy hh:mm:ss");
+                String dateStr = dateTim.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture);
 
                 OffsetDateTimePattern pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, od);
 
@@ -193,7 +193,7 @@ namespace DAOTeir.Repository
 
                 OffsetDateTime odts = new OffsetDateTime(new LocalDateTime(dateTimes.Year, dateTimes.Month, dateTimes.Day, dateTimes.Hour, dateTimes.Minute), Offset.Zero);
 
-                String dateStr = dateTimes.ToString("MM/dd/yyyy hh:mm:ss");
+                String dateStr = dateTimes.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture);
 
                 OffsetDateTimePattern pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, odts);
 

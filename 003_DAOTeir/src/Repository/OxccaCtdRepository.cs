@@ -98,7 +98,7 @@ namespace DAOTeir.Repository
 
             OffsetDateTime dt = new OffsetDateTime(new LocalDateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute), Offset.Zero);
 
-            string dateStr = dateTime.ToString("MM/dd/yyyy hh:mm:ss");
+            string dateStr = dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture);
 
             OffsetDateTimePattern pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, dt);
 
@@ -129,7 +129,7 @@ namespace DAOTeir.Repository
 
             OffsetDateTime dt = new OffsetDateTime(new LocalDateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute), Offset.Zero);
 
-            string dateStr = dateTime.ToString("MM/dd/yyyy hh:mm:ss");
+            string dateStr = dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture);
 
             OffsetDateTimePattern pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, dt);
 
@@ -157,7 +157,7 @@ namespace DAOTeir.Repository
 
             OffsetDateTime dt = new OffsetDateTime(new LocalDateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute), Offset.Zero);
 
-            string dateStr = dateTime.ToString("MM/dd/yyyy hh:mm:ss");
+            string dateStr = dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture);
 
             OffsetDateTimePattern pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, dt);
 
@@ -183,7 +183,7 @@ namespace DAOTeir.Repository
           
             OffsetDateTime dt = new OffsetDateTime(new LocalDateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute), Offset.Zero);
 
-            string dateStr = dateTime.ToString("MM/dd/yyyy hh:mm:ss");
+            string dateStr = dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture);
 
             OffsetDateTimePattern pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, dt);
 
@@ -209,7 +209,7 @@ namespace DAOTeir.Repository
 
             OffsetDateTime dt = new OffsetDateTime(new LocalDateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute), Offset.Zero);
 
-            string dateStr = dateTime.ToString("MM/dd/yyyy hh:mm:ss");
+            string dateStr = dateTime.ToString("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture);
 
             OffsetDateTimePattern pattern = OffsetDateTimePattern.Create("MM/dd/yyyy hh:mm:ss", CultureInfo.InvariantCulture, dt);
 
