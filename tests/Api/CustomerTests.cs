@@ -216,6 +216,7 @@ namespace Tests.Api
                 new Stxinfor { SrcType = "X", SrcKey = k, SrcDesc = "department" },
                 new Oxcrleve { RiskCode = k, Description = "risk" },
                 new Oxrflmcr { FlCode = k, Description = "fuel" },
+                new Oxrflmcr { FlCode = k + "B", Description = "fuel" },
                 new Oxcconne { CustCode = k, RefNo = "quote" });
 
             // The values under the key that belong to this test.
@@ -235,6 +236,8 @@ namespace Tests.Api
             Assert.Equal(new[] { k }, await Rows(Base + "State/list", "state"));
             Assert.Equal(new[] { k }, await Rows(Base + $"risklevy/list?RiskCode={k}", "riskCode"));
             Assert.Equal(new[] { k }, await Rows($"V22/Api/fuellevy/list?FlCode={k}", "flCode"));
+            // A page holds as many rows as the limit asks for.
+            Assert.Single((await client.GetJson("V22/Api/fuellevy/list?limit=1"))["results"]);
             Assert.Equal(new[] { k }, await Rows($"V22/Api/Quotes/list?CustCode={k}", "custCode"));
         }
 

@@ -23,7 +23,7 @@ namespace DAOTeir.Repository
             // Counted over all matching codes before the page is taken.
             int totalRecords = queryableOxrflmcrList.Count();
             var oxrflmcrList = queryableOxrflmcrList
-                .ToPageList(listHelper.pageNumber, totalRecords);
+                .ToPageList(listHelper.pageNumber, listHelper.pageSize);
             return new OxrflmcrListEnvelope(totalRecords, oxrflmcrList);
         }
 
