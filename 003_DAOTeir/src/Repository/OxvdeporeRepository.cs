@@ -24,7 +24,7 @@ namespace DAOTeir.Repository
             // Counted over all matching depots before the page is fetched.
             int totalRecords = queryableOxvdeporeList.Count();
             var oxvdeporeList = queryableOxvdeporeList
-                .ToPageList(listHelper.pageNumber, totalRecords);
+                .ToPageList(listHelper.pageNumber, listHelper.pageSize);
             return new OxvdeporeListEnvelope(totalRecords, oxvdeporeList);
         }
 
