@@ -108,13 +108,13 @@ namespace Tests.Api
         public async Task A_customer_is_drafted_from_a_lead()
         {
             var client = Signed(out _);
-            var lead = new Lead { Companyname = "Lead Co", Streetline1 = "1 Main St", Streetline2 = "Suite 2", Statecode = "NSW", Postcode = "2000", Email = "l@x.com", Firstname = "Ann", Lastname = "Lee", Country = "AU", Countryname = "Australia" };
+            var lead = new Lead { Companyname = "Lead Co", Streetline1 = "1 Main St", Streetline2 = "Suite 2", Suburb = "Sydney", Statecode = "NSW", Postcode = "2000", Email = "l@x.com", Firstname = "Ann", Lastname = "Lee", Country = "AU", Countryname = "Australia" };
             TestApi.Insert(lead);
 
             var draft = await client.GetJson(Base + "lead/" + lead.Recno);
             Assert.Equal("Lead Co", (string)draft["busName"]);
             Assert.Equal("Suite 2", (string)draft["address2"]);
-            Assert.Equal("Lead Co", (string)draft["city"]);
+            Assert.Equal("Sydney", (string)draft["city"]);
             Assert.Equal("Ann Lee", (string)draft["contact"]);
             Assert.Equal("2000", (string)draft["zip"]);
 
@@ -326,6 +326,8 @@ namespace Tests.Api
                 new CustomerBudget { Id = Guid.NewGuid(), CustCode = code, Year = "2027", Jan = "7" });
 
             await client.GetJson(Base + "GenerateCustomerRelationshipReport/2026/03");
+            // A report made for another month after it is kept apart.
+            await client.GetJson(Base + "GenerateCustomerRelationshipReport/2026/04");
             var response = await client.GetAsync(Base + "ExportCustomerRelationshipReport/2026/03");
             Assert.Equal("users.csv", response.Content.Headers.ContentDisposition.FileName);
             var lines = (await response.Content.ReadAsStringAsync()).Replace("\r", "").Split('\n');

@@ -55,6 +55,13 @@ namespace Tests.Api
             var second = (await client.PostJson(Base + "GetList", request))["task"];
             Assert.Equal(first["task"].Select(t => (int)t["id"]).Order(), second["task"].Select(t => (int)t["id"]).Order());
             Assert.Equal(2, second["man"].Single(m => (int?)m["docNo"] == man.DocNo)["taskIdList"].Count());
+
+            // A task that is on no manifest is listed with the rest.
+            var unlisted = new Oxcconne { RefNo = TestApi.NewKey("C"), Carrierid = carrier, StageNum = 3, DocStatus = "PIC" };
+            TestApi.Insert(unlisted);
+            var own = Task(unlisted, "DEL");
+            var third = (await client.PostJson(Base + "GetList", request))["task"];
+            Assert.Contains(third["task"], t => (int)t["id"] == own.DocNo);
         }
 
         private static Itmtaskc Task(Oxcconne con, string type = "PIC", int stage = 10)
@@ -262,13 +269,14 @@ namespace Tests.Api
                 Assert.Equal("signature", ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo).LastAction);
             }
 
-            await client.PostJson(Base + "Tasks", TasksRequest(user, "photo", task, new { signature = "PHOTODATA", photo = "p.jpg", photoType = "image/jpeg", info = "door" }));
+            await client.PostJson(Base + "Tasks", TasksRequest(user, "photo", task, new { signature = "SIGDATA", photo = "PHOTODATA", photoType = "image/jpeg", info = "door" }));
             using (var ctx = new localdbContext())
             {
                 var photo = ctx.Jobtrackings.Single(j => j.Jobid == con.DocNo && j.Eventtype == "TaskPhoto");
                 Assert.Equal("door", photo.Comment);
                 var file = ctx.Itgfs.Single(f => f.FileId == int.Parse(photo.Content));
                 Assert.Equal("image/jpeg", file.MimeType);
+                Assert.Equal("PHOTODATA", System.Text.Encoding.ASCII.GetString(file.Data));
                 Assert.Equal(9, file.FileSize);
                 Assert.Equal("photo", ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo).LastAction);
             }

@@ -79,15 +79,16 @@ namespace Tests.Api
             };
             var future = Activity("Future call", 2099);
             var past = Activity("Past call", 2001);
-            TestApi.Insert(future, past);
+            TestApi.Insert(future, past, Activity("Nearer call", 2090), Activity("Later past call", 2020));
 
             var lead = await client.GetJson($"V22/Api/lead/GetLeadWithActiviesListByLeadRecNo/{recNo}/{future.Recno}");
             Assert.Equal("Future call", (string)lead["crmActivities"]["subject"]);
             Assert.Contains(lead["crmActivitiesList"], x => (string)x["subject"] == "Past call");
             Assert.Equal(user.UserName, (string)lead["leadOwnerName"]);
             Assert.Equal("line1\nline2".Replace("\n", "<Br>"), (string)lead["viewDescription"]);
-            Assert.Contains("2099", (string)lead["nextActionedDate"]);
-            Assert.Contains("2001", (string)lead["prevActionedDate"]);
+            // The nearest on each side, whatever order the activities were stored in.
+            Assert.Contains("2090", (string)lead["nextActionedDate"]);
+            Assert.Contains("2020", (string)lead["prevActionedDate"]);
 
             // An activity that is not the lead's: no activity and no list.
             lead = await client.GetJson($"V22/Api/lead/GetLeadWithActiviesListByLeadRecNo/{recNo}/999999999");

@@ -65,13 +65,11 @@ namespace BusinessTeir.BusinessObjects {
 
         private List<Manifest> BuildManifestForJson(List<Itmtaskc> tasksList, List<Oxcmfste> manifestList) {
             List<Manifest> manifestList1 = new List<Manifest>();
-            // Distinct keeps null, so tasks with no ManifestId form one group.
-            List<int?> list = ((IEnumerable<Itmtaskc>)tasksList).Select<Itmtaskc, int?>((Func<Itmtaskc, int?>)(x => x.ManifestId)).Distinct<int?>().ToList<int?>();
+            // Tasks with no ManifestId are on no manifest, so they form no group.
+            List<int?> list = ((IEnumerable<Itmtaskc>)tasksList).Select<Itmtaskc, int?>((Func<Itmtaskc, int?>)(x => x.ManifestId)).Where<int?>((Func<int?, bool>)(x => x.HasValue)).Distinct<int?>().ToList<int?>();
             // ToList never returns null, so only the empty case returns early here.
             if (list == null || list.Count == 0)
                 return manifestList1;
-            // A null entry makes man.Value throw inside the filters below, so any task without a
-            // ManifestId stops the whole build.
             foreach (int? man in list) {
                 Manifest manifest = new Manifest();
                 manifest.date = (object)0;

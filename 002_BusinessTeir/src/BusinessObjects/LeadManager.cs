@@ -100,14 +100,13 @@ public class LeadManager : RootManager
         List<Crmactivity> crmactivitylist = GetCrmActivityRepository().GetCrmActivityListByLeadRecNo((long)recNo);
         if (crmactivitylist != null && crmactivitylist.Count > 0)
         {
-            // OrderBy returns a new sequence and the result is discarded, so the list stays in
-            // repository order and the FirstOrDefault calls below pick the first match in that
-            // order.
-            crmactivitylist.OrderBy(x => x.Duedate);
+            // Sorted by due date, so the next action is the first future one and the previous
+            // action the last past one.
+            crmactivitylist = crmactivitylist.OrderBy(x => x.Duedate).ToList();
 
             // An activity due exactly now falls in neither the future nor the past pick.
             Crmactivity? futureObj = crmactivitylist.Where(x => x.Duedate > LocalDateTime.FromDateTime(DateTime.Now)).FirstOrDefault();
-            Crmactivity? pastObj = crmactivitylist.Where(x => x.Duedate < LocalDateTime.FromDateTime(DateTime.Now)).FirstOrDefault();
+            Crmactivity? pastObj = crmactivitylist.Where(x => x.Duedate < LocalDateTime.FromDateTime(DateTime.Now)).LastOrDefault();
 
             lead.nextActionedDate = futureObj == null ? "" : futureObj.Duedate.ToString();
             lead.prevActionedDate = pastObj == null ? "" : pastObj.Duedate.ToString();
@@ -351,9 +350,11 @@ public class LeadManager : RootManager
                 }
             }
 
-            // This also commits a transaction begun by the caller, even though that transaction
-            // was not opened here.
-            dbContextTransaction.Commit();
+            // Only a transaction begun here is committed; one begun by the caller is left to it.
+            if (begintransaction)
+            {
+                dbContextTransaction.Commit();
+            }
         }
         catch (Exception ex)
         {
@@ -367,8 +368,8 @@ public class LeadManager : RootManager
         }
         finally
         {
-            // Disposal runs even for a transaction the caller passed in.
-            if (dbContextTransaction != null) { dbContextTransaction.Dispose(); }
+            // Only a transaction begun here is disposed.
+            if (begintransaction) { dbContextTransaction.Dispose(); }
         }
     }
 

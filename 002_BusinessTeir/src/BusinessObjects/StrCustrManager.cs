@@ -100,7 +100,7 @@ namespace BusinessTeir.BusinessObjects
     customerModel.BusName = lead.Companyname;
     customerModel.Address1 = lead.Streetline1;
     customerModel.Address2 = lead.Streetline2;
-    customerModel.City = lead.Companyname;
+    customerModel.City = lead.Suburb;
     customerModel.State = lead.Statecode;
     customerModel.Zip = lead.Postcode;
     customerModel.FaxPhone = lead.Fax;

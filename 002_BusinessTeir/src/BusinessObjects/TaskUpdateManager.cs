@@ -476,8 +476,8 @@ namespace BusinessTeir.BusinessObjects
                     {
                         MimeType =model.photoType,
                         FileExt = "jpg",
-                        Data = System.Text.Encoding.ASCII.GetBytes(model.signature),
-                        FileSize = System.Text.Encoding.ASCII.GetBytes(model.signature).Length
+                        Data = System.Text.Encoding.ASCII.GetBytes(model.photo),
+                        FileSize = System.Text.Encoding.ASCII.GetBytes(model.photo).Length
                     };
                     var GfId = GetItgFsRepository().Create(photo);
                     Jobtracking.Content = (GfId.FileId).ToString();

@@ -368,8 +368,10 @@ namespace DAOTeir.Repository
 
         public List<Crmactivity> GetTaskListByCustomerCodes(string custCodes)
         {
-            var sql = string.Format("SELECT * from Crmactivity where recordtype=3 AND cust_code In ('{0}')", custCodes);
-            return _ctx.Crmactivities.FromSqlRaw(sql).ToList();
+            // Codes come joined by "','"; each one is bound as a parameter, as in GetIssueListByCustomerCodes.
+            var codes = (custCodes ?? string.Empty).Split("','");
+            var sql = string.Format("SELECT * from Crmactivity where recordtype=3 AND cust_code In ({0})", string.Join(",", codes.Select((c, i) => "{" + i + "}")));
+            return _ctx.Crmactivities.FromSqlRaw(sql, codes.Cast<object>().ToArray()).ToList();
         }
 
         public Crmactivity Update(Crmactivity crmActivity, Crmactivity dbCrmActivity)
@@ -639,7 +641,7 @@ namespace DAOTeir.Repository
         public void Update(Crmtimelinelog crmTimeLineLog)
         {
 
-            _ctx.Crmtimelinelogs.Add(crmTimeLineLog);
+            _ctx.Crmtimelinelogs.Update(crmTimeLineLog);
             _ctx.SaveChanges();
 
         }

@@ -490,7 +490,7 @@ namespace DAOTeir.Repository
             //Starting a new transaction
             var isInternalTransaction = trxn == null;
             // isInternalTransaction records whether the transaction was begun here. Only that case
-            // commits or rolls back below.
+            // commits, rolls back or disposes it below.
             var transaction = trxn ?? _ctx.Database.BeginTransaction();
             try
             {
@@ -521,7 +521,10 @@ namespace DAOTeir.Repository
             }
             finally
             {
-                transaction?.Dispose();
+                if (isInternalTransaction)
+                {
+                    transaction.Dispose();
+                }
             }
         }
 
@@ -557,7 +560,10 @@ namespace DAOTeir.Repository
             }
             finally
             {
-                transaction?.Dispose();
+                if (isInternalTransaction)
+                {
+                    transaction.Dispose();
+                }
             }
         }
     }

@@ -30,7 +30,8 @@ namespace DAOTeir.Repository
 
         public Vehicletracking Update(Vehicletracking vehicletracking)
         {
-            var result = _ctx.Vehicletrackings.Add(vehicletracking);
+            // A row with no Id yet is inserted; one with an Id is updated in place.
+            var result = _ctx.Vehicletrackings.Update(vehicletracking);
             _ctx.SaveChanges();
 
             return result.Entity;

@@ -286,14 +286,14 @@ namespace V22WebAPi.Controllers
         public void GenerateCustomerRelationshipReport(string year, string month)
         {
             var base64 = _btx.GetStrCustrManager().GetExportCustomerRelationshipReport(year, month);
-            var filePath = "temp/FileBodyForDownload.txt";
+            var filePath = $"temp/FileBodyForDownload_{year}_{month}.txt";
             System.IO.File.WriteAllBytes(Path.GetFullPath(filePath), base64);
         }
         [HttpGet]
         [Route("ExportCustomerRelationshipReport/{year}/{month}")]
         public ActionResult ExportCustomerRelationshipReport(string year, string month)
         {
-            var filePath = "temp/FileBodyForDownload.txt";
+            var filePath = $"temp/FileBodyForDownload_{year}_{month}.txt";
             byte[] bytes = System.IO.File.ReadAllBytes(Path.GetFullPath(filePath));
             return File(bytes, "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", "users.csv");
         }
