@@ -313,14 +313,14 @@ namespace Tests.Api
             await client.PostJson(Base + "Manifest", ManifestRequest(user, "picked", man));
             using (var ctx = new localdbContext())
             {
-                var task = ctx.Itmtaskcs.Single(t => t.JobDocNo == con.DocNo);
+                var task = ctx.Itmtaskcs.Single(t => t.RefNo == con.RefNo);
                 Assert.Equal(("PIC", "Y", 60), (task.TaskType, task.Complete, task.StageNum));
                 Assert.Equal("Picked Up", ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo).DocStatus);
             }
             await client.PostJson(Base + "Manifest", ManifestRequest(user, "delivered", man));
             using (var ctx = new localdbContext())
             {
-                var task = ctx.Itmtaskcs.Single(t => t.JobDocNo == con.DocNo);
+                var task = ctx.Itmtaskcs.Single(t => t.RefNo == con.RefNo);
                 Assert.Equal(("DEL", "Y", 60), (task.TaskType, task.Complete, task.StageNum));
                 Assert.NotNull(task.TimeCompleted);
                 Assert.Equal("Delivered", ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo).DocStatus);
