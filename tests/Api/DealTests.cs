@@ -118,6 +118,10 @@ namespace Tests.Api
             Assert.Equal("spec2.docx", (string)Assert.Single(await client.GetJson($"V22/Api/Deal/GetDealAttachmentList/{recNo}/0"))["filename"]);
             var attachmentLog = (await Timeline(client, recNo, "6")).Where(x => (int)x["submasterrecno"] == (int)attachment["recno"]).Select(x => (string)x["actiontypename"]);
             Assert.Equal(new[] { "Attachment updated", "Attachment added" }, attachmentLog);
+
+            // A note with no activity is kept under the deal's number.
+            await client.PostJson("V22/Api/Deal/SaveDealNotes/", new { dealrecno = recNo, title = "Loose", note = "N" });
+            Assert.Contains(await Timeline(client, recNo, "2"), x => (string)x["actiontypename"] == "Note added" && ((string)x["description"]).StartsWith("Loose"));
         }
 
         [Fact]

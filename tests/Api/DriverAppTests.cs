@@ -51,8 +51,11 @@ namespace Tests.Api
             Assert.Equal("MEL", (string)manifest["from"]);
             Assert.Contains((int)task["id"], manifest["taskIdList"].Select(t => (int)t));
 
-            // The tasks made by the first call are read back, not made again.
+            // The tasks made by the first call are read back, not made again; each job has its own driver notes.
+            TestApi.Insert(new Jobtracking { Jobid = con.DocNo, Eventtype = "DriverNotes", Eventtime = "1", Content = "gate code" },
+                new Jobtracking { Jobid = loose.DocNo, Eventtype = "DriverNotes", Eventtime = "2", Content = "ring bell" });
             var second = (await client.PostJson(Base + "GetList", request))["task"];
+            Assert.Equal("gate code", (string)second["job"].Single(j => (string)j["refNo"] == con.RefNo)["notes"].Single()["content"]);
             Assert.Equal(first["task"].Select(t => (int)t["id"]).Order(), second["task"].Select(t => (int)t["id"]).Order());
             Assert.Equal(2, second["man"].Single(m => (int?)m["docNo"] == man.DocNo)["taskIdList"].Count());
 
@@ -113,9 +116,12 @@ namespace Tests.Api
                 Assert.Contains(ctx.Oxccactds, a => a.DocNo == con.DocNo && a.ActionCode == "ACC");
             }
 
-            await client.PostJson(Base + "Task", TaskRequest(user, "complete", task));
+            var (_, allocated) = Consignment(NewCarrier(), status: "ALO");
+            var pickup = Task(allocated);
+            await client.PostJson(Base + "Task", TaskRequest(user, "complete", task, pickup));
             using (var ctx = new localdbContext())
             {
+                Assert.Equal("PIC", ctx.Oxcconnes.Single(c => c.DocNo == allocated.DocNo).DocStatus);
                 var completed = ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo);
                 Assert.Equal(60, completed.StageNum);
                 Assert.NotNull(completed.TimeCompleted);
@@ -179,7 +185,7 @@ namespace Tests.Api
             var service = new Oxcuserr { Code = "TAIL", Description = "Tail lift", CustCode = "CUST", ServiceType = con.Service, Amount = 12m };
             TestApi.Insert(service);
 
-            await client.PostJson(Base + "Tasks", TasksRequest(user, "pallet", task, new { palletData = new { chepOut = 5, chepReturned = 1, chepDate = 1_700_000_000_000L } }));
+            await client.PostJson(Base + "Tasks", TasksRequest(user, "pallet", task, new { palletData = new { chepOut = 5, chepReturned = 1, chepDate = 1_700_000_000_000L, loscamDate = 1_600_000_000_000L, otherDate = 1_500_000_000_000L } }));
             await client.PostJson(Base + "ServiceTask", new { reqMethod = "service", task = task.DocNo, time = 1_700_000_000_000L, services = new[] { new { serviceId = service.DocNo, comment = "asked", complete = 0 } }, userInfo = new { userId = user.UserId } });
             await client.PostJson(Base + "ServiceTask", new { reqMethod = "service", task = task.DocNo, time = 1_700_000_000_000L, services = new[] { new { serviceId = service.DocNo, comment = "done", complete = 1 } }, userInfo = new { userId = user.UserId } });
 
@@ -188,7 +194,7 @@ namespace Tests.Api
                 var pallet = ctx.Oxccpales.Single(p => p.ConDocNo == con.DocNo);
                 Assert.Equal(5, pallet.ChepOut);
                 Assert.Equal(1, pallet.ChepRet);
-                Assert.NotNull(pallet.ChepDate);
+                Assert.Equal((2023, 2020, 2017), (pallet.ChepDate.Value.Year, pallet.LoscamDate.Value.Year, pallet.OtherDate.Value.Year));
                 var requested = ctx.Itgreqservices.Single(r => r.ConDocNo == con.DocNo);
                 Assert.Equal(service.DocNo, requested.UdrId);
                 Assert.Equal("asked", requested.AddUserComment);
@@ -255,7 +261,7 @@ namespace Tests.Api
             using (var ctx = new localdbContext())
             {
                 Assert.Equal("true", ctx.Oxcconnes.Single(c => c.DocNo == con.DocNo).Futile);
-                Assert.Contains(ctx.Oxccactds, a => a.DocNo == task.DocNo && a.ActionCode == "FUTILE" && a.Description == "closed");
+                Assert.Contains(ctx.Oxccactds, a => a.DocNo == con.DocNo && a.ActionCode == "FUTILE" && a.Description == "closed");
                 Assert.Contains(ctx.Jobtrackings, j => j.Jobid == con.DocNo && j.Eventtype == "TaskDelay" && j.Content == "closed");
                 Assert.Equal("delay", ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo).LastAction);
             }
@@ -264,7 +270,7 @@ namespace Tests.Api
             using (var ctx = new localdbContext())
             {
                 Assert.Contains(ctx.Jobtrackings, j => j.Jobid == con.DocNo && j.Eventtype == "TaskSign" && j.Signer == "Sam" && j.Comment == "Delivery Signature");
-                Assert.Contains(ctx.Oxccactds, a => a.DocNo == task.DocNo && a.ActionCode == "POP" && a.Description == "Delivery signature of Sam");
+                Assert.Contains(ctx.Oxccactds, a => a.DocNo == con.DocNo && a.ActionCode == "POP" && a.Description == "Delivery signature of Sam");
                 Assert.NotNull(ctx.Oxcjtimes.Single(t => t.RefNo == con.RefNo).DateJobDel);
                 Assert.Equal("signature", ctx.Itmtaskcs.Single(t => t.DocNo == task.DocNo).LastAction);
             }
@@ -370,7 +376,7 @@ namespace Tests.Api
 
             await client.PostJson(Base + "BatchSOG", new
             {
-                reqMethod = "batchSOG", scans = new[] { new[] { con.RefNo, "2" } }, quantity = 2, signature = "SIG", time = 1_700_000_000_000L, timezone = "Australia/Melbourne",
+                reqMethod = "batchSOG", scans = new[] { new[] { con.RefNo, "2" } }, quantity = 2, signature = "SIG", signer = "Sam", time = 1_700_000_000_000L, timezone = "Australia/Melbourne",
                 photoList = new[] { new { message = "left at door", image = "IMG", imageType = "jpg" } },
                 userInfo = new { userId = user.UserId }, loc = new { latitude = -37.8, longitude = 144.9 }
             });

@@ -62,6 +62,9 @@ namespace Tests.Api
             var timeline = await client.GetJson($"V22/Api/lead/GetLeadTimeLineByLeadRecNo?masterRecNo={recNo}");
             Assert.Contains(timeline["results"], x => (string)x["actiontypename"] == "Lead Added");
 
+            // A lead with no description is saved too.
+            Assert.True((int)(await client.PostJson("V22/Api/lead/createLead", new { firstname = "Bo", companyname = "Plain", title = "No description", salesreprecno = user.UserId }))["recno"] > 0);
+
             // An unknown lead gives an empty lead, not an error.
             Assert.Equal(0, (int)(await client.GetJson("V22/Api/lead/GetView/999999999"))["recno"]);
         }

@@ -334,9 +334,9 @@ namespace BusinessTeir.BusinessObjects {
                 chepDate = oxccpale.ChepDate
             };
             job.palletData = palletData;
-            // jobtrackingList holds tracking rows for every job, and this filter checks only the
-            // event type, so each job gets the driver notes of all jobs in the call.
-            List<Jobtracking> jobtrackingList1 = ((IEnumerable<Jobtracking>)jobtrackingList).Where<Jobtracking>((Func<Jobtracking, bool>)(s => s.Eventtype == "DriverNotes")).ToList<Jobtracking>();
+            // jobtrackingList holds tracking rows for every job, so the driver notes are taken
+            // from this job's rows only.
+            List<Jobtracking> jobtrackingList1 = ((IEnumerable<Jobtracking>)jobtrackingList).Where<Jobtracking>((Func<Jobtracking, bool>)(s => s.Eventtype == "DriverNotes" && s.Jobid == ts.JobDocNo)).ToList<Jobtracking>();
             if (jobtrackingList1.Count > 0) {
                 foreach (Jobtracking jobtracking in jobtrackingList1) {
                     Note note = new Note() {

@@ -17,7 +17,7 @@ namespace BusinessTeir.BusinessObjects
 
         public void BatchSOGUpdate(BatchSOGModel model)
         {
-            string signaturePath = "";
+            string signaturePath = Path.Combine(Directory.GetCurrentDirectory(), "Signature");
             List<string> conRefnos = new List<string>();
             DateTime dateTimeval=new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             dateTimeval=dateTimeval.AddMilliseconds(model.time);
@@ -117,6 +117,7 @@ namespace BusinessTeir.BusinessObjects
             string filePath;
             signaturePath = signaturePath + "/" + model.userInfo.userId+"/"+ LocalDate.FromDateTime(deviceTime).ToString()+"/";
             string fileName = model.userInfo.userId+"_" + jt.Jobref + "_" + jt.Id;
+            Directory.CreateDirectory(signaturePath);
             FileStream fs = new FileStream(signaturePath + fileName + ".png", FileMode.CreateNew);
             UriBuilder uriBuilder = new UriBuilder();
             uriBuilder.Scheme = Uri.UriSchemeFile;

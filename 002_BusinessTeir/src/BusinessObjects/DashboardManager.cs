@@ -193,6 +193,9 @@ namespace BusinessTeir.BusinessObjects
             List<CustomerCount> openIssueCountList = GetDashboardRepository().GetGlobalCustomerList_OpenIssues(_signedInUserPrivilege.userId, _signedInUserPrivilege.isVerticalManager, _signedInUserPrivilege.isAccountManager);
             openIssue = openIssueCountList != null && openIssueCountList.Count > 0 ? openIssueCountList[0].count : 0;
 
+            List<CustomerCount> lastWeekIssueList = GetDashboardRepository().GetGlobalCustomerList_LastWeekIssues(_signedInUserPrivilege.userId, _signedInUserPrivilege.isVerticalManager, _signedInUserPrivilege.isAccountManager, LocalDateTime.FromDateTime(previousWeekStart), LocalDateTime.FromDateTime(previousWeekEnd));
+            lastWeekIssue = lastWeekIssueList != null && lastWeekIssueList.Count > 0 ? lastWeekIssueList[0].count : 0;
+
             List<CustomerCount> openTaskList = GetDashboardRepository().GetGlobalCustomerList_OpenTask(_signedInUserPrivilege.userId, _signedInUserPrivilege.isVerticalManager, _signedInUserPrivilege.isAccountManager);
             openTask = openTaskList != null && openTaskList.Count > 0 ? openTaskList[0].count : 0;
 

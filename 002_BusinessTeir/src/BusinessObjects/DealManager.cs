@@ -430,9 +430,9 @@ namespace BusinessTeir.BusinessObjects
             }
             if (!string.IsNullOrEmpty(Remarks))
             {
-                // The note timeline entry is keyed by the activity record number, with the note as
-                // sub-record.
-                this.GetCrmTimeLineLogRepository().OnSavecrmactivityLog(masterRecNo:activityRecNo, executiveId:null,subMasterRecNo:noteRecNo,
+                // The note timeline entry is keyed by the activity record number, or by the deal's
+                // when the note has no activity, with the note as sub-record.
+                this.GetCrmTimeLineLogRepository().OnSavecrmactivityLog(masterRecNo:activityRecNo > 0 ? activityRecNo : dealNotes.Dealrecno, executiveId:null,subMasterRecNo:noteRecNo,
                      activityId: crmActivitySubject, recordType:recordType, activityType:activityType, summary: Summary, activityRecNo:0, remarks: Remarks);
             }
         }

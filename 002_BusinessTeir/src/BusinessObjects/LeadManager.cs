@@ -141,9 +141,9 @@ public class LeadManager : RootManager
     public void Create(Lead lead)
     {
 
-        // Throws if Description is null; newlines become "<Br>" for storage and are reversed in
-        // GetViewByRecNo.
-        lead.Description= lead.Description.Replace("\n", "<Br>");
+        // Newlines become "<Br>" for storage and are reversed in GetViewByRecNo; a null
+        // Description stays null.
+        lead.Description= lead.Description?.Replace("\n", "<Br>");
 
         // A positive record number means an existing lead, so Create doubles as save.
         if (lead.Recno > 0)

@@ -77,7 +77,7 @@ namespace BusinessTeir.BusinessObjects
         {
             TaskDataProcess(model, out deviceTime, out tasksList, out consignments);
             string[] pickupStatuesCheck = {"NEW","ACC","ALO"};
-            string[] deliveryStatuesCheck = {"PIC","POP","ALO"};
+            string[] deliveryStatuesCheck = {"PIC","POP"};
             var taskTimes = GetOxcjtimeRepository().GetTaskTime(tasksList.Select(s => s.DocNo).ToList());
             
             foreach (var ts in consignments.Where( s=> pickupStatuesCheck.Contains(s.DocStatus) || deliveryStatuesCheck.Contains(s.DocStatus)))
@@ -183,13 +183,13 @@ namespace BusinessTeir.BusinessObjects
                 LoscamExch = model.palletData.loscamExchanged,
                 LoscamDehired = model.palletData.loscamDehired,
                 LoscamRet = model.palletData.loscamReturned,
-                LoscamDate = LocalDate.FromDateTime(new DateTime(1970, 01, 01, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(model.palletData.chepDate).ToLocalTime()),
+                LoscamDate = LocalDate.FromDateTime(new DateTime(1970, 01, 01, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(model.palletData.loscamDate).ToLocalTime()),
                 LoscamRefno = model.palletData.loscamRefNo,
                 OtherOut = model.palletData.otherOut,
                 OtherExch = model.palletData.otherExchanged,
                 OtherDehired = model.palletData.otherDehired,
                 OtherRet = model.palletData.otherReturned,
-                OtherDate = LocalDate.FromDateTime(new DateTime(1970, 01, 01, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(model.palletData.chepDate).ToLocalTime()),
+                OtherDate = LocalDate.FromDateTime(new DateTime(1970, 01, 01, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(model.palletData.otherDate).ToLocalTime()),
                 OtherRefno = model.palletData.otherRefNo,
                 OtherType = model.palletData.otherType
             };
@@ -397,7 +397,7 @@ namespace BusinessTeir.BusinessObjects
                     if (delayReasonCode is not null)
                     {
                         GetJobTrackingRepository().Create(Jobtracking);
-                        GetOxccaCtdRepository().Create(task.DocNo, delayReasonCode.DelayReasonCode, model.userInfo.userId, consignment.RefNo, model.reasonText, delayReasonCode.HideFromCust);
+                        GetOxccaCtdRepository().Create(consignment.DocNo, delayReasonCode.DelayReasonCode, model.userInfo.userId, consignment.RefNo, model.reasonText, delayReasonCode.HideFromCust);
                         if (delayReasonCode.DelayReasonCode == "FUTILE")
                         {
                             consignment.Futile = "true";
@@ -431,7 +431,7 @@ namespace BusinessTeir.BusinessObjects
                 if(oxcjtime is null)
                 {
                     oxcjtime = new Oxcjtime();
-                    oxcjtime.RefNo = task.RefNo;
+                    oxcjtime.RefNo = consignment.RefNo;
                     oxcjtime.MasterDocNo = task.JobDocNo;
                     GetOxcjtimeRepository().Create(oxcjtime);
                 }
@@ -445,7 +445,7 @@ namespace BusinessTeir.BusinessObjects
                 {
                     Jobtracking.Comment = "Delivery Signature";
                     GetOxcjtimeRepository().UpdateCompleteDeliveryTaskTime(String.Join(",", task.JobDocNo), deviceTime);
-                    GetOxccaCtdRepository().Create(task.DocNo, "POP", model.userInfo.userId, consignment.RefNo, string.Format("Delivery signature of {0}", model.signer), "N");
+                    GetOxccaCtdRepository().Create(consignment.DocNo, "POP", model.userInfo.userId, consignment.RefNo, string.Format("Delivery signature of {0}", model.signer), "N");
                 }
                 GetJobTrackingRepository().CreateJob(Jobtracking, model.userInfo.userId, model.timezone, deviceTime, Convert.ToDecimal(model.loc.latitude), Convert.ToDecimal(model.loc.longitude));
             }

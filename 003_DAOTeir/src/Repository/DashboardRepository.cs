@@ -2,6 +2,7 @@ using EntityModel.Models;
 using EntityModel.UiModels;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
+using NodaTime;
 
 namespace DAOTeir.Repository
 {
@@ -265,7 +266,8 @@ namespace DAOTeir.Repository
         {
 
             DateTime now = DateTime.Now;
-            var currentYear = now.Year;
+            // The financial year in progress began in July of this year, or of the last one from January to June.
+            var currentYear = now.Month >= 7 ? now.Year : now.Year - 1;
 
             string customerCodes = $"Select cust_code from Strcustr where 1=1 ";
             if (isAccountManager)
@@ -282,7 +284,8 @@ namespace DAOTeir.Repository
         public List<FySalesHistoryDBData> GetCurrentFinancialSalesHistoryForGlobalDashboardData(string customerCode)
         {
             DateTime now = DateTime.Now;
-            var currentYear = now.Year;
+            // The financial year in progress began in July of this year, or of the last one from January to June.
+            var currentYear = now.Month >= 7 ? now.Year : now.Year - 1;
 
             string query = $"select monthly_sales_history.cust_code as CustCode, strcustr.bus_name as BusName, sum(gross_amount) as SalesAmount from monthly_sales_history, strcustr where strcustr.cust_code In ('{EscapeLiteralList(customerCode)}') AND monthly_sales_history.cust_code = strcustr.cust_code and monthly_period between '{currentYear}-07' and '{(currentYear + 1)}-06' group by 1,2 order by 3 desc limit 10 ";
             return _ctx.FySalesHistoryDBDatas.FromSqlRaw(query).ToList();
@@ -307,7 +310,8 @@ namespace DAOTeir.Repository
         {
             // Get current Year
             DateTime now = DateTime.Now;
-            var currentYear = now.Year;
+            // The financial year in progress began in July of this year, or of the last one from January to June.
+            var currentYear = now.Month >= 7 ? now.Year : now.Year - 1;
             string fromDate = $"{currentYear}-07-01";
             string toDate = $"{(currentYear + 1)}-06-30";
 
@@ -338,7 +342,8 @@ namespace DAOTeir.Repository
             }
 
             DateTime now = DateTime.Now;
-            var currentYear = now.Year;
+            // The financial year in progress began in July of this year, or of the last one from January to June.
+            var currentYear = now.Month >= 7 ? now.Year : now.Year - 1;
             var fromDate = $"{currentYear}-07-01";
             var toDate = $"{(currentYear + 1)}-06-30";
             var query = $"select '' as BusName,EXTRACT(MONTH FROM doc_date) AS Month, count(*) as Qty from oxcconne where cust_code In ({customerCodes}) and doc_date between '{fromDate}' and '{toDate}' and oxcconne.doc_type = 'C' and doc_status != 'CAN' group by EXTRACT(MONTH FROM doc_date) order by count(*) desc";
@@ -403,7 +408,8 @@ namespace DAOTeir.Repository
         {
 
             DateTime now = DateTime.Now;
-            var currentYear = now.Year;
+            // The financial year in progress began in July of this year, or of the last one from January to June.
+            var currentYear = now.Month >= 7 ? now.Year : now.Year - 1;
             string fromDate = $"{currentYear}-07-01";
             string toDate = $"{(currentYear + 1)}-06-30";
             string query = $"select sum(orig_amount) as Amount from stropend where inv_date between '{fromDate}' and '{toDate}' and cust_code = '{EscapeLiteral(custCode)}'";
@@ -430,7 +436,8 @@ namespace DAOTeir.Repository
         public List<CustomerMonthlyConsignment> GetGlobalActualPaymentPerformance(string custCodes)
         {
             DateTime now = DateTime.Now;
-            var currentYear = now.Year;
+            // The financial year in progress began in July of this year, or of the last one from January to June.
+            var currentYear = now.Month >= 7 ? now.Year : now.Year - 1;
             string fromDate = $"{currentYear}-07-01";
             string toDate = $"{(currentYear + 1)}-06-30";
             string query = $"select cust_code as BusName,CAST(Avg(date_part('day',last_pay_date::timestamp - due_date::timestamp)) AS DECIMAL(10,0)) as Qty, 0 as Month from stropend where cust_code In ('{EscapeLiteralList(custCodes)}') and balance = 0 and inv_date between '{fromDate}' and '{toDate}' group by cust_code";
@@ -476,6 +483,21 @@ namespace DAOTeir.Repository
                 query = $"{query} AND business_type In (Select bus_type_code from Itgbusinesstype where manager_user_id='{EscapeLiteral(userID)}')";
             }
             return _ctx.CustomerCounts.FromSqlRaw(query).ToList();
+        }
+
+        public List<CustomerCount> GetGlobalCustomerList_LastWeekIssues(string userID, bool isVerticalManager, bool isAccountManager, LocalDateTime weekStart, LocalDateTime weekEnd)
+        {
+            // Issues added from weekStart to weekEnd, for the same customers as the open issues.
+            string query = "Select count(id) from Strcustr, Itgcustisu where Itgcustisu.cust_code=Strcustr.cust_code and add_time >= {0} and add_time <= {1} ";
+            if (isAccountManager)
+            {
+                query = $"{query} AND sls_psn_code In (Select sman_code from Itgslspr where user_id={{2}})";
+            }
+            if (isVerticalManager)
+            {
+                query = $"{query} AND business_type In (Select bus_type_code from Itgbusinesstype where manager_user_id={{2}})";
+            }
+            return _ctx.CustomerCounts.FromSqlRaw(query, weekStart, weekEnd, userID).ToList();
         }
 
         public List<CustomerCount> GetGlobalCustomerList_OpenTask(string userID, bool isVerticalManager, bool isAccountManager)

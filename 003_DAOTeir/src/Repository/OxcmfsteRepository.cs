@@ -163,15 +163,15 @@ namespace DAOTeir.Repository
             _ctx.Itmtaskts.Add(tasktracking);
             _ctx.SaveChanges();
 
-            // This stub carries only DocNo and DocStatus. Update marks every column as modified,
-            // so the connote's other columns are written from the stub's default values.
+            // This stub carries only DocNo and DocStatus, so only DocStatus is marked as modified
+            // and the connote's other columns keep their stored values.
             var connote = new Oxcconne()
             {
                 DocNo = Convert.ToInt32(task.JobDocNo),
                 DocStatus = actionType
             };
 
-            _ctx.Oxcconnes.Update(connote);
+            _ctx.Oxcconnes.Attach(connote).Property(c => c.DocStatus).IsModified = true;
             _ctx.SaveChanges();
 
             return task;

@@ -1,7 +1,7 @@
 namespace EntityModel.Models.PartialModel
 {
     /// <summary>
-    /// Pallet movements sent with a task; chepDate is in milliseconds since 1970 UTC.
+    /// Pallet movements sent with a task; the dates are in milliseconds since 1970 UTC.
     /// </summary>
     public class TaskPalletData
     {
@@ -15,11 +15,13 @@ namespace EntityModel.Models.PartialModel
         public int? loscamExchanged { get; set; }
         public int? loscamDehired { get; set; }
         public int? loscamReturned { get; set; }
+        public long loscamDate { get; set; }
         public string loscamRefNo { get; set; }
         public int? otherOut { get; set; }
         public int? otherExchanged { get; set; }
         public int? otherDehired { get; set; }
         public int? otherReturned { get; set; }
+        public long otherDate { get; set; }
         public string otherRefNo { get; set; }
         public string otherType { get; set; }
     }
