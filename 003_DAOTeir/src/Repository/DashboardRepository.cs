@@ -256,6 +256,9 @@ namespace DAOTeir.Repository
             return trackingData;
         }
 
+        // The financial year in progress began in July of this year, or of the last one from January to June.
+        private static int FinancialYearStart(DateTime now) => now.Month >= 7 ? now.Year : now.Year - 1;
+
         public List<MonthlySalesHistoryDBData> GetMonthlySalesHistoryDashboardData(string custCode)
         {
             string query = $"select cust_code as CustCode, substring(monthly_period from 1 for 4) as PeriodYear, substring(monthly_period from 6 for 2) as PeriodMonth, sum(gross_amount) as SalesAmount from monthly_sales_history where cust_code IN ('{EscapeLiteralList(custCode)}') group by 1,2,3 order by 1,2,3";
@@ -266,8 +269,7 @@ namespace DAOTeir.Repository
         {
 
             DateTime now = DateTime.Now;
-            // The financial year in progress began in July of this year, or of the last one from January to June.
-            var currentYear = now.Month >= 7 ? now.Year : now.Year - 1;
+            var currentYear = FinancialYearStart(now);
 
             string customerCodes = $"Select cust_code from Strcustr where 1=1 ";
             if (isAccountManager)
@@ -284,8 +286,7 @@ namespace DAOTeir.Repository
         public List<FySalesHistoryDBData> GetCurrentFinancialSalesHistoryForGlobalDashboardData(string customerCode)
         {
             DateTime now = DateTime.Now;
-            // The financial year in progress began in July of this year, or of the last one from January to June.
-            var currentYear = now.Month >= 7 ? now.Year : now.Year - 1;
+            var currentYear = FinancialYearStart(now);
 
             string query = $"select monthly_sales_history.cust_code as CustCode, strcustr.bus_name as BusName, sum(gross_amount) as SalesAmount from monthly_sales_history, strcustr where strcustr.cust_code In ('{EscapeLiteralList(customerCode)}') AND monthly_sales_history.cust_code = strcustr.cust_code and monthly_period between '{currentYear}-07' and '{(currentYear + 1)}-06' group by 1,2 order by 3 desc limit 10 ";
             return _ctx.FySalesHistoryDBDatas.FromSqlRaw(query).ToList();
@@ -310,8 +311,7 @@ namespace DAOTeir.Repository
         {
             // Get current Year
             DateTime now = DateTime.Now;
-            // The financial year in progress began in July of this year, or of the last one from January to June.
-            var currentYear = now.Month >= 7 ? now.Year : now.Year - 1;
+            var currentYear = FinancialYearStart(now);
             string fromDate = $"{currentYear}-07-01";
             string toDate = $"{(currentYear + 1)}-06-30";
 
@@ -342,8 +342,7 @@ namespace DAOTeir.Repository
             }
 
             DateTime now = DateTime.Now;
-            // The financial year in progress began in July of this year, or of the last one from January to June.
-            var currentYear = now.Month >= 7 ? now.Year : now.Year - 1;
+            var currentYear = FinancialYearStart(now);
             var fromDate = $"{currentYear}-07-01";
             var toDate = $"{(currentYear + 1)}-06-30";
             var query = $"select '' as BusName,EXTRACT(MONTH FROM doc_date) AS Month, count(*) as Qty from oxcconne where cust_code In ({customerCodes}) and doc_date between '{fromDate}' and '{toDate}' and oxcconne.doc_type = 'C' and doc_status != 'CAN' group by EXTRACT(MONTH FROM doc_date) order by count(*) desc";
@@ -408,8 +407,7 @@ namespace DAOTeir.Repository
         {
 
             DateTime now = DateTime.Now;
-            // The financial year in progress began in July of this year, or of the last one from January to June.
-            var currentYear = now.Month >= 7 ? now.Year : now.Year - 1;
+            var currentYear = FinancialYearStart(now);
             string fromDate = $"{currentYear}-07-01";
             string toDate = $"{(currentYear + 1)}-06-30";
             string query = $"select sum(orig_amount) as Amount from stropend where inv_date between '{fromDate}' and '{toDate}' and cust_code = '{EscapeLiteral(custCode)}'";
@@ -436,8 +434,7 @@ namespace DAOTeir.Repository
         public List<CustomerMonthlyConsignment> GetGlobalActualPaymentPerformance(string custCodes)
         {
             DateTime now = DateTime.Now;
-            // The financial year in progress began in July of this year, or of the last one from January to June.
-            var currentYear = now.Month >= 7 ? now.Year : now.Year - 1;
+            var currentYear = FinancialYearStart(now);
             string fromDate = $"{currentYear}-07-01";
             string toDate = $"{(currentYear + 1)}-06-30";
             string query = $"select cust_code as BusName,CAST(Avg(date_part('day',last_pay_date::timestamp - due_date::timestamp)) AS DECIMAL(10,0)) as Qty, 0 as Month from stropend where cust_code In ('{EscapeLiteralList(custCodes)}') and balance = 0 and inv_date between '{fromDate}' and '{toDate}' group by cust_code";
